@@ -13,5 +13,39 @@ namespace VeltaVik.GarlaTo.Dominio
         int Save();
 
         IRepositorio<Actividad> ActividadRepositorio { get; }
+        IArticuloRepositorio ArticuloRepositorio { get; }
+        IRepositorio<Iva> IvaRepositorio { get; }
+        IIvaTasaRepositorio IvaTasaRepositorio { get; }
+        IRepositorio<CuentaContable> CuentaContableRepositorio { get; }
+        IRepositorio<Seccion> SeccionRepositorio { get; }
+        IRepositorio<Familia> FamiliaRepositorio { get; }
+        IRepositorio<Subfamilia> SubfamiliaRepositorio { get; }
+        IRepositorio<Marcas> MarcasRepositorio { get; }
+        IRepositorio<Colores> ColoresRepositorio { get; }
+        IRepositorio<Tallaje> TallajeRepositorio { get; }
+        IRepositorio<LTallaje> LTallajeRepositorio { get; }
+        IRepositorio<Embalaje> EmbalajeRepositorio { get; }
+        ILExistenciaRepositorio LExistenciaRepositorio { get; }
+        IRepositorio<Lote> LoteRepositorio { get; }
+        ILoteDocsRepositorio LoteDocsRepositorio { get; }
+        IRepositorio<Empresa> EmpresaRepositorio { get; }
+        IRepositorio<Local> LocalRepositorio { get; }
+        IEmpleadoRepositorio EmpleadoRepositorio { get; }
+        IRepositorio<Pais> PaisRepositorio { get; }
+        IRepositorio<Provincia> ProvinciaRepositorio { get; }
+        IRepositorio<Zona> ZonaRepositorio { get; }
+        IRepositorio<Grupo> GrupoRepositorio { get; }
+        IRepositorio<Cliente> ClienteRepositorio { get; }
+        IRepositorio<Direccion> DireccionRepositorio { get; }
+        IRepositorio<Obra> ObraRepositorio { get; }
+        IRepositorio<Proveedor> ProveedorRepositorio { get; }
+        IRepositorio<ArticuloProveedor> ArticuloProveedorRepositorio { get; }
+        IFacturaClRepositorio FacturaClRepositorio { get; }
+        IRepositorio<AlbaranCl> AlbaranClRepositorio { get; }
+        IRepositorio<LAlbaranCl> LAlbaranClRepositorio { get; }
+        IRepositorio<LImportes> LImportesRepositorio { get; }
+        IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
+        IRepositorio<Agenda> AgendaRepositorio { get; }
+        IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
     }
 }

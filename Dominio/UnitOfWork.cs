@@ -44,5 +44,39 @@ namespace VeltaVik.GarlaTo.Dominio
         }
 
         public IRepositorio<Actividad> ActividadRepositorio => Repositorio<Actividad>();
+        public IArticuloRepositorio ArticuloRepositorio => Repositorio(() => new ArticuloRepositorio(Contexto));
+        public IRepositorio<Iva> IvaRepositorio => Repositorio<Iva>();
+        public IIvaTasaRepositorio IvaTasaRepositorio => Repositorio(() => new IvaTasaRepositorio(Contexto));
+        public IRepositorio<CuentaContable> CuentaContableRepositorio => Repositorio<CuentaContable>();
+        public IRepositorio<Seccion> SeccionRepositorio => Repositorio<Seccion>();
+        public IRepositorio<Familia> FamiliaRepositorio => Repositorio<Familia>();
+        public IRepositorio<Subfamilia> SubfamiliaRepositorio => Repositorio<Subfamilia>();
+        public IRepositorio<Marcas> MarcasRepositorio => Repositorio<Marcas>();
+        public IRepositorio<Colores> ColoresRepositorio => Repositorio<Colores>();
+        public IRepositorio<Tallaje> TallajeRepositorio => Repositorio<Tallaje>();
+        public IRepositorio<LTallaje> LTallajeRepositorio => Repositorio<LTallaje>();
+        public IRepositorio<Embalaje> EmbalajeRepositorio => Repositorio<Embalaje>();
+        public ILExistenciaRepositorio LExistenciaRepositorio => Repositorio(() => new LExistenciaRepositorio(Contexto));
+        public IRepositorio<Lote> LoteRepositorio => Repositorio<Lote>();
+        public ILoteDocsRepositorio LoteDocsRepositorio => Repositorio(() => new LoteDocsRepositorio(Contexto));
+        public IRepositorio<Empresa> EmpresaRepositorio => Repositorio<Empresa>();
+        public IRepositorio<Local> LocalRepositorio => Repositorio<Local>();
+        public IEmpleadoRepositorio EmpleadoRepositorio => Repositorio(() => new EmpleadoRepositorio(Contexto));
+        public IRepositorio<Pais> PaisRepositorio => Repositorio<Pais>();
+        public IRepositorio<Provincia> ProvinciaRepositorio => Repositorio<Provincia>();
+        public IRepositorio<Zona> ZonaRepositorio => Repositorio<Zona>();
+        public IRepositorio<Grupo> GrupoRepositorio => Repositorio<Grupo>();
+        public IRepositorio<Cliente> ClienteRepositorio => Repositorio<Cliente>();
+        public IRepositorio<Direccion> DireccionRepositorio => Repositorio<Direccion>();
+        public IRepositorio<Obra> ObraRepositorio => Repositorio<Obra>();
+        public IRepositorio<Proveedor> ProveedorRepositorio => Repositorio<Proveedor>();
+        public IRepositorio<ArticuloProveedor> ArticuloProveedorRepositorio => Repositorio<ArticuloProveedor>();
+        public IFacturaClRepositorio FacturaClRepositorio => Repositorio(() => new FacturaClRepositorio(Contexto));
+        public IRepositorio<AlbaranCl> AlbaranClRepositorio => Repositorio<AlbaranCl>();
+        public IRepositorio<LAlbaranCl> LAlbaranClRepositorio => Repositorio<LAlbaranCl>();
+        public IRepositorio<LImportes> LImportesRepositorio => Repositorio<LImportes>();
+        public IRepositorio<LPresupuesto> LPresupuestoRepositorio => Repositorio<LPresupuesto>();
+        public IRepositorio<Agenda> AgendaRepositorio => Repositorio<Agenda>();
+        public IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio => Repositorio(() => new AgendaEmpleadoRepositorio(Contexto));
     }
 }

@@ -4,7 +4,7 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
 
     /// <summary>
     /// Maps an entity to its table. Its columns are the prefix, an underscore and the property's
-    /// name in upper case (FCL_ID, FCL_IDLOCAL). ConIdLocal: the key is Id plus IdLocal, with
+    /// name in upper case (FCL_ID, FCL_IDLOCAL), unless [Column] names another. ConIdLocal: the key is Id plus IdLocal, with
     /// IdLocal supplied by the database when an insert leaves it 0.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]

@@ -86,7 +86,7 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
 
         public string Columna(PropertyInfo propiedad)
         {
-            return Prefijo + "_" + propiedad.Name.ToUpperInvariant();
+            return propiedad.GetCustomAttribute<ColumnAttribute>()?.Name ?? Prefijo + "_" + propiedad.Name.ToUpperInvariant();
         }
 
         public Clave Clave(object entidad)

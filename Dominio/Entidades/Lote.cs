@@ -1,0 +1,16 @@
+namespace VeltaVik.GarlaTo.Dominio.Entidades
+{
+    using System;
+
+    /// <summary>A lot of an article, with its expiry dates.</summary>
+    [Tabla("LOTE", "LOT", ConIdLocal = true)]
+    public class Lote
+    {
+        public int Id { get; set; }
+        public int IdLocal { get; set; }
+        public int IdArticulo { get; set; }
+        public string NumLote { get; set; }
+        public DateTime? FechaCaducidad { get; set; }
+        public DateTime? ConsumirPreferentemente { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace VeltaVik.GarlaTo.Dominio.IRepositorios
+{
+    using Entidades;
+
+    public interface IFacturaClRepositorio : IRepositorio<FacturaCl>
+    {
+    }
+}
