@@ -47,5 +47,12 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IRepositorio<Presupuesto> PresupuestoRepositorio { get; }
+        IRepositorio<Cobro> CobroRepositorio { get; }
+        IRepositorio<CobroDocumentos> CobroDocumentosRepositorio { get; }
+        IRepositorio<FormaPago> FormaPagoRepositorio { get; }
+        IRepositorio<Pago> PagoRepositorio { get; }
+        IRepositorio<Reserva> ReservaRepositorio { get; }
+        IRepositorio<LReserva> LReservaRepositorio { get; }
     }
 }

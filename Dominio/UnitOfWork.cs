@@ -78,5 +78,12 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LPresupuesto> LPresupuestoRepositorio => Repositorio<LPresupuesto>();
         public IRepositorio<Agenda> AgendaRepositorio => Repositorio<Agenda>();
         public IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio => Repositorio(() => new AgendaEmpleadoRepositorio(Contexto));
+        public IRepositorio<Presupuesto> PresupuestoRepositorio => Repositorio<Presupuesto>();
+        public IRepositorio<Cobro> CobroRepositorio => Repositorio<Cobro>();
+        public IRepositorio<CobroDocumentos> CobroDocumentosRepositorio => Repositorio<CobroDocumentos>();
+        public IRepositorio<FormaPago> FormaPagoRepositorio => Repositorio<FormaPago>();
+        public IRepositorio<Pago> PagoRepositorio => Repositorio<Pago>();
+        public IRepositorio<Reserva> ReservaRepositorio => Repositorio<Reserva>();
+        public IRepositorio<LReserva> LReservaRepositorio => Repositorio<LReserva>();
     }
 }

@@ -22,6 +22,57 @@ namespace VeltaVik.GarlaTo.Servicios
 
         #endregion
 
+        /// <summary>
+        /// Upper-cases the filter and dispatches on its first character: "%" lists all, ".CODE"
+        /// matches the Id, and any other text is looked for in the name of the employee (Creador).
+        /// "*", "?", ";", a lone "." and an empty filter give null.
+        /// </summary>
+        public List<CobroBusquedaRapidaDTO> BusquedaRapida(string filtro)
+        {
+            List<CobroBusquedaRapidaDTO> cobrosEncontrados = null;
+            Specification<Cobro> especificacion = null;
+            if (filtro != "")
+            {
+                filtro = filtro.ToUpper();
+                string s = filtro.Substring(1);
+                IQueryable<Cobro> resultado = null;
+                switch (filtro[0])
+                {
+                    case '%':
+                        resultado = _context.CobroRepositorio.GetAll("Creador");
+                        break;
+                    case '.':
+                        if (s != "")
+                            especificacion = new CodigoIgualSpecification(s);
+                        break;
+                    case '*':
+                        break;
+                    case '?':
+                        break;
+                    case ';':
+                        break;
+                    default:
+                        especificacion = new NombreCobroContieneSpecification(filtro);
+                        break;
+                }
+                // The filter runs over the loaded rows, so the employee it reads is included first.
+                if (especificacion != null)
+                    resultado = _context.CobroRepositorio.GetAll("Creador").Where(especificacion.SatisfiedBy());
+                if (resultado != null)
+                {
+                    cobrosEncontrados = resultado.Select(c => new CobroBusquedaRapidaDTO
+                    {
+                        Fecha = c.FechaVencimiento,
+                        Total = c.Importe,
+                        Id = c.Id,
+                        IdLocal = c.IdLocal,
+                        Creador = c.Creador == null ? null : c.Creador.Sh
+                    }).ToList();
+                }
+            }
+            return cobrosEncontrados;
+        }
+
         public List<Cobro> ObtenerTodos()
         {
             // Loads every record with no filtering.

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using VeltaVik.GarlaTo.Dominio;
 using VeltaVik.GarlaTo.Dominio.Entidades;
+using VeltaVik.GarlaTo.Dominio.Especificacion.Pagos;
 using VeltaVik.GarlaTo.Servicios.DTOs.Pago;
 
 
@@ -20,6 +21,57 @@ namespace VeltaVik.GarlaTo.Servicios
         public PagoService(IUnitOfWork context)
         {
             _context = context;
+        }
+
+        /// <summary>
+        /// Upper-cases the filter and dispatches on its first character: "%" lists all, ".CODE"
+        /// matches the Id, and any other text is looked for in the name of the employee (Creador).
+        /// "*", "?", ";", a lone "." and an empty filter give null.
+        /// </summary>
+        public List<PagoBusquedaRapidaDTO> BusquedaRapida(string filtro)
+        {
+            List<PagoBusquedaRapidaDTO> pagosEncontrados = null;
+            Specification<Dominio.Entidades.Pago> especificacion = null;
+            if (filtro != "")
+            {
+                filtro = filtro.ToUpper();
+                string s = filtro.Substring(1);
+                IQueryable<Dominio.Entidades.Pago> resultado = null;
+                switch (filtro[0])
+                {
+                    case '%':
+                        resultado = _context.PagoRepositorio.GetAll("Creador");
+                        break;
+                    case '.':
+                        if (s != "")
+                            especificacion = new CodigoIgualSpecification(s);
+                        break;
+                    case '*':
+                        break;
+                    case '?':
+                        break;
+                    case ';':
+                        break;
+                    default:
+                        especificacion = new NombrePagoContieneSpecification(filtro);
+                        break;
+                }
+                // The filter runs over the loaded rows, so the employee it reads is included first.
+                if (especificacion != null)
+                    resultado = _context.PagoRepositorio.GetAll("Creador").Where(especificacion.SatisfiedBy());
+                if (resultado != null)
+                {
+                    pagosEncontrados = resultado.Select(p => new PagoBusquedaRapidaDTO
+                    {
+                        Fecha = p.FechaVencimiento,
+                        Total = p.Importe,
+                        Id = p.Id,
+                        IdLocal = p.IdLocal,
+                        Creador = p.Creador == null ? null : p.Creador.Sh
+                    }).ToList();
+                }
+            }
+            return pagosEncontrados;
         }
 
         public List<Dominio.Entidades.Pago> ObtenerTodos()

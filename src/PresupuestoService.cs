@@ -1,5 +1,6 @@
 using VeltaVik.GarlaTo.Dominio;
 using VeltaVik.GarlaTo.Dominio.Entidades;
+using VeltaVik.GarlaTo.Dominio.Especificacion.Presupuestos;
 using VeltaVik.GarlaTo.Servicios.DTOs.Presupuesto;
 using System;
 using System.Collections.Generic;
@@ -22,6 +23,59 @@ namespace VeltaVik.GarlaTo.Servicios
         public PresupuestoService(IUnitOfWork context)
         {
             _context = context;
+        }
+
+        /// <summary>
+        /// Upper-cases the filter and dispatches on its first character: "%" lists all, ".CODE"
+        /// matches the Id, and any other text is looked for in the name of the employee (Creador).
+        /// "*", "?", ";", a lone "." and an empty filter give null.
+        /// </summary>
+        public List<PresupuestoBusquedaRapidaDTO> BusquedaRapida(string filtro)
+        {
+            List<PresupuestoBusquedaRapidaDTO> presupuestosEncontrados = null;
+            Specification<Presupuesto> especificacion = null;
+            if (filtro != "")
+            {
+                filtro = filtro.ToUpper();
+                string s = filtro.Substring(1);
+                IQueryable<Presupuesto> resultado = null;
+                switch (filtro[0])
+                {
+                    case '%':
+                        resultado = _context.PresupuestoRepositorio.GetAll("Creador");
+                        break;
+                    case '.':
+                        if (s != "")
+                            especificacion = new CodigoIgualSpecification(s);
+                        break;
+                    case '*':
+                        break;
+                    case '?':
+                        break;
+                    case ';':
+                        break;
+                    default:
+                        especificacion = new NombrePresupuestoContieneSpecification(filtro);
+                        break;
+                }
+                // The filter runs over the loaded rows, so the employee it reads is included first.
+                if (especificacion != null)
+                    resultado = _context.PresupuestoRepositorio.GetAll("Creador").Where(especificacion.SatisfiedBy());
+                if (resultado != null)
+                {
+                    presupuestosEncontrados = resultado.Select(p => new PresupuestoBusquedaRapidaDTO
+                    {
+                        Fecha = p.Fecha,
+                        TotalBase = p.TotalBase,
+                        Cuota = p.Importe - p.TotalBase,
+                        Total = p.Importe,
+                        Id = p.Id,
+                        IdLocal = p.IdLocal,
+                        Creador = p.Creador == null ? null : p.Creador.Sh
+                    }).ToList();
+                }
+            }
+            return presupuestosEncontrados;
         }
 
         /// <summary>
@@ -96,8 +150,8 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 // DateTime.Parse uses the current culture, so the text must match its date format.
                 DateTime fecha = DateTime.Parse(pedido.FechaTexto);
-                // The due date of the first payment is applied to every payment. An empty payment
-                // list or an unparsable date throws and ends in a false result.
+                // Each payment takes its own due date below. An empty payment list or an unparsable
+                // date throws and ends in a false result.
                 DateTime fechaVencimiento = DateTime.Parse(pedido.Cobros[0].FechaVencimientoTexto);
 
                 //Obtenemos el cliente invocando al repositorio de Clientes por el identificador web del cliente que nos viene en el pedido.
@@ -177,6 +231,7 @@ namespace VeltaVik.GarlaTo.Servicios
                         if (dirEnvioBd.Id == 0)
                             clienteBd.Direcciones.Add(dirEnvioBd);
                     }
+                    if (dirEnvioBd.Id == 0) this._context.Save();
                     idDireccionEnvio = dirEnvioBd.Id;
                 }
                 //Generación del pedido de venta
@@ -236,7 +291,7 @@ namespace VeltaVik.GarlaTo.Servicios
                         // The lines are saved before the VAT breakdown that refers to the same
                         // quote is written.
                         this._context.Save();
-                        GenerarLImportes(pedido.Lineas, presupuestoBd.Id, presupuestoBd.IdLocal, presupuestoBd.Fecha);
+                        GenerarLImportes(pedido.Lineas, presupuestoBd.Id, presupuestoBd.IdLocal, presupuestoBd.Fecha, importesConIva);
                     }
                     
                 }
@@ -250,7 +305,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                           {
                                             IdCliente = clienteBd.Id,
                                             IdLocalCliente = clienteBd.IdLocal,
-                                            FechaVencimiento = fechaVencimiento,
+                                            FechaVencimiento = DateTime.Parse(c.FechaVencimientoTexto),
                                             Importe = c.Importe
                                           };
                         //Hace falta asociar la forma de pago como llave foránea al cobro
@@ -294,16 +349,16 @@ namespace VeltaVik.GarlaTo.Servicios
             }
         }
 
-        private void GenerarLImportes(List<LineaPresupuestoDTO> lineas, int idPresupuesto, int idLocalPresupuesto, DateTime? fecha)
+        private void GenerarLImportes(List<LineaPresupuestoDTO> lineas, int idPresupuesto, int idLocalPresupuesto, DateTime? fecha, bool importesConIva)
         {
-            // One breakdown row per distinct VAT rate, with the line totals as sent summed as the
-            // base. For example, lines of 50 and 30 at 21% and 20 at 10% give two rows: 21 → 80
-            // and 10 → 20.
+            // One breakdown row per distinct VAT rate, with the line totals as the lines hold them
+            // (net of VAT when importesConIva) summed as the base. For example, lines of 50 and 30
+            // at 21% and 20 at 10% give two rows: 21 → 80 and 10 → 20.
             List<DesgloseIva> desgloseIva = lineas.GroupBy(l => l.Iva)
                                                  .Select(g => new DesgloseIva
                                                  {
                                                      TasaIva = g.Key,
-                                                     TotalIva = g.Sum(x => x.ImporteTotal)
+                                                     TotalIva = g.Sum(x => importesConIva ? (Math.Round(x.ImporteTotal / (1 + (x.Iva / 100)), 2)) : (x.ImporteTotal))
                                                  }).ToList();
             foreach (DesgloseIva imp in desgloseIva)
             {

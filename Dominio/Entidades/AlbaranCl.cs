@@ -23,5 +23,7 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public decimal Importe { get; set; }
         [Clave("IdAlbaranCl", "IdLocal")]
         public List<LAlbaranCl> ListaLAlbaranCl { get; set; } = new List<LAlbaranCl>();
+        public int IdCreador { get; set; }
+        public Empleado Creador { get; set; }
     }
 }

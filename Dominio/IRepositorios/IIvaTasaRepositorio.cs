@@ -4,5 +4,6 @@ namespace VeltaVik.GarlaTo.Dominio.IRepositorios
 
     public interface IIvaTasaRepositorio : IRepositorio<IvaTasa>
     {
+        int ObtenerIdTasaIva(decimal tasa);
     }
 }
