@@ -1,5 +1,6 @@
 using VeltaVik.GarlaTo.Dominio;
 using VeltaVik.GarlaTo.Dominio.Entidades;
+using VeltaVik.GarlaTo.Dominio.Especificacion.Articulos;
 using VeltaVik.GarlaTo.Servicios.DTOs.Articulo;
 using VeltaVik.GarlaTo.Servicios.DTOs.Lotes;
 using System;
@@ -136,6 +137,85 @@ namespace VeltaVik.GarlaTo.Servicios
         #endregion
 
         #region METODOS PUBLICOS
+
+        /// <summary>
+        /// Upper-cases the filter and dispatches on its first character: "%" lists all, ".CODE"
+        /// matches the article code, any other leading character searches by name. "", "*", "?",
+        /// ";" and a lone "." return null. Each article comes with the names of its section, family,
+        /// subfamily, brand and supplier, its supplier's reference and price and its stock summed
+        /// over its stock rows.
+        /// </summary>
+        public List<ArticuloBusquedaRapidaDTO> BusquedaRapida(string filtro)
+        {
+            List<ArticuloBusquedaRapidaDTO> articulosEncontrados = null;
+            Specification<Articulo> articuloSpecification = null;
+            if (filtro != "")
+            {
+                filtro = filtro.ToUpper();
+                string s = filtro.Substring(1);
+                string incluir = "Seccion, Familia, Subfamilia, Marca, Proveedor";
+                IQueryable<Articulo> articulos = null;
+                switch (filtro[0])
+                {
+                    case '%':
+                        articulos = _context.ArticuloRepositorio.GetAll(incluir);
+                        break;
+                    case '.':
+                        if (s != "")
+                            articuloSpecification = new CodigoIgualSpecification(s);
+                        break;
+                    case '*':
+                        break;
+                    case '?':
+                        break;
+                    case ';':
+                        break;
+                    default:
+                        articuloSpecification = new NombreArticuloContieneSpecification(filtro);
+                        break;
+                }
+                if (articuloSpecification != null)
+                {
+                    articulos = _context.ArticuloRepositorio.Get(articuloSpecification.SatisfiedBy(), null, incluir);
+                }
+
+                if (articulos != null)
+                {
+                    var existencias = _context.LExistenciaRepositorio.GetAll().ToLookup(l => l.IdArticulo);
+                    var referencias = _context.ArticuloProveedorRepositorio.GetAll().ToList();
+                    articulosEncontrados = articulos.AsEnumerable().Select(a =>
+                    {
+                        var refPro = referencias.FirstOrDefault(r => r.IdArticulo == a.Id && r.IdProveedor == a.IdProveedor);
+                        var disponible = existencias[a.Id].Sum(l => l.Disponible);
+                        var reservado = existencias[a.Id].Sum(l => l.Reservado);
+                        return new ArticuloBusquedaRapidaDTO()
+                        {
+                            Id = a.Id,
+                            CodArticulo = a.CodArticulo,
+                            Referencia_Pro = refPro?.Referencia,
+                            Descripcion = a.Descripcion,
+                            CodigoEan = a.CodigoEan,
+                            Pvp = a.Pvp,
+                            PrecioCompra = refPro?.Precio ?? 0,
+                            IdImpuesto = a.IdIva,
+                            Seccion = a.Seccion?.Nombre,
+                            Familia = a.Familia?.Nombre,
+                            Subfamilia = a.Subfamilia?.Nombre,
+                            Proveedor = a.Proveedor?.Nombre,
+                            Marca = a.Marca?.Nombre,
+                            IdMarca = a.IdMarca,
+                            FechaAlta = a.FechaAlta ?? DateTime.MinValue,
+                            FechaModificacion = a.FechaModificacion ?? DateTime.MinValue,
+                            Disponible = disponible,
+                            Reservado = reservado,
+                            DisponibleNeto = disponible - reservado,
+                            Pedido = existencias[a.Id].Sum(l => l.Pedido)
+                        };
+                    }).ToList();
+                }
+            }
+            return articulosEncontrados;
+        }
 
         public List<Articulo> ObtenerTodos()
         {

@@ -33,5 +33,13 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public decimal Pvp3Web { get; set; }
         public DateTime? FechaAlta { get; set; }
         public DateTime? FechaModificacion { get; set; }
+        public Seccion Seccion { get; set; }
+        public Familia Familia { get; set; }
+        public Subfamilia Subfamilia { get; set; }
+        public Marcas Marca { get; set; }
+        public Proveedor Proveedor { get; set; }
+        public bool SiEsDeStock => EsDeStock == "S";
+        public bool PuedeControlLotes => ControlLotes == "S";
+        public string DescripcionVisualizacion => string.IsNullOrEmpty(Descripcion) ? Modelo : Descripcion;
     }
 }

@@ -4,5 +4,6 @@ namespace VeltaVik.GarlaTo.Dominio.IRepositorios
 
     public interface IArticuloRepositorio : IRepositorio<Articulo>
     {
+        Articulo Obtener(int id);
     }
 }

@@ -4,5 +4,6 @@ namespace VeltaVik.GarlaTo.Dominio.IRepositorios
 
     public interface ILExistenciaRepositorio : IRepositorio<LExistencia>
     {
+        decimal ObtenerDisponible(int idArticulo);
     }
 }

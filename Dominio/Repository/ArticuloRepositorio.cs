@@ -1,5 +1,6 @@
 namespace VeltaVik.GarlaTo.Dominio.Repository
 {
+    using System.Linq;
     using Entidades;
     using IRepositorios;
 
@@ -9,5 +10,8 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
             : base(contexto)
         {
         }
+
+        /// <summary>The article with that Id, with its VAT type, or null.</summary>
+        public Articulo Obtener(int id) => Consultar("ART_ID = @id", new { id }, "Iva").FirstOrDefault();
     }
 }

@@ -1,5 +1,6 @@
 namespace VeltaVik.GarlaTo.Dominio.Repository
 {
+    using System.Linq;
     using Entidades;
     using IRepositorios;
 
@@ -9,5 +10,8 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
             : base(contexto)
         {
         }
+
+        /// <summary>Stock available of an article, summed over all its stock rows; 0 when it has none.</summary>
+        public decimal ObtenerDisponible(int idArticulo) => Consultar("LEX_IDARTICULO = @idArticulo", new { idArticulo }).Sum(l => l.Disponible);
     }
 }
