@@ -47,5 +47,9 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IRepositorio<Divisa> DivisaRepositorio { get; }
+        IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
+        IRepositorio<Gasto> GastoRepositorio { get; }
+        IRepositorio<Inventario> InventarioRepositorio { get; }
     }
 }

@@ -78,5 +78,9 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LPresupuesto> LPresupuestoRepositorio => Repositorio<LPresupuesto>();
         public IRepositorio<Agenda> AgendaRepositorio => Repositorio<Agenda>();
         public IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio => Repositorio(() => new AgendaEmpleadoRepositorio(Contexto));
+        public IRepositorio<Divisa> DivisaRepositorio => Repositorio<Divisa>();
+        public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
+        public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
+        public IRepositorio<Inventario> InventarioRepositorio => Repositorio<Inventario>();
     }
 }

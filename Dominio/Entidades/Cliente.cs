@@ -19,5 +19,6 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public int IdZona { get; set; }
         [Clave("IdPropietario", "IdLocalPropietario")]
         public List<Direccion> Direcciones { get; set; } = new List<Direccion>();
+        public string TiendaWeb { get; set; } = "N";
     }
 }
