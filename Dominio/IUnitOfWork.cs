@@ -47,5 +47,7 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IRepositorio<GrupoPermisos> GruposPermisosRepositorio { get; }
+        IRepositorio<Fichaje> FichajeRepositorio { get; }
     }
 }

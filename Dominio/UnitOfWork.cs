@@ -78,5 +78,7 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LPresupuesto> LPresupuestoRepositorio => Repositorio<LPresupuesto>();
         public IRepositorio<Agenda> AgendaRepositorio => Repositorio<Agenda>();
         public IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio => Repositorio(() => new AgendaEmpleadoRepositorio(Contexto));
+        public IRepositorio<GrupoPermisos> GruposPermisosRepositorio => Repositorio<GrupoPermisos>();
+        public IRepositorio<Fichaje> FichajeRepositorio => Repositorio<Fichaje>();
     }
 }

@@ -267,8 +267,9 @@ namespace VeltaVik.GarlaTo.Servicios
                               };
             _context.FichajeRepositorio.Insert(fic);
             // The punch is inserted and saved in the same call, so any other pending changes on
-            // this unit of work are saved with it. The value returned is whatever Save returns.
-            return _context.Save();
+            // this unit of work are saved with it. The value returned is the punch's id.
+            _context.Save();
+            return fic.Id;
         }
 
         #endregion

@@ -7,7 +7,7 @@ namespace VeltaVik.GarlaTo.Servicios
     /// </summary>
     public class ServicioBase
     {
-        private readonly IUnitOfWork _context;
+        protected readonly IUnitOfWork _context;
 
         public ServicioBase(IUnitOfWork context)
         {

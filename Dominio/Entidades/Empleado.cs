@@ -19,5 +19,9 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public string EstaActivo { get; set; } = "N";
         public int IdLocal { get; set; }
         public Local Local { get; set; }
+        public string Clave { get; set; }
+        public string EanTarjeta { get; set; }
+        public int IdGrupo { get; set; }
+        public GrupoPermisos Grupo { get; set; }
     }
 }

@@ -4,5 +4,6 @@ namespace VeltaVik.GarlaTo.Dominio.IRepositorios
 
     public interface IAgendaEmpleadoRepositorio : IRepositorio<AgendaEmpleado>
     {
+        AgendaEmpleado Obtener(int id, int idLocal);
     }
 }

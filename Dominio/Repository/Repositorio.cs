@@ -23,11 +23,13 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
         public virtual IQueryable<T> Get(Expression<Func<T, bool>> filter = null,
             Func<IQueryable<T>, IOrderedQueryable<T>> orderBy = null, string includeProperties = "")
         {
-            IQueryable<T> query = Contexto.Cargar<T>().AsQueryable();
+            // Navigations are loaded before the filter runs, as a filter may read them (EF6 does).
+            var filas = Contexto.Cargar<T>();
+            Contexto.Incluir(filas, typeof(T), includeProperties);
+            IQueryable<T> query = filas.AsQueryable();
             if (filter != null)
                 query = query.Where(filter);
             var lista = query.ToList();
-            Contexto.Incluir(lista, typeof(T), includeProperties);
             query = lista.AsQueryable();
             return orderBy != null ? orderBy(query) : query;
         }
