@@ -51,5 +51,7 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
         IRepositorio<Gasto> GastoRepositorio { get; }
         IRepositorio<Inventario> InventarioRepositorio { get; }
+        IRepositorio<GrupoPermisos> GruposPermisosRepositorio { get; }
+        IRepositorio<Fichaje> FichajeRepositorio { get; }
     }
 }

@@ -82,5 +82,7 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
         public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
         public IRepositorio<Inventario> InventarioRepositorio => Repositorio<Inventario>();
+        public IRepositorio<GrupoPermisos> GruposPermisosRepositorio => Repositorio<GrupoPermisos>();
+        public IRepositorio<Fichaje> FichajeRepositorio => Repositorio<Fichaje>();
     }
 }
