@@ -54,5 +54,11 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<Pago> PagoRepositorio { get; }
         IRepositorio<Reserva> ReservaRepositorio { get; }
         IRepositorio<LReserva> LReservaRepositorio { get; }
+        IRepositorio<Divisa> DivisaRepositorio { get; }
+        IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
+        IRepositorio<Gasto> GastoRepositorio { get; }
+        IRepositorio<Inventario> InventarioRepositorio { get; }
+        IRepositorio<GrupoPermisos> GruposPermisosRepositorio { get; }
+        IRepositorio<Fichaje> FichajeRepositorio { get; }
     }
 }

@@ -85,5 +85,11 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<Pago> PagoRepositorio => Repositorio<Pago>();
         public IRepositorio<Reserva> ReservaRepositorio => Repositorio<Reserva>();
         public IRepositorio<LReserva> LReservaRepositorio => Repositorio<LReserva>();
+        public IRepositorio<Divisa> DivisaRepositorio => Repositorio<Divisa>();
+        public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
+        public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
+        public IRepositorio<Inventario> InventarioRepositorio => Repositorio<Inventario>();
+        public IRepositorio<GrupoPermisos> GruposPermisosRepositorio => Repositorio<GrupoPermisos>();
+        public IRepositorio<Fichaje> FichajeRepositorio => Repositorio<Fichaje>();
     }
 }
