@@ -52,9 +52,8 @@ namespace VeltaVik.GarlaTo.Servicios
                         especificacion = new NombreAlbaranClContieneSpecification(filtro);
                         break;
                 }
-                // The filter runs over the loaded rows, so the employee it reads is included first.
                 if (especificacion != null)
-                    resultado = _context.AlbaranClRepositorio.GetAll("Obra, Creador").Where(especificacion.SatisfiedBy());
+                    resultado = _context.AlbaranClRepositorio.Get(especificacion.SatisfiedBy(), null, "Obra, Creador");
                 if (resultado != null)
                 {
                     albaranesEncontrados = resultado.Select(a => new AlbaranClBusquedaRapidaDTO

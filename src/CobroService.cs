@@ -55,9 +55,8 @@ namespace VeltaVik.GarlaTo.Servicios
                         especificacion = new NombreCobroContieneSpecification(filtro);
                         break;
                 }
-                // The filter runs over the loaded rows, so the employee it reads is included first.
                 if (especificacion != null)
-                    resultado = _context.CobroRepositorio.GetAll("Creador").Where(especificacion.SatisfiedBy());
+                    resultado = _context.CobroRepositorio.Get(especificacion.SatisfiedBy(), null, "Creador");
                 if (resultado != null)
                 {
                     cobrosEncontrados = resultado.Select(c => new CobroBusquedaRapidaDTO

@@ -56,9 +56,8 @@ namespace VeltaVik.GarlaTo.Servicios
                         especificacion = new NombrePagoContieneSpecification(filtro);
                         break;
                 }
-                // The filter runs over the loaded rows, so the employee it reads is included first.
                 if (especificacion != null)
-                    resultado = _context.PagoRepositorio.GetAll("Creador").Where(especificacion.SatisfiedBy());
+                    resultado = _context.PagoRepositorio.Get(especificacion.SatisfiedBy(), null, "Creador");
                 if (resultado != null)
                 {
                     pagosEncontrados = resultado.Select(p => new PagoBusquedaRapidaDTO

@@ -58,9 +58,8 @@ namespace VeltaVik.GarlaTo.Servicios
                         especificacion = new NombrePresupuestoContieneSpecification(filtro);
                         break;
                 }
-                // The filter runs over the loaded rows, so the employee it reads is included first.
                 if (especificacion != null)
-                    resultado = _context.PresupuestoRepositorio.GetAll("Creador").Where(especificacion.SatisfiedBy());
+                    resultado = _context.PresupuestoRepositorio.Get(especificacion.SatisfiedBy(), null, "Creador");
                 if (resultado != null)
                 {
                     presupuestosEncontrados = resultado.Select(p => new PresupuestoBusquedaRapidaDTO

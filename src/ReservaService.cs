@@ -49,9 +49,8 @@ namespace VeltaVik.GarlaTo.Servicios
                         especificacion = new NombreReservaContieneSpecification(filtro);
                         break;
                 }
-                // The filter runs over the loaded rows, so the employee it reads is included first.
                 if (especificacion != null)
-                    resultado = _context.ReservaRepositorio.GetAll("Obra, Creador").Where(especificacion.SatisfiedBy());
+                    resultado = _context.ReservaRepositorio.Get(especificacion.SatisfiedBy(), null, "Obra, Creador");
                 if (resultado != null)
                 {
                     reservasEncontradas = resultado.Select(r => new ReservaBusquedaRapidaDTO
