@@ -47,5 +47,25 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IRepositorio<ArticuloColor> ArticuloColorRepositorio { get; }
+        IRepositorio<ArticuloCuentaContable> ArticuloCuentaContableRepositorio { get; }
+        IRepositorio<ArticuloEan> ArticuloEanRepositorio { get; }
+        IRepositorio<ArticuloEmbalaje> ArticuloEmbalajeRepositorio { get; }
+        IRepositorio<ArticuloMarca> ArticuloMarcaRepositorio { get; }
+        IRepositorio<ArticuloMontaje> ArticuloMontajeRepositorio { get; }
+        IRepositorio<ArticuloTalla> ArticuloTallaRepositorio { get; }
+        IRepositorio<ArticuloUbicacion> ArticuloUbicacionRepositorio { get; }
+        IRepositorio<ArticuloUnidad> ArticuloUnidadRepositorio { get; }
+        IRepositorio<CaracteristicasGrupo> CaracteristicasGrupoRepositorio { get; }
+        IRepositorio<Comentarios> ComentariosRepositorio { get; }
+        IRepositorio<ComentariosGrupo> ComentariosGrupoRepositorio { get; }
+        IRepositorio<NotaTransporte> NotaTransporteRepositorio { get; }
+        IRepositorio<Regularizacion> RegularizacionRepositorio { get; }
+        IRepositorio<LRegularizacion> LRegularizacionRepositorio { get; }
+        IRepositorio<Traspaso> TraspasoRepositorio { get; }
+        IRepositorio<LTraspaso> LTraspasoRepositorio { get; }
+        IRepositorio<Tarifa> TarifaRepositorio { get; }
+        IRepositorio<TipoAusencia> TipoAusenciaRepositorio { get; }
+        IRepositorio<RegistroEmpresa> RegistroEmpresaRepositorio { get; }
     }
 }

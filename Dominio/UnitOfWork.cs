@@ -78,5 +78,25 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LPresupuesto> LPresupuestoRepositorio => Repositorio<LPresupuesto>();
         public IRepositorio<Agenda> AgendaRepositorio => Repositorio<Agenda>();
         public IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio => Repositorio(() => new AgendaEmpleadoRepositorio(Contexto));
+        public IRepositorio<ArticuloColor> ArticuloColorRepositorio => Repositorio<ArticuloColor>();
+        public IRepositorio<ArticuloCuentaContable> ArticuloCuentaContableRepositorio => Repositorio<ArticuloCuentaContable>();
+        public IRepositorio<ArticuloEan> ArticuloEanRepositorio => Repositorio<ArticuloEan>();
+        public IRepositorio<ArticuloEmbalaje> ArticuloEmbalajeRepositorio => Repositorio<ArticuloEmbalaje>();
+        public IRepositorio<ArticuloMarca> ArticuloMarcaRepositorio => Repositorio<ArticuloMarca>();
+        public IRepositorio<ArticuloMontaje> ArticuloMontajeRepositorio => Repositorio<ArticuloMontaje>();
+        public IRepositorio<ArticuloTalla> ArticuloTallaRepositorio => Repositorio<ArticuloTalla>();
+        public IRepositorio<ArticuloUbicacion> ArticuloUbicacionRepositorio => Repositorio<ArticuloUbicacion>();
+        public IRepositorio<ArticuloUnidad> ArticuloUnidadRepositorio => Repositorio<ArticuloUnidad>();
+        public IRepositorio<CaracteristicasGrupo> CaracteristicasGrupoRepositorio => Repositorio<CaracteristicasGrupo>();
+        public IRepositorio<Comentarios> ComentariosRepositorio => Repositorio<Comentarios>();
+        public IRepositorio<ComentariosGrupo> ComentariosGrupoRepositorio => Repositorio<ComentariosGrupo>();
+        public IRepositorio<NotaTransporte> NotaTransporteRepositorio => Repositorio<NotaTransporte>();
+        public IRepositorio<Regularizacion> RegularizacionRepositorio => Repositorio<Regularizacion>();
+        public IRepositorio<LRegularizacion> LRegularizacionRepositorio => Repositorio<LRegularizacion>();
+        public IRepositorio<Traspaso> TraspasoRepositorio => Repositorio<Traspaso>();
+        public IRepositorio<LTraspaso> LTraspasoRepositorio => Repositorio<LTraspaso>();
+        public IRepositorio<Tarifa> TarifaRepositorio => Repositorio<Tarifa>();
+        public IRepositorio<TipoAusencia> TipoAusenciaRepositorio => Repositorio<TipoAusencia>();
+        public IRepositorio<RegistroEmpresa> RegistroEmpresaRepositorio => Repositorio<RegistroEmpresa>();
     }
 }

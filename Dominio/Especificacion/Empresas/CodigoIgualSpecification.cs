@@ -1,0 +1,22 @@
+namespace VeltaVik.GarlaTo.Dominio.Especificacion.Empresas
+{
+    using System;
+    using System.Linq.Expressions;
+    using Entidades;
+
+    /// <summary>The company whose code, its Id, is the given text; a text that is no number matches none.</summary>
+    public class CodigoIgualSpecification : Specification<Empresa>
+    {
+        private readonly int _codigo;
+
+        public CodigoIgualSpecification(string codigo)
+        {
+            int.TryParse(codigo, out _codigo);
+        }
+
+        public override Expression<Func<Empresa, bool>> SatisfiedBy()
+        {
+            return a => a.Id == _codigo;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace VeltaVik.GarlaTo.Dominio.Especificacion.LExistencias
+{
+    using System;
+    using System.Linq.Expressions;
+    using Entidades;
+
+    /// <summary>The stock row whose code, its Id, is the given text; a text that is no number matches none.</summary>
+    public class CodigoIgualSpecification : Specification<LExistencia>
+    {
+        private readonly int _codigo;
+
+        public CodigoIgualSpecification(string codigo)
+        {
+            int.TryParse(codigo, out _codigo);
+        }
+
+        public override Expression<Func<LExistencia, bool>> SatisfiedBy()
+        {
+            return a => a.Id == _codigo;
+        }
+    }
+}
