@@ -79,7 +79,6 @@ namespace VeltaVik.GarlaTo.Tests
         {
             var caso = Casos[servicio];
             var valores = caso.Valores ?? new object[] { "Rojo claro", "Azul marino" };
-            var prefijo = caso.Columna.Split('_')[0];
             for (var i = 0; i < 2; i++)
                 if (caso.ColumnaCodigo == null)
                     _bd.Ejecutar($"INSERT INTO {caso.Tabla} ({caso.Columna}) VALUES (@p0)", valores[i]);
