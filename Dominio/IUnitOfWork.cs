@@ -67,5 +67,11 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<Tarifa> TarifaRepositorio { get; }
         IRepositorio<TipoAusencia> TipoAusenciaRepositorio { get; }
         IRepositorio<RegistroEmpresa> RegistroEmpresaRepositorio { get; }
+        IRepositorio<Divisa> DivisaRepositorio { get; }
+        IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
+        IRepositorio<Gasto> GastoRepositorio { get; }
+        IRepositorio<Inventario> InventarioRepositorio { get; }
+        IRepositorio<GrupoPermisos> GruposPermisosRepositorio { get; }
+        IRepositorio<Fichaje> FichajeRepositorio { get; }
     }
 }

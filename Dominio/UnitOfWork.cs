@@ -98,5 +98,11 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<Tarifa> TarifaRepositorio => Repositorio<Tarifa>();
         public IRepositorio<TipoAusencia> TipoAusenciaRepositorio => Repositorio<TipoAusencia>();
         public IRepositorio<RegistroEmpresa> RegistroEmpresaRepositorio => Repositorio<RegistroEmpresa>();
+        public IRepositorio<Divisa> DivisaRepositorio => Repositorio<Divisa>();
+        public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
+        public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
+        public IRepositorio<Inventario> InventarioRepositorio => Repositorio<Inventario>();
+        public IRepositorio<GrupoPermisos> GruposPermisosRepositorio => Repositorio<GrupoPermisos>();
+        public IRepositorio<Fichaje> FichajeRepositorio => Repositorio<Fichaje>();
     }
 }
