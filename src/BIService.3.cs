@@ -361,7 +361,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
                 if (vseccion != null)
                 {
-                    vseccion.Venta = decimal.Parse(dr["IMPORTE"].ToString());
+                    vseccion.Venta = Convert.ToDecimal(dr["IMPORTE"]);
                     vcs.TotalVentas += vseccion.Venta;
 
                     decimal coste = decimal.Parse(dr["COSTE"].ToString());

@@ -72,18 +72,16 @@ namespace VeltaVik.GarlaTo.Servicios
                         ventasAnoBi.BeneficiosAno.Add(0);
                         ventasAnoBi.MargenAno.Add(0);
                     }
-                    // Insert shifts the later items right instead of replacing them, so each
-                    // inserted year makes the list longer than numAnos.
-                    ventasAnoBi.VentasAno.Insert(posicion, importe);
-                    ventasAnoBi.BeneficiosAno.Insert(posicion, importeBeneficio);
-                    ventasAnoBi.MargenAno.Insert(posicion, porcentajeCoste);
+                    ventasAnoBi.VentasAno[posicion] = importe;
+                    ventasAnoBi.BeneficiosAno[posicion] = importeBeneficio;
+                    ventasAnoBi.MargenAno[posicion] = porcentajeCoste;
                     ventasAnoBis.Add(ventasAnoBi);
                 }
                 else
                 {
-                    ventasAnoBi.VentasAno.Insert(posicion, importe);
-                    ventasAnoBi.BeneficiosAno.Insert(posicion, importeBeneficio);
-                    ventasAnoBi.MargenAno.Insert(posicion, porcentajeCoste);
+                    ventasAnoBi.VentasAno[posicion] = importe;
+                    ventasAnoBi.BeneficiosAno[posicion] = importeBeneficio;
+                    ventasAnoBi.MargenAno[posicion] = porcentajeCoste;
                 }
             }
             return ventasAnoBis;            
@@ -144,13 +142,13 @@ namespace VeltaVik.GarlaTo.Servicios
             // accepts, so an empty table keeps its totals at 0.
             if (datos.Rows.Count > 0)
             {
-                importeVentasTotal = decimal.Parse(datos.Compute("Sum(IMPORTE)", "").ToString());
+                importeVentasTotal = decimal.Parse(datos.Compute("Sum(IMPORTE)", "").ToString(), NumberStyles.Float);
                 importeCosteTotal = decimal.Parse(datos.Compute("Sum(COSTE)", "").ToString());
             }
 
             if (datosAnt.Rows.Count > 0)
             {
-                importeVentasAnteriorTotal = decimal.Parse(datosAnt.Compute("Sum(IMPORTE)", "").ToString());
+                importeVentasAnteriorTotal = decimal.Parse(datosAnt.Compute("Sum(IMPORTE)", "").ToString(), NumberStyles.Float);
                 importeCosteAnteriorTotal = decimal.Parse(datosAnt.Compute("Sum(COSTE)", "").ToString());
             }
 
@@ -161,8 +159,8 @@ namespace VeltaVik.GarlaTo.Servicios
                 var tituloFiltro = (desgloseBi.Titulo ?? "").Replace("'", "''");
                 // A line missing from one period gets no matching row there, and its amounts for
                 // that period stay at 0.
-                var result = datos.Select("NOMBRE = '" + tituloFiltro + "' AND ID = " + desgloseBi.Id).FirstOrDefault();
-                var resultAnt = datosAnt.Select("NOMBRE = '" + tituloFiltro + "' AND ID = " + desgloseBi.Id).FirstOrDefault();
+                var result = datos.Select("NOMBRE = '" + tituloFiltro + "' AND ISNULL(ID, 0) = " + desgloseBi.Id).FirstOrDefault();
+                var resultAnt = datosAnt.Select("NOMBRE = '" + tituloFiltro + "' AND ISNULL(ID, 0) = " + desgloseBi.Id).FirstOrDefault();
 
                 if (result != null)
                 {
@@ -275,9 +273,9 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 if (intervalo == 0)
                 {                    
-                    // DayOfWeek counts from Sunday as 0. Going back that many days from 23:59:59
-                    // and adding one second gives 00:00:00 on the Sunday that starts the week.
-                    var diasASemana = (int)fFin2.DayOfWeek;
+                    // Days back to the Sunday before (7 on a Sunday). Going back that many days from
+                    // 23:59:59 and adding one second gives 00:00:00 on the Monday that starts the week.
+                    var diasASemana = ((int)fFin2.DayOfWeek + 6) % 7 + 1;
                     fInicio = fFin2.AddDays(diasASemana * -1);
                     fInicio = fInicio.AddSeconds(1);
                 }
@@ -287,7 +285,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 }
                 if (intervalo == 3)
                 {
-                    var cuatrimestre = (fFin2.Month / 3) + 1;
+                    var cuatrimestre = ((fFin2.Month - 1) / 3) * 3 + 1;
                     fInicio = DateTime.Parse("01/" + cuatrimestre + "/" + fFin2.Year + " 00:00:00");
                 }
                 if (intervalo == 6)
@@ -317,7 +315,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 fFin2 = fFin2.AddYears(int.Parse(desde) - fFin2.Year);
                 if (intervalo == 0)
                 {
-                    var diasASemana = (int)fFin2.DayOfWeek;
+                    var diasASemana = ((int)fFin2.DayOfWeek + 6) % 7 + 1;
                     fInicio = fFin2.AddDays(diasASemana * -1);
                     fInicio = fInicio.AddSeconds(1);
                 }
@@ -327,7 +325,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 }
                 if (intervalo == 3)
                 {
-                    var cuatrimestre = (fFin2.Month / 3) + 1;
+                    var cuatrimestre = ((fFin2.Month - 1) / 3) * 3 + 1;
                     fInicio = DateTime.Parse("01/" + cuatrimestre + "/" + fFin2.Year + " 00:00:00");
                 }
                 if (intervalo == 6)
@@ -340,10 +338,9 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 if (intervalo == 0)
                 {
-                    // Steps back one week. The start moves 7 days earlier, but the end moves only
-                    // 1 day earlier.
+                    // Steps back one week: start and end both move 7 days earlier.
                     fInicio = fInicio.AddDays(-7); 
-                    fFin2 = fFin2.AddDays(-1);
+                    fFin2 = fFin2.AddDays(-7);
                 }
                 if (intervalo == 1)
                 {

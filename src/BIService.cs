@@ -49,7 +49,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
                 if (!myDataTable.Rows[0].IsNull("IMPORTE"))
                 {
-                    oTotales.Ventas = Decimal.Parse(myDataTable.Rows[0]["IMPORTE"].ToString());
+                    oTotales.Ventas = Convert.ToDecimal(myDataTable.Rows[0]["IMPORTE"]);
                     oTotales.Ventas = Decimal.Round(oTotales.Ventas, 2);
                 }
 
@@ -72,7 +72,7 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 if (!myDataTable.Rows[0].IsNull("IMPORTE"))
                 {
-                    oTotales.VentasAnt = Decimal.Parse(myDataTable.Rows[0]["IMPORTE"].ToString());
+                    oTotales.VentasAnt = Convert.ToDecimal(myDataTable.Rows[0]["IMPORTE"]);
                     oTotales.VentasAnt = Decimal.Round(oTotales.VentasAnt, 2);
                 }
                 if (!myDataTable.Rows[0].IsNull("COSTE"))
