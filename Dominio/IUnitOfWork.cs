@@ -47,5 +47,18 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IRepositorio<Presupuesto> PresupuestoRepositorio { get; }
+        IRepositorio<Cobro> CobroRepositorio { get; }
+        IRepositorio<CobroDocumentos> CobroDocumentosRepositorio { get; }
+        IRepositorio<FormaPago> FormaPagoRepositorio { get; }
+        IRepositorio<Pago> PagoRepositorio { get; }
+        IRepositorio<Reserva> ReservaRepositorio { get; }
+        IRepositorio<LReserva> LReservaRepositorio { get; }
+        IRepositorio<Divisa> DivisaRepositorio { get; }
+        IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
+        IRepositorio<Gasto> GastoRepositorio { get; }
+        IRepositorio<Inventario> InventarioRepositorio { get; }
+        IRepositorio<GrupoPermisos> GruposPermisosRepositorio { get; }
+        IRepositorio<Fichaje> FichajeRepositorio { get; }
     }
 }

@@ -78,5 +78,18 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LPresupuesto> LPresupuestoRepositorio => Repositorio<LPresupuesto>();
         public IRepositorio<Agenda> AgendaRepositorio => Repositorio<Agenda>();
         public IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio => Repositorio(() => new AgendaEmpleadoRepositorio(Contexto));
+        public IRepositorio<Presupuesto> PresupuestoRepositorio => Repositorio<Presupuesto>();
+        public IRepositorio<Cobro> CobroRepositorio => Repositorio<Cobro>();
+        public IRepositorio<CobroDocumentos> CobroDocumentosRepositorio => Repositorio<CobroDocumentos>();
+        public IRepositorio<FormaPago> FormaPagoRepositorio => Repositorio<FormaPago>();
+        public IRepositorio<Pago> PagoRepositorio => Repositorio<Pago>();
+        public IRepositorio<Reserva> ReservaRepositorio => Repositorio<Reserva>();
+        public IRepositorio<LReserva> LReservaRepositorio => Repositorio<LReserva>();
+        public IRepositorio<Divisa> DivisaRepositorio => Repositorio<Divisa>();
+        public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
+        public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
+        public IRepositorio<Inventario> InventarioRepositorio => Repositorio<Inventario>();
+        public IRepositorio<GrupoPermisos> GruposPermisosRepositorio => Repositorio<GrupoPermisos>();
+        public IRepositorio<Fichaje> FichajeRepositorio => Repositorio<Fichaje>();
     }
 }
