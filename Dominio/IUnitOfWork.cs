@@ -47,5 +47,10 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IPedidoPrRepositorio PedidoPrRepositorio { get; }
+        IRepositorio<LPedidoPr> LPedidoPrRepositorio { get; }
+        IRepositorio<AlbaranPr> AlbaranPrRepositorio { get; }
+        IRepositorio<LAlbaranPr> LAlbaranPrRepositorio { get; }
+        IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio { get; }
     }
 }
