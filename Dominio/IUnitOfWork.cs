@@ -52,5 +52,11 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<AlbaranPr> AlbaranPrRepositorio { get; }
         IRepositorio<LAlbaranPr> LAlbaranPrRepositorio { get; }
         IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio { get; }
+        IRepositorio<Divisa> DivisaRepositorio { get; }
+        IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
+        IRepositorio<Gasto> GastoRepositorio { get; }
+        IRepositorio<Inventario> InventarioRepositorio { get; }
+        IRepositorio<GrupoPermisos> GruposPermisosRepositorio { get; }
+        IRepositorio<Fichaje> FichajeRepositorio { get; }
     }
 }

@@ -83,5 +83,11 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<AlbaranPr> AlbaranPrRepositorio => Repositorio<AlbaranPr>();
         public IRepositorio<LAlbaranPr> LAlbaranPrRepositorio => Repositorio<LAlbaranPr>();
         public IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio => Repositorio<PedidoArticuloRecibir>();
+        public IRepositorio<Divisa> DivisaRepositorio => Repositorio<Divisa>();
+        public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
+        public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
+        public IRepositorio<Inventario> InventarioRepositorio => Repositorio<Inventario>();
+        public IRepositorio<GrupoPermisos> GruposPermisosRepositorio => Repositorio<GrupoPermisos>();
+        public IRepositorio<Fichaje> FichajeRepositorio => Repositorio<Fichaje>();
     }
 }

@@ -37,5 +37,9 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public Familia Familia { get; set; }
         public Subfamilia Subfamilia { get; set; }
         public Marcas Marca { get; set; }
+        public Proveedor Proveedor { get; set; }
+        public bool SiEsDeStock => EsDeStock == "S";
+        public bool PuedeControlLotes => ControlLotes == "S";
+        public string DescripcionVisualizacion => string.IsNullOrEmpty(Descripcion) ? Modelo : Descripcion;
     }
 }
