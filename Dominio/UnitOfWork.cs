@@ -83,6 +83,13 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<AlbaranPr> AlbaranPrRepositorio => Repositorio<AlbaranPr>();
         public IRepositorio<LAlbaranPr> LAlbaranPrRepositorio => Repositorio<LAlbaranPr>();
         public IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio => Repositorio<PedidoArticuloRecibir>();
+        public IRepositorio<Presupuesto> PresupuestoRepositorio => Repositorio<Presupuesto>();
+        public IRepositorio<Cobro> CobroRepositorio => Repositorio<Cobro>();
+        public IRepositorio<CobroDocumentos> CobroDocumentosRepositorio => Repositorio<CobroDocumentos>();
+        public IRepositorio<FormaPago> FormaPagoRepositorio => Repositorio<FormaPago>();
+        public IRepositorio<Pago> PagoRepositorio => Repositorio<Pago>();
+        public IRepositorio<Reserva> ReservaRepositorio => Repositorio<Reserva>();
+        public IRepositorio<LReserva> LReservaRepositorio => Repositorio<LReserva>();
         public IRepositorio<Divisa> DivisaRepositorio => Repositorio<Divisa>();
         public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
         public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
