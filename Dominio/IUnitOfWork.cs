@@ -59,6 +59,26 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<Pago> PagoRepositorio { get; }
         IRepositorio<Reserva> ReservaRepositorio { get; }
         IRepositorio<LReserva> LReservaRepositorio { get; }
+        IRepositorio<ArticuloColor> ArticuloColorRepositorio { get; }
+        IRepositorio<ArticuloCuentaContable> ArticuloCuentaContableRepositorio { get; }
+        IRepositorio<ArticuloEan> ArticuloEanRepositorio { get; }
+        IRepositorio<ArticuloEmbalaje> ArticuloEmbalajeRepositorio { get; }
+        IRepositorio<ArticuloMarca> ArticuloMarcaRepositorio { get; }
+        IRepositorio<ArticuloMontaje> ArticuloMontajeRepositorio { get; }
+        IRepositorio<ArticuloTalla> ArticuloTallaRepositorio { get; }
+        IRepositorio<ArticuloUbicacion> ArticuloUbicacionRepositorio { get; }
+        IRepositorio<ArticuloUnidad> ArticuloUnidadRepositorio { get; }
+        IRepositorio<CaracteristicasGrupo> CaracteristicasGrupoRepositorio { get; }
+        IRepositorio<Comentarios> ComentariosRepositorio { get; }
+        IRepositorio<ComentariosGrupo> ComentariosGrupoRepositorio { get; }
+        IRepositorio<NotaTransporte> NotaTransporteRepositorio { get; }
+        IRepositorio<Regularizacion> RegularizacionRepositorio { get; }
+        IRepositorio<LRegularizacion> LRegularizacionRepositorio { get; }
+        IRepositorio<Traspaso> TraspasoRepositorio { get; }
+        IRepositorio<LTraspaso> LTraspasoRepositorio { get; }
+        IRepositorio<Tarifa> TarifaRepositorio { get; }
+        IRepositorio<TipoAusencia> TipoAusenciaRepositorio { get; }
+        IRepositorio<RegistroEmpresa> RegistroEmpresaRepositorio { get; }
         IRepositorio<Divisa> DivisaRepositorio { get; }
         IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
         IRepositorio<Gasto> GastoRepositorio { get; }
