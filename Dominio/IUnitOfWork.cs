@@ -47,6 +47,11 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IPedidoPrRepositorio PedidoPrRepositorio { get; }
+        IRepositorio<LPedidoPr> LPedidoPrRepositorio { get; }
+        IRepositorio<AlbaranPr> AlbaranPrRepositorio { get; }
+        IRepositorio<LAlbaranPr> LAlbaranPrRepositorio { get; }
+        IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio { get; }
         IRepositorio<Presupuesto> PresupuestoRepositorio { get; }
         IRepositorio<Cobro> CobroRepositorio { get; }
         IRepositorio<CobroDocumentos> CobroDocumentosRepositorio { get; }
