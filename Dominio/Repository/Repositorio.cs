@@ -8,8 +8,8 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
 
     /// <summary>
     /// Reads an entity's table through the unit of work's context, tracking every row it returns,
-    /// and records inserts, updates and deletes for the context's Save. Filters and orderings run
-    /// over the loaded rows.
+    /// and records inserts, updates and deletes for the context's Save. Filters, orderings and what
+    /// callers compose on the query run over the loaded rows.
     /// </summary>
     public class Repositorio<T> : IRepositorio<T> where T : class
     {
@@ -26,11 +26,9 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
             // Navigations are loaded before the filter runs, as a filter may read them (EF6 does).
             var filas = Contexto.Cargar<T>();
             Contexto.Incluir(filas, typeof(T), includeProperties);
-            IQueryable<T> query = filas.AsQueryable();
+            IQueryable<T> query = new ConsultaNulable<T>(filas.AsQueryable());
             if (filter != null)
                 query = query.Where(filter);
-            var lista = query.ToList();
-            query = lista.AsQueryable();
             return orderBy != null ? orderBy(query) : query;
         }
 
