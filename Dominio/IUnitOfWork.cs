@@ -47,5 +47,8 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IRepositorio<LTarifa> LTarifaRepositorio { get; }
+        IRepositorio<Mesa> MesaRepositorio { get; }
+        IRepositorio<Salon> SalonRepositorio { get; }
     }
 }

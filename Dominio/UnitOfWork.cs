@@ -78,5 +78,8 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LPresupuesto> LPresupuestoRepositorio => Repositorio<LPresupuesto>();
         public IRepositorio<Agenda> AgendaRepositorio => Repositorio<Agenda>();
         public IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio => Repositorio(() => new AgendaEmpleadoRepositorio(Contexto));
+        public IRepositorio<LTarifa> LTarifaRepositorio => Repositorio<LTarifa>();
+        public IRepositorio<Mesa> MesaRepositorio => Repositorio<Mesa>();
+        public IRepositorio<Salon> SalonRepositorio => Repositorio<Salon>();
     }
 }

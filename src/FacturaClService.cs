@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VeltaVik.GarlaTo.Dominio;
 using VeltaVik.GarlaTo.Dominio.Entidades;
+using VeltaVik.GarlaTo.Dominio.Especificacion.FacturasCl;
 using VeltaVik.GarlaTo.Dominio.Tipos;
 using VeltaVik.GarlaTo.Servicios.DTOs.FacturaCl;
 
@@ -53,6 +54,59 @@ namespace VeltaVik.GarlaTo.Servicios
         public List<FacturaCl> ObtenerTodos()
         {
             return _context.FacturaClRepositorio.GetAll().ToList();
+        }
+
+        /// <summary>
+        /// Upper-cases the filter and dispatches on its first character: "%" lists every invoice,
+        /// ".CODE" the one of that code, any other text those whose table or site name contains
+        /// the whole filter; "*", "?", ";" and an empty filter give null.
+        /// </summary>
+        public List<FacturaClBusquedaRapidaDTO> BusquedaRapida(string filtro)
+        {
+            List<FacturaClBusquedaRapidaDTO> facturasEncontradas = null;
+            Specification<FacturaCl> facturaSpecification = null;
+            if (filtro != "")
+            {
+                filtro = filtro.ToUpper();
+                string s = filtro.Substring(1);
+                IQueryable<FacturaCl> facturas = null;
+                switch (filtro[0])
+                {
+                    case '%':
+                        facturas = _context.FacturaClRepositorio.GetAll("Obra");
+                        break;
+                    case '.':
+                        if (s != "")
+                            facturaSpecification = new CodigoIgualSpecification(s);
+                        break;
+                    case '*':
+                        break;
+                    case '?':
+                        break;
+                    case ';':
+                        break;
+                    default:
+                        facturaSpecification = new NombreFacturaClContieneSpecification(filtro);
+                        break;
+                }
+                if (facturaSpecification != null)
+                    facturas = _context.FacturaClRepositorio.Get(facturaSpecification.SatisfiedBy(), null, "Obra");
+
+                if (facturas != null)
+                    facturasEncontradas = facturas.AsEnumerable().Select(f => new FacturaClBusquedaRapidaDTO()
+                    {
+                        Id = f.Id,
+                        IdLocal = f.IdLocal,
+                        Serie = f.Serie,
+                        Numero = f.Numero,
+                        Fecha = f.Fecha,
+                        TotalBase = f.TotalBase,
+                        Cuota = f.Importe - f.TotalBase,
+                        Total = f.Importe,
+                        Obra = f.Obra != null ? f.Obra.Nombre : ""
+                    }).ToList();
+            }
+            return facturasEncontradas;
         }
 
         /// <summary>
@@ -119,6 +173,7 @@ namespace VeltaVik.GarlaTo.Servicios
             _context.LTarifaRepositorio.Get(l => l.IdTarifa == idTarifa && l.IdLocal == idLocalTarifa && l.IdArticulo == articulo.Id && (l.IdEmpresa == 0 || l.IdEmpresa == idEmpresa)).FirstOrDefault();
 
             var albaranCl = facturaCl.AddArticulo(articulo, vendedor, tarifa, cantidad);
+            albaranCl.Upc = _context.ArticuloRepositorio.ObtenerUpc(idArticulo, idLote, idLocalLote, false);
 
             facturaCl.CambiarVendedor(vendedor);
             // Table and customer are attached so that inserting the invoice refers to the existing
@@ -212,6 +267,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 facturaCl.ListaLImportes =
                     _context.LImportesRepositorio.Get(
                         l => l.IdDocumento == facturaCl.Id && l.IdLocalDocumento == facturaCl.IdLocal && l.TipoDocumento == tipo).ToList();
+                facturaCl.ListaAlbaranCl[0].ListaLImportes = _context.LImportesRepositorio.Get(l => l.IdDocumento == facturaCl.ListaAlbaranCl[0].Id && l.IdLocalDocumento == facturaCl.ListaAlbaranCl[0].IdLocal && l.TipoDocumento == (int)TipoDocumentoLImportes.AlbaranesCl).ToList();
 
                 var vendedor = facturaCl.Vendedor;
 
@@ -280,6 +336,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.LImportesRepositorio.Get(
                     l =>
                     l.IdDocumento == facturaCl.Id && l.IdLocalDocumento == facturaCl.IdLocal && l.TipoDocumento == tipo).ToList();
+            facturaCl.ListaAlbaranCl[0].ListaLImportes = _context.LImportesRepositorio.Get(l => l.IdDocumento == facturaCl.ListaAlbaranCl[0].Id && l.IdLocalDocumento == facturaCl.ListaAlbaranCl[0].IdLocal && l.TipoDocumento == (int)TipoDocumentoLImportes.AlbaranesCl).ToList();
 
             //db. ColorDoc.ColorLinea Id.Albaran
             var idAlbaran = facturaCl.ListaAlbaranCl[0].Id;
@@ -421,6 +478,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 //db. LAlbaranCls y LExitencias
                 if (facturaCl.ListaAlbaranCl.Count > 0)
                 {
+                    facturaCl.ListaAlbaranCl[0].ListaLImportes = _context.LImportesRepositorio.Get(l => l.IdDocumento == facturaCl.ListaAlbaranCl[0].Id && l.IdLocalDocumento == facturaCl.ListaAlbaranCl[0].IdLocal && l.TipoDocumento == (int)TipoDocumentoLImportes.AlbaranesCl).ToList();
                     //db. LAlbaranCls
                     if (facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.Count > 0)
                     {
@@ -671,7 +729,7 @@ namespace VeltaVik.GarlaTo.Servicios
             if (idFactura == 0) // es comanda nueva
             {
                 facturaCl = CrearFactura(
-                    NuevaFacturaDirecta(idVendedor, idMesa, idLocalMesa), idArticulo, idVendedor,
+                    NuevaFacturaDirecta(idVendedor, idMesa, idLocalMesa, conexionBd), idArticulo, idVendedor,
                     idTarifa, idLocalTarifa, idEmpresa, cantidad, idLote, idLocalLote, conexionBd);
             }
             else
@@ -702,6 +760,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.LImportesRepositorio.Get(
                     l =>
                     l.IdDocumento == facturaCl.Id && l.IdLocalDocumento == facturaCl.IdLocal && l.TipoDocumento == tipo).ToList();
+            facturaCl.ListaAlbaranCl[0].ListaLImportes = _context.LImportesRepositorio.Get(l => l.IdDocumento == facturaCl.ListaAlbaranCl[0].Id && l.IdLocalDocumento == facturaCl.ListaAlbaranCl[0].IdLocal && l.TipoDocumento == (int)TipoDocumentoLImportes.AlbaranesCl).ToList();
 
             //db. ColorDoc.ColorLinea Id.Albaran
             var idAlbaran = facturaCl.ListaAlbaranCl[0].Id;

@@ -2,6 +2,7 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
 {
     using System;
     using System.Collections.Generic;
+    using System.ComponentModel.DataAnnotations.Schema;
 
     /// <summary>A customer delivery note, with its lines.</summary>
     [Tabla("ALBARANCL", "ACL", ConIdLocal = true)]
@@ -23,5 +24,15 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public decimal Importe { get; set; }
         [Clave("IdAlbaranCl", "IdLocal")]
         public List<LAlbaranCl> ListaLAlbaranCl { get; set; } = new List<LAlbaranCl>();
+
+        private List<LImportes> _listaLImportes = new List<LImportes>();
+
+        /// <summary>The VAT breakdown of the delivery note, one row per rate; rows not stored yet take the note's key.</summary>
+        [NotMapped]
+        public List<LImportes> ListaLImportes
+        {
+            get { return LImportes.DelDocumento(_listaLImportes, Id, IdLocal); }
+            set { _listaLImportes = value; }
+        }
     }
 }

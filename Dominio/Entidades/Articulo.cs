@@ -33,5 +33,12 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public decimal Pvp3Web { get; set; }
         public DateTime? FechaAlta { get; set; }
         public DateTime? FechaModificacion { get; set; }
+
+        /// <summary>The last purchase price (unit cost).</summary>
+        public decimal Upc { get; set; }
+        public bool SiEsDeStock => EsDeStock == "S";
+        public bool PuedeControlLotes => ControlLotes == "S";
+        /// <summary>The name shown on tickets: the description, or the model when it has none.</summary>
+        public string DescripcionVisualizacion => string.IsNullOrEmpty(Descripcion) ? Modelo : Descripcion;
     }
 }

@@ -26,5 +26,8 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public decimal TasaIva { get; set; }
         public decimal Importe { get; set; }
         public decimal Upc { get; set; }
+
+        /// <summary>What has not gone to the kitchen yet.</summary>
+        public decimal CantidadAImprimir => Cantidad - CantidadImpresa;
     }
 }

@@ -1,6 +1,7 @@
 namespace VeltaVik.GarlaTo.Dominio.Entidades
 {
     using System;
+    using System.ComponentModel.DataAnnotations.Schema;
 
     /// <summary>A lot of an article, with its expiry dates.</summary>
     [Tabla("LOTE", "LOT", ConIdLocal = true)]
@@ -12,5 +13,9 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public string NumLote { get; set; }
         public DateTime? FechaCaducidad { get; set; }
         public DateTime? ConsumirPreferentemente { get; set; }
+
+        /// <summary>The link of a document line to this lot, when it was reached through one (not stored).</summary>
+        [NotMapped]
+        public LoteDocs LoteDocs { get; set; }
     }
 }

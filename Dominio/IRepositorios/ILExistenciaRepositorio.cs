@@ -4,5 +4,10 @@ namespace VeltaVik.GarlaTo.Dominio.IRepositorios
 
     public interface ILExistenciaRepositorio : IRepositorio<LExistencia>
     {
+        /// <summary>
+        /// Adds the quantity (negative to take) to the available stock of the article in the local
+        /// and lot (0/0: none), creating the stock row when missing; written by the next Save.
+        /// </summary>
+        void ActualizarDisponible(int idArticulo, decimal cantidad, int idLote, int idLocalLote, int idLocal);
     }
 }

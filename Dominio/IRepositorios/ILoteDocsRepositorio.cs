@@ -4,5 +4,7 @@ namespace VeltaVik.GarlaTo.Dominio.IRepositorios
 
     public interface ILoteDocsRepositorio : IRepositorio<LoteDocs>
     {
+        /// <summary>The lot link of a sale line, or null.</summary>
+        LoteDocs ObtenerPorLAlbaranCl(int idLinea, int idLocalLinea);
     }
 }
