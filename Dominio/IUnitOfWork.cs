@@ -50,5 +50,11 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LTarifa> LTarifaRepositorio { get; }
         IRepositorio<Mesa> MesaRepositorio { get; }
         IRepositorio<Salon> SalonRepositorio { get; }
+        IRepositorio<Divisa> DivisaRepositorio { get; }
+        IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
+        IRepositorio<Gasto> GastoRepositorio { get; }
+        IRepositorio<Inventario> InventarioRepositorio { get; }
+        IRepositorio<GrupoPermisos> GruposPermisosRepositorio { get; }
+        IRepositorio<Fichaje> FichajeRepositorio { get; }
     }
 }

@@ -81,5 +81,11 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LTarifa> LTarifaRepositorio => Repositorio<LTarifa>();
         public IRepositorio<Mesa> MesaRepositorio => Repositorio<Mesa>();
         public IRepositorio<Salon> SalonRepositorio => Repositorio<Salon>();
+        public IRepositorio<Divisa> DivisaRepositorio => Repositorio<Divisa>();
+        public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
+        public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
+        public IRepositorio<Inventario> InventarioRepositorio => Repositorio<Inventario>();
+        public IRepositorio<GrupoPermisos> GruposPermisosRepositorio => Repositorio<GrupoPermisos>();
+        public IRepositorio<Fichaje> FichajeRepositorio => Repositorio<Fichaje>();
     }
 }

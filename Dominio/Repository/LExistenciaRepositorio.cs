@@ -12,6 +12,9 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
         {
         }
 
+        /// <summary>Stock available of an article, summed over all its stock rows; 0 when it has none.</summary>
+        public decimal ObtenerDisponible(int idArticulo) => Consultar("LEX_IDARTICULO = @idArticulo", new { idArticulo }).Sum(l => l.Disponible);
+
         /// <summary>Stock rows created here and not saved yet, so that a second change finds them.</summary>
         private readonly List<LExistencia> _nuevas = new List<LExistencia>();
 

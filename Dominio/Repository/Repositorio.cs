@@ -23,11 +23,14 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
         public virtual IQueryable<T> Get(Expression<Func<T, bool>> filter = null,
             Func<IQueryable<T>, IOrderedQueryable<T>> orderBy = null, string includeProperties = "")
         {
-            var lista = Contexto.Cargar<T>();
-            Contexto.Incluir(lista, typeof(T), includeProperties);
-            IQueryable<T> query = lista.AsQueryable();
+            // Navigations are loaded before the filter runs, as a filter may read them (EF6 does).
+            var filas = Contexto.Cargar<T>();
+            Contexto.Incluir(filas, typeof(T), includeProperties);
+            IQueryable<T> query = filas.AsQueryable();
             if (filter != null)
-                query = query.Where(filter).ToList().AsQueryable();
+                query = query.Where(filter);
+            var lista = query.ToList();
+            query = lista.AsQueryable();
             return orderBy != null ? orderBy(query) : query;
         }
 
