@@ -34,5 +34,7 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
             get { return LImportes.DelDocumento(_listaLImportes, Id, IdLocal); }
             set { _listaLImportes = value; }
         }
+        public int IdCreador { get; set; }
+        public Empleado Creador { get; set; }
     }
 }
