@@ -50,6 +50,11 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LTarifa> LTarifaRepositorio { get; }
         IRepositorio<Mesa> MesaRepositorio { get; }
         IRepositorio<Salon> SalonRepositorio { get; }
+        IPedidoPrRepositorio PedidoPrRepositorio { get; }
+        IRepositorio<LPedidoPr> LPedidoPrRepositorio { get; }
+        IRepositorio<AlbaranPr> AlbaranPrRepositorio { get; }
+        IRepositorio<LAlbaranPr> LAlbaranPrRepositorio { get; }
+        IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio { get; }
         IRepositorio<Presupuesto> PresupuestoRepositorio { get; }
         IRepositorio<Cobro> CobroRepositorio { get; }
         IRepositorio<CobroDocumentos> CobroDocumentosRepositorio { get; }

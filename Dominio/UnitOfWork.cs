@@ -81,6 +81,11 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LTarifa> LTarifaRepositorio => Repositorio<LTarifa>();
         public IRepositorio<Mesa> MesaRepositorio => Repositorio<Mesa>();
         public IRepositorio<Salon> SalonRepositorio => Repositorio<Salon>();
+        public IPedidoPrRepositorio PedidoPrRepositorio => Repositorio(() => new PedidoPrRepositorio(Contexto));
+        public IRepositorio<LPedidoPr> LPedidoPrRepositorio => Repositorio<LPedidoPr>();
+        public IRepositorio<AlbaranPr> AlbaranPrRepositorio => Repositorio<AlbaranPr>();
+        public IRepositorio<LAlbaranPr> LAlbaranPrRepositorio => Repositorio<LAlbaranPr>();
+        public IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio => Repositorio<PedidoArticuloRecibir>();
         public IRepositorio<Presupuesto> PresupuestoRepositorio => Repositorio<Presupuesto>();
         public IRepositorio<Cobro> CobroRepositorio => Repositorio<Cobro>();
         public IRepositorio<CobroDocumentos> CobroDocumentosRepositorio => Repositorio<CobroDocumentos>();
