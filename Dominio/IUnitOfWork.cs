@@ -47,6 +47,9 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IRepositorio<LTarifa> LTarifaRepositorio { get; }
+        IRepositorio<Mesa> MesaRepositorio { get; }
+        IRepositorio<Salon> SalonRepositorio { get; }
         IPedidoPrRepositorio PedidoPrRepositorio { get; }
         IRepositorio<LPedidoPr> LPedidoPrRepositorio { get; }
         IRepositorio<AlbaranPr> AlbaranPrRepositorio { get; }

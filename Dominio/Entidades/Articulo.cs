@@ -41,5 +41,7 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public bool SiEsDeStock => EsDeStock == "S";
         public bool PuedeControlLotes => ControlLotes == "S";
         public string DescripcionVisualizacion => string.IsNullOrEmpty(Descripcion) ? Modelo : Descripcion;
+        /// <summary>The last purchase price (unit cost).</summary>
+        public decimal Upc { get; set; }
     }
 }

@@ -11,7 +11,17 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
         {
         }
 
-        /// <summary>The article with that Id, with its VAT type, or null.</summary>
-        public Articulo Obtener(int id) => Consultar("ART_ID = @id", new { id }, "Iva").FirstOrDefault();
+        /// <summary>The article with its VAT type and that type's rates, which a sale line takes its VAT from.</summary>
+        public Articulo Obtener(int id)
+        {
+            return Consultar("ART_ID = @id", new { id }, "Iva.ListaIvaTasa").FirstOrDefault();
+        }
+
+        /// <summary>The cost is kept per article, so the lot and the VAT flag leave it as it is.</summary>
+        public decimal ObtenerUpc(int idArticulo, int idLote, int idLocalLote, bool conIva)
+        {
+            var articulo = GetById(idArticulo);
+            return articulo != null ? articulo.Upc : 0;
+        }
     }
 }
