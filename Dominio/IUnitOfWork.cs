@@ -47,5 +47,14 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LPresupuesto> LPresupuestoRepositorio { get; }
         IRepositorio<Agenda> AgendaRepositorio { get; }
         IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio { get; }
+        IIntervencionRepositorio IntervencionRepositorio { get; }
+        IRepositorio<IntTipo> IntTipoRepositorio { get; }
+        IRepositorio<IntModo> IntModoRepositorio { get; }
+        IRepositorio<IntProgramacion> IntProgramacionRepositorio { get; }
+        IRepositorio<Int_TiempoA> Int_TiempoARepositorio { get; }
+        IBonoClienteRepositorio BonoClienteRepositorio { get; }
+        IRepositorio<Reparacion> ReparacionRepositorio { get; }
+        IRepositorio<LReparacion> LReparacionRepositorio { get; }
+        IRepositorio<LPiezas> LPiezasRepositorio { get; }
     }
 }

@@ -78,5 +78,14 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LPresupuesto> LPresupuestoRepositorio => Repositorio<LPresupuesto>();
         public IRepositorio<Agenda> AgendaRepositorio => Repositorio<Agenda>();
         public IAgendaEmpleadoRepositorio AgendaEmpleadoRepositorio => Repositorio(() => new AgendaEmpleadoRepositorio(Contexto));
+        public IIntervencionRepositorio IntervencionRepositorio => Repositorio(() => new IntervencionRepositorio(Contexto));
+        public IRepositorio<IntTipo> IntTipoRepositorio => Repositorio<IntTipo>();
+        public IRepositorio<IntModo> IntModoRepositorio => Repositorio<IntModo>();
+        public IRepositorio<IntProgramacion> IntProgramacionRepositorio => Repositorio<IntProgramacion>();
+        public IRepositorio<Int_TiempoA> Int_TiempoARepositorio => Repositorio<Int_TiempoA>();
+        public IBonoClienteRepositorio BonoClienteRepositorio => Repositorio(() => new BonoClienteRepositorio(Contexto));
+        public IRepositorio<Reparacion> ReparacionRepositorio => Repositorio<Reparacion>();
+        public IRepositorio<LReparacion> LReparacionRepositorio => Repositorio<LReparacion>();
+        public IRepositorio<LPiezas> LPiezasRepositorio => Repositorio<LPiezas>();
     }
 }

@@ -6,3 +6,4 @@ namespace VeltaVik.GarlaTo.Servicios.DTOs.Proveedor { }
 namespace VeltaVik.GarlaTo.Servicios.DTOs.Intervenciones { }
 namespace VeltaVik.GarlaTo.Dominio.Especificacion.TipoPago { }
 namespace VeltaVik.GarlaTo.Dominio.Especificacion.Documentos { }
+namespace VeltaVik.GarlaTo.Servicios.DTOs.Agenda { }

@@ -78,11 +78,10 @@ namespace VeltaVik.GarlaTo.Servicios
 
             _context.IntervencionRepositorio.Insert(inter);
 
-            // Save returns the number of rows written; exactly one means the insert alone went
-            // through, and then the new Id is returned. Any other count is returned as is, so
-            // callers cannot tell a count from an Id.
+            // Save returns the number of rows written (the bonus row included); when any was
+            // written, the new Id is returned, else 0.
             int respuesta = _context.Save();
-            if (respuesta == 1)
+            if (respuesta > 0)
                 respuesta = inter.Id;
 
             return respuesta;

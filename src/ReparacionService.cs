@@ -9,6 +9,7 @@ namespace VeltaVik.GarlaTo.Servicios
     using VeltaVik.GarlaTo.Servicios.DTOs.Agenda;
     using VeltaVik.GarlaTo.Servicios.DTOs.Reparacion;
     using System.Data.Entity;
+    using VeltaVik.GarlaTo.Dominio.Especificacion.Reparaciones;
 
     public class ReparacionService: IReparacionService
     {
@@ -45,12 +46,12 @@ namespace VeltaVik.GarlaTo.Servicios
             var r = (IQueryable<Reparacion>)null;
             if (filtro == 1)
             {
-                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == idTecnico && e.FechaEntrega >= fecha.Date && e.Cerrado == "N", includeProperties: "Cliente, Direccion");
+                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == idTecnico && e.FechaEntrega >= fecha.Date && e.Cerrado == "N", includeProperties: "Cliente, DireccionEnvio");
             }
 
             if (filtro == 2)
             {
-                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == idTecnico && e.FechaEntrega >= fecha.Date && e.FechaEntrega < fechaFin.Date && e.Cerrado == "N", includeProperties: "Cliente, Direccion");
+                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == idTecnico && e.FechaEntrega >= fecha.Date && e.FechaEntrega < fechaFin.Date && e.Cerrado == "N", includeProperties: "Cliente, DireccionEnvio");
             }
 
             if (filtro == 3)
@@ -58,18 +59,19 @@ namespace VeltaVik.GarlaTo.Servicios
                 // Upcoming repairs start from midnight of the next day. Example: fecha 10 Mar
                 // 15:30 gives 11 Mar 00:00, so nothing due on the requested day is included.
                 fecha = fecha.Date.AddDays(1);
-                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == idTecnico && e.FechaEntrega >= fecha.Date && e.Cerrado == "N", includeProperties: "Cliente, Direccion");
+                fechaFin = fecha.AddDays(1);
+                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == idTecnico && e.FechaEntrega >= fecha.Date && e.Cerrado == "N", includeProperties: "Cliente, DireccionEnvio");
             }
 
             if (filtro == 4)
             {
-                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == idTecnico && e.Cerrado == "N" && e.FechaEntrega < fecha.Date, includeProperties: "Cliente, Direccion");
+                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == idTecnico && e.Cerrado == "N" && e.FechaEntrega < fecha.Date, includeProperties: "Cliente, DireccionEnvio");
             }
 
             if (filtro == 5)
             {
                 // Unassigned repairs are those with IdTecnico 0, across all technicians.
-                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == 0 && e.Cerrado == "N", includeProperties: "Cliente, Direccion");
+                r = _context.ReparacionRepositorio.Get(e => e.IdTecnico == 0 && e.Cerrado == "N", includeProperties: "Cliente, DireccionEnvio");
             }
 
             // The inner join drops any repair whose IdLocalOrigen matches no Local row.
@@ -94,6 +96,7 @@ namespace VeltaVik.GarlaTo.Servicios
                            IdDocumento = rep.Id,
                            IdLocalDocumento = rep.IdLocal,
                            IdEmpresa = l.IdEmpresa,
+                           IdTecnico = rep.IdTecnico,
                            IdLocal = rep.IdLocal, IdModo = rep.IdModo, IdTipo = rep.IdTipo, FechaAlta = (DateTime?)rep.FechaAlta
                        };
             res = res1.ToList();
@@ -253,6 +256,67 @@ namespace VeltaVik.GarlaTo.Servicios
         public List<Reparacion> ObtenerTodos()
         {
             return _context.ReparacionRepositorio.GetAll().ToList();
+        }
+
+        /// <summary>
+        /// The first character picks the mode: '%' lists all, '.' matches the code that follows,
+        /// '*', '?' and ';' return null, and any other start searches the notes with the whole
+        /// upper-cased text. Empty input returns null.
+        /// </summary>
+        public List<ReparacionBusquedaRapidaDTO> BusquedaRapida(string filtro)
+        {
+            List<ReparacionBusquedaRapidaDTO> _catalogos = null;
+            Specification<Reparacion> spec = null;
+
+            if (filtro != "")
+            {
+                filtro = filtro.ToUpper();
+                string valor = filtro.Substring(1);
+                IQueryable<Reparacion> lista = null;
+                string incluir = "Cliente, DireccionEnvio, Vendedor, Tecnico, Obra";
+
+                switch (filtro[0])
+                {
+                    case '%':
+                        lista = _context.ReparacionRepositorio.GetAll(incluir);
+                        break;
+                    case '.':
+                        if (valor != String.Empty) spec = new CodigoIgualSpecification(valor);
+                        break;
+                    case '*':
+                        break;
+                    case '?':
+                        break;
+                    case ';':
+                        break;
+                    default:
+                        spec = new NombreReparacionContieneSpecification(filtro);
+                        break;
+                }
+                if (spec != null)
+                {
+                    lista = _context.ReparacionRepositorio.Get(spec.SatisfiedBy(), null, incluir);
+                }
+                if (lista != null)
+                {
+                    _catalogos = lista.AsEnumerable().Select(r => new ReparacionBusquedaRapidaDTO
+                    {
+                        Fecha = r.Fecha,
+                        FechaEntrega = r.FechaEntrega,
+                        Vendedor = r.Vendedor?.Sh ?? "",
+                        Tecnico = r.Tecnico?.Sh ?? "",
+                        Cliente = r.Cliente?.NombreComercial ?? "",
+                        Direccion = r.DireccionEnvio?.Dir ?? "",
+                        Obra = r.Obra?.Nombre ?? "",
+                        Cerrado = r.Cerrado,
+                        Observaciones = r.Observaciones,
+                        Id = r.Id,
+                        IdLocal = r.IdLocal
+                    }).ToList();
+                }
+            }
+
+            return _catalogos;
         }
 
         #endregion

@@ -33,5 +33,9 @@ namespace VeltaVik.GarlaTo.Dominio.Entidades
         public decimal Pvp3Web { get; set; }
         public DateTime? FechaAlta { get; set; }
         public DateTime? FechaModificacion { get; set; }
+        public Seccion Seccion { get; set; }
+        public Familia Familia { get; set; }
+        public Subfamilia Subfamilia { get; set; }
+        public Marcas Marca { get; set; }
     }
 }

@@ -23,12 +23,12 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
         public virtual IQueryable<T> Get(Expression<Func<T, bool>> filter = null,
             Func<IQueryable<T>, IOrderedQueryable<T>> orderBy = null, string includeProperties = "")
         {
-            IQueryable<T> query = Contexto.Cargar<T>().AsQueryable();
-            if (filter != null)
-                query = query.Where(filter);
-            var lista = query.ToList();
+            // Navigations are included before filtering, so that a filter may read them.
+            var lista = Contexto.Cargar<T>();
             Contexto.Incluir(lista, typeof(T), includeProperties);
-            query = lista.AsQueryable();
+            IQueryable<T> query = lista.AsQueryable();
+            if (filter != null)
+                query = query.Where(filter).ToList().AsQueryable();
             return orderBy != null ? orderBy(query) : query;
         }
 

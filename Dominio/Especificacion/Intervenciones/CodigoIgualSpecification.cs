@@ -1,0 +1,22 @@
+namespace VeltaVik.GarlaTo.Dominio.Especificacion.Intervenciones
+{
+    using System;
+    using System.Linq.Expressions;
+    using Entidades;
+
+    /// <summary>The visit whose code, its Id, is the given text; a text that is no number matches none.</summary>
+    public class CodigoIgualSpecification : Specification<Intervencion>
+    {
+        private readonly int _codigo;
+
+        public CodigoIgualSpecification(string codigo)
+        {
+            int.TryParse(codigo, out _codigo);
+        }
+
+        public override Expression<Func<Intervencion, bool>> SatisfiedBy()
+        {
+            return a => a.Id == _codigo;
+        }
+    }
+}

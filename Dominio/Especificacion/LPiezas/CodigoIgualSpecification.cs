@@ -1,0 +1,22 @@
+namespace VeltaVik.GarlaTo.Dominio.Especificacion.LPiezas
+{
+    using System;
+    using System.Linq.Expressions;
+    using Entidades;
+
+    /// <summary>The parts line whose code, its Id, is the given text; a text that is no number matches none.</summary>
+    public class CodigoIgualSpecification : Specification<LPiezas>
+    {
+        private readonly int _codigo;
+
+        public CodigoIgualSpecification(string codigo)
+        {
+            int.TryParse(codigo, out _codigo);
+        }
+
+        public override Expression<Func<LPiezas, bool>> SatisfiedBy()
+        {
+            return a => a.Id == _codigo;
+        }
+    }
+}
