@@ -56,5 +56,11 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<Reparacion> ReparacionRepositorio { get; }
         IRepositorio<LReparacion> LReparacionRepositorio { get; }
         IRepositorio<LPiezas> LPiezasRepositorio { get; }
+        IRepositorio<Divisa> DivisaRepositorio { get; }
+        IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
+        IRepositorio<Gasto> GastoRepositorio { get; }
+        IRepositorio<Inventario> InventarioRepositorio { get; }
+        IRepositorio<GrupoPermisos> GruposPermisosRepositorio { get; }
+        IRepositorio<Fichaje> FichajeRepositorio { get; }
     }
 }

@@ -87,5 +87,11 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<Reparacion> ReparacionRepositorio => Repositorio<Reparacion>();
         public IRepositorio<LReparacion> LReparacionRepositorio => Repositorio<LReparacion>();
         public IRepositorio<LPiezas> LPiezasRepositorio => Repositorio<LPiezas>();
+        public IRepositorio<Divisa> DivisaRepositorio => Repositorio<Divisa>();
+        public IRepositorio<FacturaPr> FacturaPrRepositorio => Repositorio<FacturaPr>();
+        public IRepositorio<Gasto> GastoRepositorio => Repositorio<Gasto>();
+        public IRepositorio<Inventario> InventarioRepositorio => Repositorio<Inventario>();
+        public IRepositorio<GrupoPermisos> GruposPermisosRepositorio => Repositorio<GrupoPermisos>();
+        public IRepositorio<Fichaje> FichajeRepositorio => Repositorio<Fichaje>();
     }
 }
