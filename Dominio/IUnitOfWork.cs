@@ -56,6 +56,13 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<Reparacion> ReparacionRepositorio { get; }
         IRepositorio<LReparacion> LReparacionRepositorio { get; }
         IRepositorio<LPiezas> LPiezasRepositorio { get; }
+        IRepositorio<Presupuesto> PresupuestoRepositorio { get; }
+        IRepositorio<Cobro> CobroRepositorio { get; }
+        IRepositorio<CobroDocumentos> CobroDocumentosRepositorio { get; }
+        IRepositorio<FormaPago> FormaPagoRepositorio { get; }
+        IRepositorio<Pago> PagoRepositorio { get; }
+        IRepositorio<Reserva> ReservaRepositorio { get; }
+        IRepositorio<LReserva> LReservaRepositorio { get; }
         IRepositorio<Divisa> DivisaRepositorio { get; }
         IRepositorio<FacturaPr> FacturaPrRepositorio { get; }
         IRepositorio<Gasto> GastoRepositorio { get; }
