@@ -56,6 +56,11 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<Reparacion> ReparacionRepositorio { get; }
         IRepositorio<LReparacion> LReparacionRepositorio { get; }
         IRepositorio<LPiezas> LPiezasRepositorio { get; }
+        IPedidoPrRepositorio PedidoPrRepositorio { get; }
+        IRepositorio<LPedidoPr> LPedidoPrRepositorio { get; }
+        IRepositorio<AlbaranPr> AlbaranPrRepositorio { get; }
+        IRepositorio<LAlbaranPr> LAlbaranPrRepositorio { get; }
+        IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio { get; }
         IRepositorio<Presupuesto> PresupuestoRepositorio { get; }
         IRepositorio<Cobro> CobroRepositorio { get; }
         IRepositorio<CobroDocumentos> CobroDocumentosRepositorio { get; }

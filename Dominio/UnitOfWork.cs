@@ -87,6 +87,11 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<Reparacion> ReparacionRepositorio => Repositorio<Reparacion>();
         public IRepositorio<LReparacion> LReparacionRepositorio => Repositorio<LReparacion>();
         public IRepositorio<LPiezas> LPiezasRepositorio => Repositorio<LPiezas>();
+        public IPedidoPrRepositorio PedidoPrRepositorio => Repositorio(() => new PedidoPrRepositorio(Contexto));
+        public IRepositorio<LPedidoPr> LPedidoPrRepositorio => Repositorio<LPedidoPr>();
+        public IRepositorio<AlbaranPr> AlbaranPrRepositorio => Repositorio<AlbaranPr>();
+        public IRepositorio<LAlbaranPr> LAlbaranPrRepositorio => Repositorio<LAlbaranPr>();
+        public IRepositorio<PedidoArticuloRecibir> PedidoArticuloRecibirRepositorio => Repositorio<PedidoArticuloRecibir>();
         public IRepositorio<Presupuesto> PresupuestoRepositorio => Repositorio<Presupuesto>();
         public IRepositorio<Cobro> CobroRepositorio => Repositorio<Cobro>();
         public IRepositorio<CobroDocumentos> CobroDocumentosRepositorio => Repositorio<CobroDocumentos>();
