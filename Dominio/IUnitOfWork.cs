@@ -50,6 +50,15 @@ namespace VeltaVik.GarlaTo.Dominio
         IRepositorio<LTarifa> LTarifaRepositorio { get; }
         IRepositorio<Mesa> MesaRepositorio { get; }
         IRepositorio<Salon> SalonRepositorio { get; }
+        IIntervencionRepositorio IntervencionRepositorio { get; }
+        IRepositorio<IntTipo> IntTipoRepositorio { get; }
+        IRepositorio<IntModo> IntModoRepositorio { get; }
+        IRepositorio<IntProgramacion> IntProgramacionRepositorio { get; }
+        IRepositorio<Int_TiempoA> Int_TiempoARepositorio { get; }
+        IBonoClienteRepositorio BonoClienteRepositorio { get; }
+        IRepositorio<Reparacion> ReparacionRepositorio { get; }
+        IRepositorio<LReparacion> LReparacionRepositorio { get; }
+        IRepositorio<LPiezas> LPiezasRepositorio { get; }
         IPedidoPrRepositorio PedidoPrRepositorio { get; }
         IRepositorio<LPedidoPr> LPedidoPrRepositorio { get; }
         IRepositorio<AlbaranPr> AlbaranPrRepositorio { get; }

@@ -81,6 +81,15 @@ namespace VeltaVik.GarlaTo.Dominio
         public IRepositorio<LTarifa> LTarifaRepositorio => Repositorio<LTarifa>();
         public IRepositorio<Mesa> MesaRepositorio => Repositorio<Mesa>();
         public IRepositorio<Salon> SalonRepositorio => Repositorio<Salon>();
+        public IIntervencionRepositorio IntervencionRepositorio => Repositorio(() => new IntervencionRepositorio(Contexto));
+        public IRepositorio<IntTipo> IntTipoRepositorio => Repositorio<IntTipo>();
+        public IRepositorio<IntModo> IntModoRepositorio => Repositorio<IntModo>();
+        public IRepositorio<IntProgramacion> IntProgramacionRepositorio => Repositorio<IntProgramacion>();
+        public IRepositorio<Int_TiempoA> Int_TiempoARepositorio => Repositorio<Int_TiempoA>();
+        public IBonoClienteRepositorio BonoClienteRepositorio => Repositorio(() => new BonoClienteRepositorio(Contexto));
+        public IRepositorio<Reparacion> ReparacionRepositorio => Repositorio<Reparacion>();
+        public IRepositorio<LReparacion> LReparacionRepositorio => Repositorio<LReparacion>();
+        public IRepositorio<LPiezas> LPiezasRepositorio => Repositorio<LPiezas>();
         public IPedidoPrRepositorio PedidoPrRepositorio => Repositorio(() => new PedidoPrRepositorio(Contexto));
         public IRepositorio<LPedidoPr> LPedidoPrRepositorio => Repositorio<LPedidoPr>();
         public IRepositorio<AlbaranPr> AlbaranPrRepositorio => Repositorio<AlbaranPr>();
