@@ -196,6 +196,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             Descripcion = a.Descripcion,
                             CodigoEan = a.CodigoEan,
                             Pvp = a.Pvp,
+                            Upc = a.Upc,
                             PrecioCompra = refPro?.Precio ?? 0,
                             IdImpuesto = a.IdIva,
                             Seccion = a.Seccion?.Nombre,

@@ -6,4 +6,3 @@ namespace VeltaVik.GarlaTo.Servicios.DTOs.Proveedor { }
 namespace VeltaVik.GarlaTo.Servicios.DTOs.Intervenciones { }
 namespace VeltaVik.GarlaTo.Dominio.Especificacion.TipoPago { }
 namespace VeltaVik.GarlaTo.Dominio.Especificacion.Documentos { }
-namespace System.Data.SqlClient { }

@@ -29,7 +29,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<Intervencion> llista = null;
 
-            llista = _context.IntervencionRepositorio.Get(r => r.IdTecnico == idTecnico && r.Fecha == fecha).ToList();
+            llista = _context.IntervencionRepositorio.Get(r => r.IdTecnico == idTecnico && r.Fecha == fecha, q => q.OrderBy(r => r.HoraSalida)).ToList();
             
             return llista;
         }
@@ -114,8 +114,8 @@ namespace VeltaVik.GarlaTo.Servicios
             _context.IntervencionRepositorio.Update(inter);
 
 
-            // Returns the number of rows written, including an updated bonus.
-            return _context.Save();
+            // Returns 1 whenever the save wrote rows (an updated bonus row included), else 0.
+            return _context.Save() > 0 ? 1 : 0;
         }
 
         public Intervencion ObtenerIntervencion(int idDoc, int idLocalDoc, string conexionBd = "")

@@ -9,7 +9,7 @@ using VeltaVik.GarlaTo.Servicios.DTOs.LAlbaranPr;
 namespace VeltaVik.GarlaTo.Servicios
 {
     /// <summary>
-    /// Service for these lines; it offers only the full listing, with no search.
+    /// Service for these lines: the full listing and a quick search.
     /// </summary>
     public class LAlbaranPrService:ILAlbaranPrService
     {

@@ -107,7 +107,7 @@ namespace VeltaVik.GarlaTo.Servicios
             var cit = _context.IntervencionRepositorio.Get(c =>
                 c.IdTecnico == idTecnico && c.Fecha >= fecha.Date && c.Fecha < fechaFin.Date
                 && c.HoraSalida == c.HoraLlegada && c.HoraSalida == c.HoraSalidaCliente
-                && c.HoraSalida == c.HoraLlegada && c.HoraSalida == c.HoraRegreso);
+                && c.HoraSalida == c.HoraLlegada && c.HoraSalida == c.HoraRegreso, includeProperties: "Cliente, Direccion");
 
             var res2 = from cita in cit
                        select new ReparacionDTO

@@ -46,6 +46,7 @@ namespace VeltaVik.GarlaTo.Tests
                 new DateTime(2025, 3, 1), new DateTime(2025, 3, 1));
             bd.Ejecutar(articulo, 3, 103, "Agua", "Agua mineral", 0, "", 1m, "N", "N", 0, "S", 1m, 0m,
                 new DateTime(2010, 1, 1), new DateTime(2010, 1, 1));
+            bd.Ejecutar("UPDATE ARTICULO SET ART_UPC = 6.5 WHERE ART_ID = 1");
             bd.Ejecutar("INSERT INTO ARTICULOPROVEEDOR (APR_IDARTICULO, APR_IDPROVEEDOR, APR_REFERENCIA, APR_PRECIO) VALUES (1, 1, 'PR-77', 0.8)");
             const string existencia = "INSERT INTO LEXISTENCIA (LEX_IDARTICULO, LEX_IDLOCAL, LEX_IDTALLAJE, LEX_IDLTALLAJE, LEX_IDCOLOR, " +
                 "LEX_IDLOTE, LEX_IDLOCALLOTE, LEX_DISPONIBLE, LEX_RESERVADO, LEX_PEDIDO) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9)";
@@ -125,7 +126,7 @@ namespace VeltaVik.GarlaTo.Tests
         {
             Assert.Equal(3, _servicio.BusquedaRapida("%").Count);
             var cola = _servicio.BusquedaRapida(".101").Single();
-            Assert.Equal((1, 101, "Cola lata", "PR-77", 0.8m, 1.5m, 1), (cola.Id, cola.CodArticulo, cola.Descripcion, cola.Referencia_Pro, cola.PrecioCompra, cola.Pvp, cola.IdImpuesto));
+            Assert.Equal((1, 101, "Cola lata", "PR-77", 0.8m, 1.5m, 6.5m, 1), (cola.Id, cola.CodArticulo, cola.Descripcion, cola.Referencia_Pro, cola.PrecioCompra, cola.Pvp, cola.Upc, cola.IdImpuesto));
             Assert.Equal(("Bebidas", "Refrescos", "Colas", "Burbuja", "Distribuciones Sur"), (cola.Seccion, cola.Familia, cola.Subfamilia, cola.Marca, cola.Proveedor));
             Assert.Equal((17m, 1m, 16m, 2m), (cola.Disponible, cola.Reservado, cola.DisponibleNeto, cola.Pedido));
             Assert.Equal("Tónica", _servicio.BusquedaRapida("tóni").Single().Descripcion.Split(' ')[0]);

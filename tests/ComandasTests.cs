@@ -181,6 +181,8 @@ namespace VeltaVik.GarlaTo.Tests
                 Assert.Equal((tabla, quedan), (tabla, Convert.ToInt32(bd.Valor("SELECT COUNT(*) FROM " + tabla))));
             Assert.Equal(0, Convert.ToInt32(bd.Valor("SELECT COUNT(*) FROM FACTURACL WHERE FCL_ID = @p0", id)));
             Assert.Equal((10m, 5m), (Stock(bd, Paella), Stock(bd, Vino, LoteVino)));
+            // The comment under the wine (quantity 0) leaves no stock row without a lot.
+            Assert.Equal(0, Convert.ToInt32(bd.Valor("SELECT COUNT(*) FROM LEXISTENCIA WHERE LEX_IDARTICULO = @p0 AND LEX_IDLOTE = 0", Vino)));
         }
 
         private static string Ejecutar(string programa, params string[] argumentos)

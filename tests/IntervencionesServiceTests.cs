@@ -103,7 +103,7 @@ namespace VeltaVik.GarlaTo.Tests
             copia = new IntervencionesService(bd.Nueva()).ObtenerByIdyIdLocal(id, 1);
             copia.TiempoAplicado = 3m;
             copia.HoraSalidaCliente = null;
-            Assert.Equal(2, servicio.ActualizarIntervencion(copia));
+            Assert.Equal(1, servicio.ActualizarIntervencion(copia));
             Assert.Equal(7m, Bono(bd));
             Assert.Equal(DBNull.Value, bd.Valor("SELECT ITV_HORASALIDACLIENTE FROM INTERVENCION"));
         }
@@ -117,7 +117,8 @@ namespace VeltaVik.GarlaTo.Tests
             var cita = Grabar(servicio, uow, null);
             var hecha = Grabar(servicio, uow, null);
             bd.Ejecutar("UPDATE INTERVENCION SET ITV_HORALLEGADA = @p0, ITV_OBSERVACIONESPUBLICAS = 'Revisar caldera' WHERE ITV_ID = @p1", DateTime.Today.AddHours(10), hecha);
-            bd.Ejecutar("UPDATE INTERVENCION SET ITV_OBSERVACIONESPUBLICAS = 'Caldera nueva' WHERE ITV_ID = @p0", cita);
+            bd.Ejecutar("UPDATE INTERVENCION SET ITV_OBSERVACIONESPUBLICAS = 'Caldera nueva', ITV_HORASALIDA = @p0, ITV_HORALLEGADA = @p0, "
+                + "ITV_HORASALIDACLIENTE = @p0, ITV_HORAREGRESO = @p0 WHERE ITV_ID = @p1", DateTime.Today.AddHours(11), cita);
             bd.Ejecutar("INSERT INTO INTERVENCION (ITV_ID, ITV_IDLOCAL, ITV_TIPODOCUMENTO, ITV_IDTECNICO, ITV_FECHA) VALUES (50, 1, 0, 2, @p0)", DateTime.Today);
 
             var lector = new IntervencionesService(bd.Nueva());
@@ -132,7 +133,8 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Null(lector.ObtenerByIdyIdLocal(hecha, 2));
             Assert.Equal(50, lector.ObtenerByIdLocal(50, 1).Id);
 
-            Assert.Equal(new[] { cita, hecha }, lector.ObtenerIntervenciones(1, DateTime.Today).Select(i => i.Id).OrderBy(i => i));
+            // By start time: the one at 09:30 before the one at 11:00, stored first.
+            Assert.Equal(new[] { hecha, cita }, lector.ObtenerIntervenciones(1, DateTime.Today).Select(i => i.Id));
             Assert.Empty(lector.ObtenerIntervenciones(1, DateTime.Today.AddDays(-1)));
             Assert.Equal(3, lector.ObtenerTodos().Count);
 

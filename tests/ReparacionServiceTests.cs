@@ -75,6 +75,27 @@ namespace VeltaVik.GarlaTo.Tests
         }
 
         [Fact]
+        public void LasCitasTraenClienteYDireccionAunqueLasVisitasSeLeyeranAntesONoHayaReparaciones()
+        {
+            using var bd = Sembrar();
+            static (int, string, string, string, string) Cita(ReparacionService servicio)
+            {
+                var cita = servicio.ObtenerReparaciones(1, D.AddHours(15.5), 2).Single(r => r.Tipo == 1);
+                return (cita.IdCliente, cita.NombreCliente, cita.DirCliente, cita.Telefono, cita.Email);
+            }
+            var esperada = (1, "Bar Pepe", "C/ Mayor 1", "600100200", "pepe@bar.es");
+
+            // The technician's visits read first on the same unit of work.
+            var uow = bd.Nueva();
+            new IntervencionesService(uow).ObtenerIntervenciones(1, D);
+            Assert.Equal(esperada, Cita(new ReparacionService(uow)));
+
+            // Appointments and no repair at all.
+            bd.Ejecutar("DELETE FROM REPARACION");
+            Assert.Equal(esperada, Cita(new ReparacionService(bd.Nueva())));
+        }
+
+        [Fact]
         public void ActualizarCerrarYAsignarReparaciones()
         {
             using var bd = Sembrar();

@@ -20,6 +20,8 @@ namespace VeltaVik.GarlaTo.Dominio.Repository
 
         public void ActualizarDisponible(int idArticulo, decimal cantidad, int idLote, int idLocalLote, int idLocal)
         {
+            if (cantidad == 0)
+                return;
             var existencia = Consultar("LEX_IDARTICULO = @idArticulo AND LEX_IDLOCAL = @idLocal AND LEX_IDLOTE = @idLote AND LEX_IDLOCALLOTE = @idLocalLote",
                     new { idArticulo, idLocal, idLote, idLocalLote }).OrderBy(e => e.Id).FirstOrDefault()
                 ?? _nuevas.Find(e => e.Id == 0 && e.IdArticulo == idArticulo && e.IdLocal == idLocal && e.IdLote == idLote && e.IdLocalLote == idLocalLote);
