@@ -8,7 +8,8 @@ namespace VeltaVik.GarlaTo.Dominio.IRepositorios
 
         /// <summary>
         /// Adds the quantity (negative to take) to the available stock of the article in the local
-        /// and lot (0/0: none), creating the stock row when missing; written by the next Save. A change of 0 changes nothing.
+        /// and lot (0/0: none), creating the stock row when missing; written by the next Save. A
+        /// change of 0 changes nothing.
         /// </summary>
         void ActualizarDisponible(int idArticulo, decimal cantidad, int idLote, int idLocalLote, int idLocal);
     }
