@@ -229,7 +229,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             break;
                         case "EMPRESA":
                             SQLConSeleccion = ",EMS.EMS_ID AS ID, EMS.EMS_NOMBRECOMERCIAL AS NOMBRE FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC.LOC_IDEMPRESA ";
-                            SQLParcialFecha += "AND LOC.LOC_ID = " + seleccion.Filas[0].Id + " GROUP BY EMS.EMS_ID,EMS.EMS_NOMBRECOMERCIAL ";
+                            SQLParcialFecha += "AND LOC.LOC_ID IN (" + stringFecha + ") GROUP BY EMS.EMS_ID,EMS.EMS_NOMBRECOMERCIAL ";
                             break;
                         case "SERIE":
                             SQLConSeleccion = ",0 AS ID, FCL.FCL_SERIE AS NOMBRE FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL " + sFrom;
@@ -459,7 +459,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 case "ZONA":
                     sFrom = "JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ";
                     sFrom2 = String.Format("LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ", stringFecha);
-                    SQLInterval = String.Format("AND ZON.ZON_ID {0}",seleccion.Filas[0].Id == 0 ? "IS NULL " : String.Format("IN ({0}) ", stringFecha));
+                    SQLInterval = String.Format("AND COALESCE(ZON.ZON_ID, 0) IN ({0}) ", String.Join(",", seleccion.Filas.Select(f => f.Id)));
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -520,7 +520,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 case "ACTIVIDAD":
                     sFrom = String.Format("JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON ACT.ACT_ID = CLI.CLI_IDACTIVIDAD ");
                     sFrom2 = String.Format("LEFT JOIN ACTIVIDAD ACT ON ACT.ACT_ID = CLI.CLI_IDACTIVIDAD ",stringFecha);
-                    SQLInterval = String.Format("AND ACT.ACT_ID {0}",seleccion.Filas[0].Id == 0 ? "IS NULL " : String.Format("IN ({0}) ", stringFecha));
+                    SQLInterval = String.Format("AND COALESCE(ACT.ACT_ID, 0) IN ({0}) ", String.Join(",", seleccion.Filas.Select(f => f.Id)));
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -581,7 +581,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 case "GRUPO":
                     sFrom = String.Format("JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ");
                     sFrom2 = String.Format("LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ", stringFecha);
-                    SQLInterval = String.Format("AND GRP.GRP_ID {0}", seleccion.Filas[0].Id == 0 ? "IS NULL " : String.Format("IN ({0}) ", stringFecha));
+                    SQLInterval = String.Format("AND COALESCE(GRP.GRP_ID, 0) IN ({0}) ", String.Join(",", seleccion.Filas.Select(f => f.Id)));
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -642,7 +642,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 case "MARCA":
                     sFrom = String.Format("JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ");
                     sFrom2 = String.Format("LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ", stringFecha);
-                    SQLInterval = String.Format("AND MAR.MAR_ID {0}", seleccion.Filas[0].Id == 0 ? "IS NULL " : String.Format("IN ({0}) ", stringFecha));
+                    SQLInterval = String.Format("AND COALESCE(MAR.MAR_ID, 0) IN ({0}) ", String.Join(",", seleccion.Filas.Select(f => f.Id)));
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {

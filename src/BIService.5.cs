@@ -149,7 +149,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             // Zone is LEFT joined. The CASE maps a missing zone to ID 0 and name
                             // 'VACIO', so those lines form one group rather than a null key. That
                             // 0 is also the Id a selection row carries when the ZONA filter must
-                            // pick these lines with IS NULL.
+                            // pick these lines.
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
@@ -417,16 +417,15 @@ namespace VeltaVik.GarlaTo.Servicios
                             break;
                         // This case joins LOCAL itself to reach EMPRESA, so clausulaWhere, which
                         // would join LOCAL a second time as LOC, is not used. The local filter
-                        // moves into the WHERE instead. It compares LOC_ID with
-                        // seleccion.Filas[0].Id alone, unquoted, so here only the first selected
-                        // local applies. SqlGroupCmp then follows a WHERE condition, the same
+                        // moves into the WHERE instead, as an IN on the same list of every
+                        // selected local. SqlGroupCmp then follows a WHERE condition, the same
                         // place it takes after the AND filters elsewhere.
                         case "EMPRESA":
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
                                                  "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) " +
-                                                 "AND LOC.LOC_ID = ", seleccion.Filas[0].Id, SqlGroupCmp);
+                                                 "AND LOC.LOC_ID IN (", idSelecciones, ")", SqlGroupCmp);
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
@@ -784,13 +783,12 @@ namespace VeltaVik.GarlaTo.Servicios
                     // Variant for the PROVINCIA breakdown, which already joins DIRECCION DIR.
                     clausulaFromWhere = string.Concat("LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ");
 
-                    clausulaCondicion = "AND ZON.ZON_ID ";
+                    clausulaCondicion = "AND COALESCE(ZON.ZON_ID, 0) ";
 
-                    // Only the first row decides. An Id of 0 there turns the filter into IS NULL,
-                    // which picks the lines whose shipping address has no zone, the same group the
-                    // breakdowns label 0 and 'VACIO', and the other rows are then not used.
-                    // Otherwise the whole quoted list goes into IN.
-                    clausulaCondicion += (seleccion.Filas[0].Id == 0) ? "IS NULL " : string.Concat("IN (", idSelecciones, ") ");
+                    // The selected ids go into IN unquoted. A missing zone counts as 0, so a row
+                    // with Id 0 picks the lines whose shipping address has no zone, the same group
+                    // the breakdowns label 0 and 'VACIO', together with the other rows.
+                    clausulaCondicion += string.Concat("IN (", string.Join(",", seleccion.Filas.Select(f => f.Id)), ") ");
                     switch (subdesglose.ToUpper())
                     {
                         // Order inside every case of this block: the breakdown's joins, then
@@ -901,10 +899,10 @@ namespace VeltaVik.GarlaTo.Servicios
                     // CLIENTE CLI.
                     clausulaFromWhere = string.Concat("LEFT JOIN ACTIVIDAD ACT ON ACT.ACT_ID = CLI.CLI_IDACTIVIDAD ");
 
-                    clausulaCondicion = "AND ACT.ACT_ID ";
-                    // Same first-row rule as for zones: an Id of 0 in the first row selects
-                    // clients without an activity.
-                    clausulaCondicion += (seleccion.Filas[0].Id == 0) ? "IS NULL " : string.Concat("IN (", idSelecciones, ") ");
+                    clausulaCondicion = "AND COALESCE(ACT.ACT_ID, 0) ";
+                    // Same rule as for zones: a row with Id 0 selects clients without an
+                    // activity.
+                    clausulaCondicion += string.Concat("IN (", string.Join(",", seleccion.Filas.Select(f => f.Id)), ") ");
                     switch (subdesglose.ToUpper())
                     {
                         case "SECCION":
@@ -1014,10 +1012,9 @@ namespace VeltaVik.GarlaTo.Servicios
                     // CLIENTE CLI.
                     clausulaFromWhere = string.Concat("LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ");
 
-                    clausulaCondicion = "AND GRP.GRP_ID ";
-                    // An Id of 0 in the first row selects clients without a group. Otherwise all
-                    // selected ids go into IN.
-                    clausulaCondicion += (seleccion.Filas[0].Id == 0) ? "IS NULL " : string.Concat("IN (", idSelecciones, ") ");
+                    clausulaCondicion = "AND COALESCE(GRP.GRP_ID, 0) ";
+                    // A row with Id 0 selects clients without a group, next to the other ids.
+                    clausulaCondicion += string.Concat("IN (", string.Join(",", seleccion.Filas.Select(f => f.Id)), ") ");
                     switch (subdesglose.ToUpper())
                     {
                         case "SECCION":
@@ -1126,10 +1123,10 @@ namespace VeltaVik.GarlaTo.Servicios
                     // Variant for the SECCION breakdown, which joins ARTICULO ART itself.
                     clausulaFromWhere = string.Concat("LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ");
 
-                    clausulaCondicion = "AND MAR.MAR_ID ";
-                    // An Id of 0 in the first row selects lines whose article has no brand.
-                    // Otherwise all selected ids go into IN.
-                    clausulaCondicion += (seleccion.Filas[0].Id == 0) ? "IS NULL " : string.Concat("IN (", idSelecciones, ") ");
+                    clausulaCondicion = "AND COALESCE(MAR.MAR_ID, 0) ";
+                    // A row with Id 0 selects lines whose article has no brand, next to the
+                    // other ids.
+                    clausulaCondicion += string.Concat("IN (", string.Join(",", seleccion.Filas.Select(f => f.Id)), ") ");
                     switch (subdesglose.ToUpper())
                     {
                         case "SECCION":

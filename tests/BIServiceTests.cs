@@ -243,6 +243,10 @@ namespace VeltaVik.GarlaTo.Tests
         [InlineData("LOCAL", "EMPLEADO", 1, "CEN", 2, "PLA")]
         [InlineData("SERIE", "CLIENTE", 0, "A")]
         [InlineData("ZONA", "MARCA", 0, "VACIO")]
+        // Every selected local, and the empty zone together with a real one in either order.
+        [InlineData("LOCAL", "EMPRESA", 1, "CEN", 2, "PLA")]
+        [InlineData("ZONA", "CLIENTE", 0, "VACIO", 1, "Centro")]
+        [InlineData("ZONA", "CLIENTE", 1, "Centro", 0, "VACIO")]
         public void SubdesgloseDeUnaSeleccion(string desglose, string subdesglose, params object[] filas)
         {
             var sel = Enumerable.Range(0, filas.Length / 2).Select(i => ((int)filas[2 * i], (string)filas[2 * i + 1])).ToList();
