@@ -29,7 +29,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                                 JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL 
                                                 JOIN LALBARANCL LAC ON  ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL
                                                 JOIN EMPLEADO EMP ON EMP_ID = LAC_IDVENDEDOR
-                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)) 
+                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)) 
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
@@ -99,7 +99,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                                 JOIN LALBARANCL LAC ON  ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL
                                                 JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE 
                                                 JOIN EMPLEADO EMP ON EMP_ID = CLI.CLI_IDAGENTE  
-                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)) 
+                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)) 
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
@@ -173,7 +173,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                                 JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO 
                                                     AND DIR_IDPROPIETARIO = FCL_IDCLIENTE AND DIR_IDLOCALPROPIETARIO = FCL_IDLOCALCLIENTE
 				                                JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA
-                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)) 
+                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)) 
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
@@ -244,7 +244,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                                 JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO 
                                                     AND DIR_IDPROPIETARIO = FCL_IDCLIENTE AND DIR_IDLOCALPROPIETARIO = FCL_IDLOCALCLIENTE
 				                                LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA)
-                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)) 
+                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)) 
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
@@ -312,7 +312,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                                 JOIN LALBARANCL LAC ON  ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL
                                                 JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE 
 				                                LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) 
-                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)) 
+                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)) 
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
@@ -381,7 +381,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                                 JOIN LALBARANCL LAC ON  ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL
                                                 JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE 
 				                                LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO 
-                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)) 
+                                        WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)) 
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 

@@ -66,7 +66,7 @@ namespace VeltaVik.GarlaTo.Servicios
                         "JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL " +
                         "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO " +
                         "LEFT JOIN MARCAS MAR ON MAR_ID = ART.ART_IDMARCA " +
-                        "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)" +
+                        "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)" +
                     ") " +
                     "GROUP BY ID, NOMBRE, ANO " +
                     "ORDER BY ANO DESC,IMPORTE DESC";
@@ -136,7 +136,7 @@ namespace VeltaVik.GarlaTo.Servicios
                         "JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL " +
                         "JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL " +
                         "JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE " +
-                        "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)" +
+                        "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)" +
                     ") " +
                     "GROUP BY ID, NOMBRE, ANO " +
                     "ORDER BY ANO DESC,IMPORTE DESC";
@@ -208,7 +208,7 @@ namespace VeltaVik.GarlaTo.Servicios
                         "JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL " +
                         "JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL " +
                         "JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR " +
-                        "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)" +
+                        "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)" +
                     ") " +
                     "GROUP BY ID, NOMBRE, ANO " +
                     "ORDER BY ANO DESC,IMPORTE DESC";
@@ -279,7 +279,7 @@ namespace VeltaVik.GarlaTo.Servicios
                         "JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL " +
                         "JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL " +
                         "JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE " +
-                        "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1}' AS timestamp)" +
+                        "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{0}' AS timestamp) AND CAST('12/31/{1} 23:59:59' AS timestamp)" +
                     ") " +
                     "GROUP BY ID, NOMBRE, ANO " +
                     "ORDER BY ANO DESC,IMPORTE DESC";

@@ -82,14 +82,15 @@ namespace VeltaVik.GarlaTo.Servicios
                             // each on an id together with its local column, so only lines of
                             // delivery notes tied to an invoice are summed. The text ends with
                             // literal {2} and {3} for the first and last year, left for the final
-                            // Format. Dates are written month first: '12/31/2023' is 31 December
-                            // 2023. The ')' before GROUP BY closes a parenthesis that SqlSelectCmp
-                            // must leave open. The outer query groups by ID, NOMBRE and ANO and
-                            // lists the newest year first, and within a year the largest IMPORTE
-                            // first. FAMILIA is reached through the line's article.
+                            // Format. Dates are written month first: '12/31/2023 23:59:59' is the
+                            // last second of 31 December 2023. The ')' before GROUP BY closes a
+                            // parenthesis that SqlSelectCmp must leave open. The outer query
+                            // groups by ID, NOMBRE and ANO and lists the newest year first, and
+                            // within a year the largest IMPORTE first. FAMILIA is reached through
+                            // the line's article.
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN FAMILIA FAM ON FAM.FAM_ID = ART.ART_IDFAMILIA ",
-                                                string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         // Here, and in the remaining SECCION cases, clausulaWhere supplies both
                         // ARTICULO and SECCION, because the breakdown's own joins do not include
@@ -98,7 +99,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "SERIE":
                             // Series have no numeric key, so ID is the constant 0 and rows are
@@ -108,7 +109,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "LOCAL":
                             // The local is taken from the line's LAC_IDLOCALORIGEN, not from the
@@ -116,7 +117,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "LOC.LOC_ID", "LOC.LOC_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPLEADO":
                             // EMPLEADO means the seller recorded on each line (LAC_IDVENDEDOR).
@@ -124,7 +125,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "EMP.EMP_ID", "EMP.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "AGENTE":
                             // AGENTE is the agent stored on the invoice's client (CLI_IDAGENTE),
@@ -133,7 +134,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "AGE.EMP_ID", "AGE.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "PROVINCIA":
                             // Province of the invoice's shipping address (FCL_IDDIRECCIONENVIO),
@@ -143,7 +144,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "PRV.PRV_ID", "PRV.PRV_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ZONA":
                             // Zone is LEFT joined. The CASE maps a missing zone to ID 0 and name
@@ -153,7 +154,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ACTIVIDAD":
                             // Activity of the invoice's client, LEFT joined and mapped to 0 and
@@ -161,7 +162,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END", "CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "GRUPO":
                             // Group of the invoice's client, LEFT joined and mapped to 0 and
@@ -169,7 +170,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END", "CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "MARCA":
                             // Brand of the line's article, LEFT joined and mapped to 0 and 'VACIO'
@@ -181,7 +182,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "TALLA":
                             // Size and colour come straight from the line (LAC_IDLTALLAJE,
@@ -189,20 +190,20 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "LTA.LTA_ID", "LTA.LTA_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "COLOR":
                             sql = string.Format(sql, "COL.COL_ID", "COL.COL_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "CLIENTE":
                             // The invoice's client, matched on both CLI_ID and CLI_IDLOCAL.
                             sql = string.Format(sql, "CLI.CLI_ID", "CLI.CLI_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -218,13 +219,13 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "SEC.SEC_ID", "SEC.SEC_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "LOCAL":
                             sql = string.Format(sql, "LOC.LOC_ID", "LOC.LOC_SH");
@@ -232,68 +233,68 @@ namespace VeltaVik.GarlaTo.Servicios
                             // the LOC alias that clausulaWhere joins for the company filter.
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPLEADO":
                             sql = string.Format(sql, "EMP.EMP_ID", "EMP.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "AGENTE":
                             sql = string.Format(sql, "AGE.EMP_ID", "AGE.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "PROVINCIA":
                             sql = string.Format(sql, "PRV.PRV_ID", "PRV.PRV_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ZONA":
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ACTIVIDAD":
                             sql = string.Format(sql, "CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END", "CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "GRUPO":
                             sql = string.Format(sql, "CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END", "CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "MARCA":
                             sql = string.Format(sql, "CASE WHEN MAR.MAR_ID IS NULL THEN 0 ELSE MAR.MAR_ID END", "CASE WHEN MAR.MAR_NOMBRE IS NULL THEN 'VACIO' ELSE MAR.MAR_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "TALLA":
                             sql = string.Format(sql, "LTA.LTA_ID", "LTA.LTA_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "COLOR":
                             sql = string.Format(sql, "COL.COL_ID", "COL.COL_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "CLIENTE":
                             sql = string.Format(sql, "CLI.CLI_ID", "CLI.CLI_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -413,7 +414,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "SEC.SEC_ID", "SEC.SEC_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         // This case joins LOCAL itself to reach EMPRESA, so clausulaWhere, which
                         // would join LOCAL a second time as LOC, is not used. The local filter
@@ -424,75 +425,75 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
-                                                 "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) " +
+                                                 "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) " +
                                                  "AND LOC.LOC_ID IN (", idSelecciones, ")", SqlGroupCmp);
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPLEADO":
                             sql = string.Format(sql, "EMP.EMP_ID", "EMP.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "AGENTE":
                             sql = string.Format(sql, "AGE.EMP_ID", "AGE.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "PROVINCIA":
                             sql = string.Format(sql, "PRV.PRV_ID", "PRV.PRV_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ZONA":
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ACTIVIDAD":
                             sql = string.Format(sql, "CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END", "CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "GRUPO":
                             sql = string.Format(sql, "CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END", "CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "MARCA":
                             sql = string.Format(sql, "CASE WHEN MAR.MAR_ID IS NULL THEN 0 ELSE MAR.MAR_ID END", "CASE WHEN MAR.MAR_NOMBRE IS NULL THEN 'VACIO' ELSE MAR.MAR_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "TALLA":
                             sql = string.Format(sql, "LTA.LTA_ID", "LTA.LTA_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "COLOR":
                             sql = string.Format(sql, "COL.COL_ID", "COL.COL_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "CLIENTE":
                             sql = string.Format(sql, "CLI.CLI_ID", "CLI.CLI_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -506,80 +507,80 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "SEC.SEC_ID", "SEC.SEC_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPRESA":
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "LOCAL":
                             sql = string.Format(sql, "LOC.LOC_ID", "LOC.LOC_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "AGENTE":
                             sql = string.Format(sql, "AGE.EMP_ID", "AGE.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "PROVINCIA":
                             sql = string.Format(sql, "PRV.PRV_ID", "PRV.PRV_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ZONA":
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ACTIVIDAD":
                             sql = string.Format(sql, "CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END", "CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "GRUPO":
                             sql = string.Format(sql, "CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END", "CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "MARCA":
                             sql = string.Format(sql, "CASE WHEN MAR.MAR_ID IS NULL THEN 0 ELSE MAR.MAR_ID END", "CASE WHEN MAR.MAR_NOMBRE IS NULL THEN 'VACIO' ELSE MAR.MAR_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "TALLA":
                             sql = string.Format(sql, "LTA.LTA_ID", "LTA.LTA_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "COLOR":
                             sql = string.Format(sql, "COL.COL_ID", "COL.COL_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "CLIENTE":
                             sql = string.Format(sql, "CLI.CLI_ID", "CLI.CLI_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -598,43 +599,43 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "SEC.SEC_ID", "SEC.SEC_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPRESA":
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "LOCAL":
                             sql = string.Format(sql, "LOC.LOC_ID", "LOC.LOC_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPLEADO":
                             sql = string.Format(sql, "EMP.EMP_ID", "EMP.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "PROVINCIA":
                             sql = string.Format(sql, "PRV.PRV_ID", "PRV.PRV_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ZONA":
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         // Uses clausulaFromWhere because this case joins CLIENTE CLI itself. The
                         // agent join must follow it, since it reads CLI.CLI_IDAGENTE.
@@ -642,7 +643,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END", "CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) ",
-                                                string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         // Same as ACTIVIDAD: CLI is already joined here, so only the agent join
                         // with its filter is added.
@@ -650,26 +651,26 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END", "CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ",
-                                                string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "MARCA":
                             sql = string.Format(sql, "CASE WHEN MAR.MAR_ID IS NULL THEN 0 ELSE MAR.MAR_ID END", "CASE WHEN MAR.MAR_NOMBRE IS NULL THEN 'VACIO' ELSE MAR.MAR_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "TALLA":
                             sql = string.Format(sql, "LTA.LTA_ID", "LTA.LTA_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "COLOR":
                             sql = string.Format(sql, "COL.COL_ID", "COL.COL_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         // Same reason: the client breakdown joins CLI itself, and only the agent
                         // join with its filter is appended.
@@ -677,7 +678,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "CLI.CLI_ID", "CLI.CLI_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE ",
-                                                string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -693,37 +694,37 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "SEC.SEC_ID", "SEC.SEC_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPRESA":
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "LOCAL":
                             sql = string.Format(sql, "LOC.LOC_ID", "LOC.LOC_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPLEADO":
                             sql = string.Format(sql, "EMP.EMP_ID", "EMP.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "AGENTE":
                             sql = string.Format(sql, "AGE.EMP_ID", "AGE.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         // Uses clausulaFromWhere because this case joins DIRECCION DIR for the
                         // zone, and PROVINCIA is then joined from that same address.
@@ -731,44 +732,44 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                 string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaFromWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ACTIVIDAD":
                             sql = string.Format(sql, "CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END", "CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "GRUPO":
                             sql = string.Format(sql, "CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END", "CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "MARCA":
                             sql = string.Format(sql, "CASE WHEN MAR.MAR_ID IS NULL THEN 0 ELSE MAR.MAR_ID END", "CASE WHEN MAR.MAR_NOMBRE IS NULL THEN 'VACIO' ELSE MAR.MAR_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "TALLA":
                             sql = string.Format(sql, "LTA.LTA_ID", "LTA.LTA_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "COLOR":
                             sql = string.Format(sql, "COL.COL_ID", "COL.COL_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "CLIENTE":
                             sql = string.Format(sql, "CLI.CLI_ID", "CLI.CLI_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -1231,80 +1232,80 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "SEC.SEC_ID", "SEC.SEC_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPRESA":
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "LOCAL":
                             sql = string.Format(sql, "LOC.LOC_ID", "LOC.LOC_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPLEADO":
                             sql = string.Format(sql, "EMP.EMP_ID", "EMP.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "AGENTE":
                             sql = string.Format(sql, "AGE.EMP_ID", "AGE.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "PROVINCIA":
                             sql = string.Format(sql, "PRV.PRV_ID", "PRV.PRV_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ZONA":
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ACTIVIDAD":
                             sql = string.Format(sql, "CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END", "CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "GRUPO":
                             sql = string.Format(sql, "CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END", "CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "MARCA":
                             sql = string.Format(sql, "CASE WHEN MAR.MAR_ID IS NULL THEN 0 ELSE MAR.MAR_ID END", "CASE WHEN MAR.MAR_NOMBRE IS NULL THEN 'VACIO' ELSE MAR.MAR_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "COLOR":
                             sql = string.Format(sql, "COL.COL_ID", "COL.COL_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "CLIENTE":
                             sql = string.Format(sql, "CLI.CLI_ID", "CLI.CLI_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -1317,80 +1318,80 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "SEC.SEC_ID", "SEC.SEC_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPRESA":
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "LOCAL":
                             sql = string.Format(sql, "LOC.LOC_ID", "LOC.LOC_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPLEADO":
                             sql = string.Format(sql, "EMP.EMP_ID", "EMP.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "AGENTE":
                             sql = string.Format(sql, "AGE.EMP_ID", "AGE.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "PROVINCIA":
                             sql = string.Format(sql, "PRV.PRV_ID", "PRV.PRV_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ZONA":
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ACTIVIDAD":
                             sql = string.Format(sql, "CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END", "CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON (ACT.ACT_ID = CLI.CLI_IDACTIVIDAD) ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "GRUPO":
                             sql = string.Format(sql, "CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END", "CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "MARCA":
                             sql = string.Format(sql, "CASE WHEN MAR.MAR_ID IS NULL THEN 0 ELSE MAR.MAR_ID END", "CASE WHEN MAR.MAR_NOMBRE IS NULL THEN 'VACIO' ELSE MAR.MAR_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "TALLA":
                             sql = string.Format(sql, "LTA.LTA_ID", "LTA.LTA_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "CLIENTE":
                             sql = string.Format(sql, "CLI.CLI_ID", "CLI.CLI_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -1411,31 +1412,31 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "SEC.SEC_ID", "SEC.SEC_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPRESA":
                             sql = string.Format(sql, "EMS.EMS_ID", "EMS.EMS_NOMBRECOMERCIAL");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "SERIE":
                             sql = string.Format(sql, "0", "FCL.FCL_SERIE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "LOCAL":
                             sql = string.Format(sql, "LOC.LOC_ID", "LOC.LOC_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "EMPLEADO":
                             sql = string.Format(sql, "EMP.EMP_ID", "EMP.EMP_SH");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         // Reassigning clausulaWhere affects only this call, since one case runs
                         // per call. It becomes the agent join on the CLI alias that this case
@@ -1453,13 +1454,13 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql = string.Format(sql, "PRV.PRV_ID", "PRV.PRV_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "ZONA":
                             sql = string.Format(sql, "CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END", "CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ",
-                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                 string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         // Same pattern as the agent case: clausulaWhere becomes the LEFT JOIN on
                         // ACTIVIDAD from the CLI alias joined just before. The client filter is
@@ -1487,19 +1488,19 @@ namespace VeltaVik.GarlaTo.Servicios
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL ",
                                                 string.Format("{0} ", clausulaWhere), "JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ",
-                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "TALLA":
                             sql = string.Format(sql, "LTA.LTA_ID", "LTA.LTA_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                         case "COLOR":
                             sql = string.Format(sql, "COL.COL_ID", "COL.COL_NOMBRE");
                             sql += string.Concat("FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL ",
                                                 " AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR ",
-                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3}' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
+                                                string.Format("{0} ", clausulaWhere), "WHERE FCL.FCL_FECHA BETWEEN CAST('01/01/{2}' AS timestamp) AND CAST('12/31/{3} 23:59:59' AS timestamp) ) GROUP BY ID, NOMBRE, ANO ORDER BY ANO DESC,IMPORTE DESC");
                             break;
                     }
                     break;
@@ -1511,9 +1512,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             // The two leading 0 arguments only hold positions {0} and {1}, which were already
             // replaced when the case ran, so desde lands in {2} and anoActual - 1 in {3}. Example:
-            // desde 2019 run in 2024 gives the range '01/01/2019' to '12/31/2023'. If desde equals
-            // the current year, the lower bound is later than the upper one and BETWEEN matches no
-            // line, so the table comes back empty.
+            // desde 2019 run in 2024 gives the range '01/01/2019' to '12/31/2023 23:59:59'. If
+            // desde equals the current year, the lower bound is later than the upper one and
+            // BETWEEN matches no line, so the table comes back empty.
             temporada = string.Format(sql, 0, 0, desde, anoActual - 1);
 
             // Ejecutar SQL

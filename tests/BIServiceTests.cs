@@ -43,6 +43,8 @@ namespace VeltaVik.GarlaTo.Tests
             new(7, D(2024, 3, 12), "A", 1, 0, 10, 1, 1, 1, 1, 1, 100, 1, 40), new(7, D(2024, 3, 12), "A", 1, 0, 10, 2, 2, 2, 2, 2, 40, 2, 15),
             new(8, D(2024, 5, 15), "B", 2, 5, 0, 1, 2, 1, 2, 3, 200, 2, 50),
             new(9, D(2024, 9, 10), "A", 1, 0, 0, 2, 1, 2, 1, 1, 500, 5, 60),
+            // In the afternoon of the last day of last year.
+            new(10, D(DateTime.Now.Year - 1, 12, 31).AddHours(18), "A", 1, 0, 0, 2, 2, 1, 1, 3, 70, 1, 20),
         };
 
         public BaseDatos Bd { get; } = new BaseDatos();
