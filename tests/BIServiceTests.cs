@@ -43,6 +43,8 @@ namespace VeltaVik.GarlaTo.Tests
             new(7, D(2024, 3, 12), "A", 1, 0, 10, 1, 1, 1, 1, 1, 100, 1, 40), new(7, D(2024, 3, 12), "A", 1, 0, 10, 2, 2, 2, 2, 2, 40, 2, 15),
             new(8, D(2024, 5, 15), "B", 2, 5, 0, 1, 2, 1, 2, 3, 200, 2, 50),
             new(9, D(2024, 9, 10), "A", 1, 0, 0, 2, 1, 2, 1, 1, 500, 5, 60),
+            // In the afternoon of the last day of last year.
+            new(10, D(DateTime.Now.Year - 1, 12, 31).AddHours(18), "A", 1, 0, 0, 2, 2, 1, 1, 3, 70, 1, 20),
         };
 
         public BaseDatos Bd { get; } = new BaseDatos();
@@ -243,6 +245,10 @@ namespace VeltaVik.GarlaTo.Tests
         [InlineData("LOCAL", "EMPLEADO", 1, "CEN", 2, "PLA")]
         [InlineData("SERIE", "CLIENTE", 0, "A")]
         [InlineData("ZONA", "MARCA", 0, "VACIO")]
+        // Every selected local, and the empty zone together with a real one in either order.
+        [InlineData("LOCAL", "EMPRESA", 1, "CEN", 2, "PLA")]
+        [InlineData("ZONA", "CLIENTE", 0, "VACIO", 1, "Centro")]
+        [InlineData("ZONA", "CLIENTE", 1, "Centro", 0, "VACIO")]
         public void SubdesgloseDeUnaSeleccion(string desglose, string subdesglose, params object[] filas)
         {
             var sel = Enumerable.Range(0, filas.Length / 2).Select(i => ((int)filas[2 * i], (string)filas[2 * i + 1])).ToList();
