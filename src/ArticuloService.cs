@@ -110,7 +110,8 @@ namespace VeltaVik.GarlaTo.Servicios
                                         "        AND LEX.LEX_IDLOTE = LOT.LOT_ID AND LEX.LEX_IDLOCALLOTE = LOT.LOT_IDLOCAL " +
                                         " WHERE ((LOD.LOD_IDLDOCUMENTO = 0 " +
                                         "    AND LOD.LOD_IDLOCALLDOCUMENTO = 0 " +
-                                        "    AND LOD.LOD_TIPODOCUMENTO = 'S') " +
+                                        "    AND LOD.LOD_TIPODOCUMENTO = 'S' " +
+                                        "    AND LOT.LOT_IDARTICULO = {0}) " +
                                         "     OR ( (LOD.LOD_TIPODOCUMENTO = 'S' " +
                                         "    OR LOD.LOD_TIPODOCUMENTO = 'U' " +
                                         "    OR LOD.LOD_TIPODOCUMENTO = 'M' " +
@@ -149,7 +150,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<ArticuloBusquedaRapidaDTO> articulosEncontrados = null;
             Specification<Articulo> articuloSpecification = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string s = filtro.Substring(1);
@@ -340,7 +341,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             //cambiamos el formato de la fecha
             DateTime fecha = new DateTime();
-            fechaModificacion = fechaModificacion.Replace("-", "/");
+            fechaModificacion = fechaModificacion?.Replace("-", "/");
             // The TryParse result is not checked; a failed parse is caught by the MinValue test
             // below.
             DateTime.TryParse(fechaModificacion, out fecha);

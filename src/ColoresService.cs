@@ -32,7 +32,7 @@ namespace VeltaVik.GarlaTo.Servicios
             }
             DateTime fecha;
             // Dashes are turned into slashes, so "2020-01-31" is parsed like "2020/01/31".
-            fechaModificacion = fechaModificacion.Replace("-", "/");
+            fechaModificacion = fechaModificacion?.Replace("-", "/");
             // If parsing fails, including for the empty default, fecha stays DateTime.MinValue, so
             // every colour passes the date filter.
             DateTime.TryParse(fechaModificacion, out fecha);

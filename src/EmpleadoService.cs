@@ -104,9 +104,8 @@ namespace VeltaVik.GarlaTo.Servicios
             List<EmpleadoBusquedaRapidaDTO> lista = null;
             Specification<Empleado> especificacion = null;
 
-            // An empty filter returns null, not an empty list. A null filter passes this check and
-            // then fails on ToUpper.
-            if (filtro != "")
+            // An empty or null filter returns null, not an empty list.
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // Everything after the first character is the search value, and the first

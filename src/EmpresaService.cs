@@ -27,9 +27,8 @@ namespace VeltaVik.GarlaTo.Servicios
             List<Empresa> lstemp = null;
             Specification<Empresa> esp = null;
             
-            // Null or empty filter returns null, not an empty list; a null filter throws on
-            // ToUpper only if it were reached, which this check does not prevent.
-            if (filtro != "")
+            // Null or empty filter returns null, not an empty list.
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = 
                     filtro.ToUpper();

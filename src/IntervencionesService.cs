@@ -96,9 +96,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             if (!string.IsNullOrEmpty(inter.ObservacionesPublicas))
             {
-                // Bare line feeds become the platform newline, so "a\nb" is stored as "a\r\nb" on
-                // Windows.
-                inter.ObservacionesPublicas = inter.ObservacionesPublicas.Replace("\n", Environment.NewLine);
+                // Line breaks, bare or not, become the platform newline, so "a\nb" and "a\r\nb" are
+                // both stored as "a\r\nb" on Windows.
+                inter.ObservacionesPublicas = inter.ObservacionesPublicas.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
             }
 
             // With no customer loaded there is nothing to look up a bonus by, so the bonus is left
@@ -167,14 +167,14 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <summary>
         /// The first character picks the mode: '%' lists all, '.' matches the code that follows,
         /// '*', '?' and ';' return null, and any other start searches names with the whole
-        /// upper-cased text. Empty input returns null; null input throws.
+        /// upper-cased text. Empty or null input returns null.
         /// </summary>
         public List<Intervencion> BusquedaRapida(string filtro)
         {
             List<Intervencion> _catalogos = null;
             Specification<Intervencion> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string valor = filtro.Substring(1);
@@ -227,7 +227,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<Intervencion> _catalogos = null;
             Specification<Intervencion> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string valor = filtro.Substring(1);

@@ -39,7 +39,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<Marcas> resultList = null;  //Resultado de la busqueda
 
             // An empty filter returns null rather than an empty list.
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();            //Convertimos la cadena a mayusculas para que realice la busqueda
                 // The text after the prefix character, for example ".12" gives "12".
@@ -142,7 +142,7 @@ namespace VeltaVik.GarlaTo.Servicios
             IQueryable<Marcas> resultQuery = null;
 
             // Dashes become slashes before parsing, for example "2021-03-05" becomes "2021/03/05".
-            fechaModificacion = fechaModificacion.Replace("-", "/");
+            fechaModificacion = fechaModificacion?.Replace("-", "/");
             DateTime.TryParse(fechaModificacion, out fecha);
 
             if (fechaModificacion != null)

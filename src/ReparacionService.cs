@@ -195,9 +195,9 @@ namespace VeltaVik.GarlaTo.Servicios
                 rep1.FechaEntrega = rep.FechaEntrega;
                 if (rep.Observaciones != null)
                 {
-                    // Bare line feeds in the incoming text become the platform newline. A null
-                    // Observaciones keeps the stored text.
-                    rep1.Observaciones = rep.Observaciones.Replace("\n", Environment.NewLine);
+                    // Line breaks in the incoming text, bare or not, become the platform newline. A
+                    // null Observaciones keeps the stored text.
+                    rep1.Observaciones = rep.Observaciones.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
                 }
 
                 // IdTecnico is always overwritten, so the caller must send the current technician
@@ -268,7 +268,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<ReparacionBusquedaRapidaDTO> _catalogos = null;
             Specification<Reparacion> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string valor = filtro.Substring(1);

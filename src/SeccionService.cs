@@ -40,7 +40,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<Seccion> ret = null;
             Specification<Seccion> spec = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // For '.', the code is the text after the prefix. For example, ".12" searches for
@@ -124,7 +124,7 @@ namespace VeltaVik.GarlaTo.Servicios
             }
             var fecha = new DateTime();
             IQueryable<Seccion> ilist = null;
-            fechaModificacion = fechaModificacion.Replace("-", "/");
+            fechaModificacion = fechaModificacion?.Replace("-", "/");
             DateTime.TryParse(fechaModificacion, out fecha);
             if (fechaModificacion != null)
             {

@@ -37,7 +37,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<Subfamilia> ret = null;
             Specification<Subfamilia> spec = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // The prefix is dropped for the code search. For example, ".7" looks up code "7".
@@ -93,7 +93,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
             var fecha = new DateTime();
-            fechaModificacion = fechaModificacion.Replace("-", "/");
+            fechaModificacion = fechaModificacion?.Replace("-", "/");
             DateTime.TryParse(fechaModificacion, out fecha);
             IQueryable<Subfamilia> ilist = null;
             if (fechaModificacion != null)

@@ -103,6 +103,7 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.False(cambiados[1].EsWeb);
             // An unreadable date reads from twenty years back.
             Assert.Equal(3, _servicio.Obtener("sin fecha").Count);
+            Assert.Equal(3, _servicio.Obtener(null).Count);
         }
 
         [Fact]
@@ -119,6 +120,8 @@ namespace VeltaVik.GarlaTo.Tests
             var lotes = _servicio.ObtenerLotes(1, _bd.Cadena);
             Assert.Equal(new[] { ("L-002", 2, 1, 2m), ("L-001", 1, 1, 5m) }, lotes.Select(l => (l.NumLote, l.IdLote, l.IdLocalLote, l.Stock)));
             Assert.Equal((new DateTime(2027, 1, 31), new DateTime(2026, 12, 31), 0m), (lotes[1].Caducidad, lotes[1].Preferentemente, lotes[1].Cantidad));
+            // Cola's lot with opening stock is not Tónica's.
+            Assert.Empty(_servicio.ObtenerLotes(2, _bd.Cadena));
         }
 
         [Fact]
@@ -132,7 +135,7 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal("Tónica", _servicio.BusquedaRapida("tóni").Single().Descripcion.Split(' ')[0]);
             Assert.Equal(new[] { 1 }, _servicio.BusquedaRapida("col").Select(a => a.Id));
             Assert.Empty(_servicio.BusquedaRapida(".1"));
-            foreach (var filtro in new[] { "", "*", "?", ";", "." })
+            foreach (var filtro in new[] { "", null, "*", "?", ";", "." })
                 Assert.Null(_servicio.BusquedaRapida(filtro));
         }
     }

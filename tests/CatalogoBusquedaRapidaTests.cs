@@ -97,5 +97,14 @@ namespace VeltaVik.GarlaTo.Tests
                 Assert.Null(buscar(filtro));
             Assert.Equal(new[] { 1, 2 }, Ids(caso.Todos(uow)()));
         }
+
+        /// <summary>A null filter, as an empty search box binds, returns null like an empty one.</summary>
+        [Theory]
+        [InlineData("Empresa"), InlineData("Marcas"), InlineData("Seccion"), InlineData("Subfamilia")]
+        public void FiltroNuloDevuelveNull(string servicio)
+        {
+            using var uow = _bd.Nueva();
+            Assert.Null(Casos[servicio].Buscar(uow)(null));
+        }
     }
 }

@@ -54,6 +54,14 @@ namespace VeltaVik.GarlaTo.Tests
         }
 
         [Fact]
+        public void SubfamiliasSinFechaSonTodas()
+        {
+            using var bd = new BaseDatos();
+            bd.Ejecutar("INSERT INTO SUBFAMILIA (SFA_NOMBRE) VALUES ('Colas')");
+            Assert.Equal(new[] { "Colas" }, Nombres(new SubfamiliaService(bd.Nueva()).Obtener(null)));
+        }
+
+        [Fact]
         public void TallajeCambiadoTraeSusTallas()
         {
             using var bd = new BaseDatos();

@@ -91,7 +91,7 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal(new[] { "Ana Pérez", "Mariana Ruiz" }, servicio.BusquedaRapida("ana").Select(e => e.Nombre).OrderBy(n => n));
             Assert.Equal("España", servicio.BusquedaRapida("ana p").Single().NombrePais);
             Assert.Empty(servicio.BusquedaRapida(".9"));
-            foreach (var filtro in new[] { "", "*", "?", ";", "." })
+            foreach (var filtro in new[] { "", null, "*", "?", ";", "." })
                 Assert.Null(servicio.BusquedaRapida(filtro));
         }
 

@@ -93,7 +93,9 @@ namespace VeltaVik.GarlaTo.Tests
             copia.HoraLlegada = DateTime.Today.AddHours(10);
             copia.HoraSalidaCliente = DateTime.Today.AddHours(11);
             copia.Km = 12.5m;
+            copia.ObservacionesPublicas = "Revisar\r\ncaldera\nnueva";
             Assert.Equal(1, servicio.ActualizarIntervencion(copia));
+            Assert.Equal(string.Join(Environment.NewLine, "Revisar", "caldera", "nueva"), bd.Valor("SELECT ITV_OBSERVACIONESPUBLICAS FROM INTERVENCION"));
             Assert.Equal(DateTime.Today.AddHours(10), bd.Valor("SELECT ITV_HORALLEGADA FROM INTERVENCION"));
             Assert.Equal(DateTime.Today.AddHours(11), bd.Valor("SELECT ITV_HORASALIDACLIENTE FROM INTERVENCION"));
             Assert.Equal(12.5m, Convert.ToDecimal(bd.Valor("SELECT ITV_KM FROM INTERVENCION")));
@@ -141,7 +143,7 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal(3, lector.BusquedaRapida("%").Count);
             Assert.Equal(hecha, lector.BusquedaRapida("." + hecha).Single().Id);
             Assert.Equal(new[] { cita, hecha }, lector.BusquedaRapida("caldera").Select(i => i.Id).OrderBy(i => i));
-            foreach (var filtro in new[] { "", "*", "?", ";", "." })
+            foreach (var filtro in new[] { "", null, "*", "?", ";", "." })
                 Assert.Null(lector.BusquedaRapida(filtro));
 
             // Appointments: the visits with no time logged (row 50 has none at all).
@@ -149,6 +151,7 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal(cita, lector.BusquedaRapidaCitas("caldera").Single().Id);
             Assert.Equal(hecha, lector.BusquedaRapidaCitas("." + hecha).Single().Id);
             Assert.Null(lector.BusquedaRapidaCitas("*"));
+            Assert.Null(lector.BusquedaRapidaCitas(null));
         }
 
         [Fact]

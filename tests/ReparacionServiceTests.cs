@@ -104,10 +104,10 @@ namespace VeltaVik.GarlaTo.Tests
             // A listed repair sent back keeps its technician.
             var rep = servicio.ObtenerReparaciones(1, D, 2).Single(r => r.Tipo == 0);
             rep.FechaEntrega = D.AddDays(3);
-            rep.Observaciones = "Cambiar la bomba";
+            rep.Observaciones = "Cambiar\r\nla bomba";
             Assert.Equal(1, servicio.ActualizarReparacion(rep));
             Assert.Equal(D.AddDays(3), bd.Valor("SELECT REP_FECHAENTREGA FROM REPARACION WHERE REP_ID = 1"));
-            Assert.Equal("Cambiar la bomba", bd.Valor("SELECT REP_OBSERVACIONES FROM REPARACION WHERE REP_ID = 1"));
+            Assert.Equal("Cambiar" + Environment.NewLine + "la bomba", bd.Valor("SELECT REP_OBSERVACIONES FROM REPARACION WHERE REP_ID = 1"));
             Assert.Equal(1, bd.Valor("SELECT REP_IDTECNICO FROM REPARACION WHERE REP_ID = 1"));
             rep.IdDocumento = 99;
             Assert.Equal(0, servicio.ActualizarReparacion(rep));
@@ -146,7 +146,7 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal(7, reparaciones.BusquedaRapida("%").Count);
             Assert.Equal(1, reparaciones.BusquedaRapida("centrifuga").Single().Id);
             Assert.Equal("", reparaciones.BusquedaRapida(".5").Single().Tecnico);
-            foreach (var filtro in new[] { "", "*", "?", ";", "." })
+            foreach (var filtro in new[] { "", null, "*", "?", ";", "." })
                 Assert.Null(reparaciones.BusquedaRapida(filtro));
 
             var lineas = new LReparacionService(uow);
