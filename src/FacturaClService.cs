@@ -167,10 +167,10 @@ namespace VeltaVik.GarlaTo.Servicios
             }
             var articulo = _context.ArticuloRepositorio.Obtener(idArticulo);
             // A rate row with IdEmpresa 0 applies to every company, so it matches as well as the
-            // company's own row; when both exist, FirstOrDefault takes whichever the repository
-            // returns first, and a missing rate passes null to AddArticulo.
+            // company's own row; when both exist, the company's own row is taken, and a missing
+            // rate passes null to AddArticulo.
             var tarifa =
-            _context.LTarifaRepositorio.Get(l => l.IdTarifa == idTarifa && l.IdLocal == idLocalTarifa && l.IdArticulo == articulo.Id && (l.IdEmpresa == 0 || l.IdEmpresa == idEmpresa)).FirstOrDefault();
+            _context.LTarifaRepositorio.Get(l => l.IdTarifa == idTarifa && l.IdLocal == idLocalTarifa && l.IdArticulo == articulo.Id && (l.IdEmpresa == 0 || l.IdEmpresa == idEmpresa)).OrderByDescending(l => l.IdEmpresa).FirstOrDefault();
 
             var albaranCl = facturaCl.AddArticulo(articulo, vendedor, tarifa, cantidad);
             albaranCl.Upc = _context.ArticuloRepositorio.ObtenerUpc(idArticulo, idLote, idLocalLote, false);
@@ -224,8 +224,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             Conexion(conexionBd);
             FacturaCl facturaCl = null;
-            // With idFactura 0 nothing is loaded and facturaCl stays null, so the check after this
-            // block throws NullReferenceException.
+            // With idFactura 0 nothing is loaded and null is returned.
             if (idFactura != 0)
             {
                 facturaCl = _context.FacturaClRepositorio.Get(f => f.Id == idFactura && f.IdLocal == idLocal, null,
@@ -243,7 +242,7 @@ namespace VeltaVik.GarlaTo.Servicios
             }
             // Lines are sorted by Linea so the caller sees them in order of entry whatever order
             // the query returned them in.
-            if (facturaCl.ListaAlbaranCl.Count > 0 && facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.Count > 0)
+            if (facturaCl != null && facturaCl.ListaAlbaranCl.Count > 0 && facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.Count > 0)
                 facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl = facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.OrderBy(l => l.Linea).ToList();
             return facturaCl;
         }
@@ -252,8 +251,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             Conexion(conexionBd);
             FacturaCl facturaCl = null;
-            // Same as in AnadirComentario: an id of 0 leaves facturaCl null and the sort below
-            // throws.
+            // Same as in AnadirComentario: an id of 0 loads nothing and null is returned.
             if (idFactura != 0)
             {
                 facturaCl = _context.FacturaClRepositorio.Get(f => f.Id == idFactura && f.IdLocal == idLocal, null,
@@ -275,7 +273,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 var articulo = _context.ArticuloRepositorio.Obtener(idArticulo);
                 //db. LTarifas
                 var tarifa = _context.LTarifaRepositorio.Get(t => t.IdTarifa == idTarifa && t.IdLocal == idLocalTarifa && t.IdArticulo == articulo.Id
-                    && (t.IdEmpresa == 0 || t.IdEmpresa == idEmpresa)).FirstOrDefault();
+                    && (t.IdEmpresa == 0 || t.IdEmpresa == idEmpresa)).OrderByDescending(t => t.IdEmpresa).FirstOrDefault();
 
                 var albaranCl = facturaCl.AddArticulo(articulo, vendedor, tarifa, cantidad);
                 // ESTABLECER ID.LOTE DOCUMENTO
@@ -315,7 +313,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 AddLImportes(facturaCl.ListaAlbaranCl[0].ListaLImportes);
                 _context.Save();
             }
-            if (facturaCl.ListaAlbaranCl.Count > 0 && facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.Count > 0)
+            if (facturaCl != null && facturaCl.ListaAlbaranCl.Count > 0 && facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.Count > 0)
                 facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl = facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.OrderBy(l => l.Linea).ToList();
             return facturaCl;
         }

@@ -148,7 +148,8 @@ namespace VeltaVik.GarlaTo.Servicios
 
         /// <summary>
         /// Returns null when the id matches no order, or when the order's local or company is
-        /// missing from the joins.
+        /// missing from the joins. Orders are keyed by Id and IdLocal: when several locals hold
+        /// an order with this id, the first one found is returned.
         /// </summary>
         public PedidoPrBusquedaRapidaDTO ObtenerPorId(int id)
         {
@@ -217,7 +218,7 @@ namespace VeltaVik.GarlaTo.Servicios
                         Recepcion = x.Recepcion,
                         IdProveedor = x.IdProveedor,
                         Lineas = x.Lineas
-                    }).ToList().SingleOrDefault();
+                    }).ToList().FirstOrDefault();
                 pedidosEncontrados = pedidosCompletosDTO;
                 if (pedidosEncontrados != null)
                 {

@@ -235,8 +235,11 @@ namespace VeltaVik.GarlaTo.Servicios
                 }
                 //Generación del pedido de venta
                 Presupuesto presupuestoBd = this._context.PresupuestoRepositorio.Get(p => p.IdPedidoWeb == pedido.IdPedidoWeb).FirstOrDefault();
+                // Payments are stored only with a newly created quote, as a re-submitted order
+                // already has them.
+                bool presupuestoNuevo = presupuestoBd == null;
                 //Si no existe lo creamos
-                if (presupuestoBd == null)
+                if (presupuestoNuevo)
                 {
                     presupuestoBd = new Presupuesto()
                     {
@@ -295,7 +298,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     
                 }
 
-                if (pedido.Cobros != null)
+                if (presupuestoNuevo && pedido.Cobros != null)
                 {
                     //Tabla Cobros, solo se guarda, no se realiza ninguna operación de entrega de cobro ni de vencimientos
                     foreach (CobroDTO c in pedido.Cobros)

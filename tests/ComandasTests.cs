@@ -128,6 +128,17 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal(0, Convert.ToInt32(bd.Valor("SELECT COUNT(*) FROM LEXISTENCIA WHERE LEX_IDARTICULO = @p0", Cafe)));
         }
 
+        [Fact]
+        public void LaTarifaDeLaEmpresaPrevaleceSobreLaGenerica()
+        {
+            using var bd = Datos();
+            bd.Ejecutar("INSERT INTO LTARIFA (LTF_IDTARIFA, LTF_IDLOCAL, LTF_IDARTICULO, LTF_IDEMPRESA, LTF_PVP) VALUES (1, 1, 1, 5, 10)");
+            var servicio = new FacturaClService(bd.Nueva());
+            var factura = servicio.CrearFactura(servicio.NuevaFacturaDirecta(Ana, Mesa1, 1), Paella, Ana, 1, 1, 5, 1m, 0, 0);
+            factura = servicio.AnadirArticulo(factura.Id, factura.IdLocal, Paella, Ana, 1, 1, 5, 1m, 0, 0);
+            Assert.Equal(new[] { 10m, 10m }, factura.ListaAlbaranCl[0].ListaLAlbaranCl.Select(l => l.Precio));
+        }
+
         /// <summary>Paella with two comments, Vino of the lot with a comment, Cafe: lines 1 to 6.</summary>
         private static (int Id, int IdLocal) Pedido(BaseDatos bd)
         {

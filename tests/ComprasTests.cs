@@ -86,6 +86,16 @@ namespace VeltaVik.GarlaTo.Tests
         }
 
         [Fact]
+        public void ObtenerPorIdConElMismoIdEnOtroLocalDaUnPedido()
+        {
+            using var bd = new BaseDatos();
+            new ComprasTests(bd);
+            // Keys are id plus local: local 2 holds an order with the id of PP-0001.
+            bd.Ejecutar("INSERT INTO PEDIDOPR (PPR_ID, PPR_IDLOCAL, PPR_IDPROVEEDOR, PPR_IDLOCALRECEPCION, PPR_IDOBRA, PPR_IDLOCALOBRA, PPR_IDCREADOR, PPR_IDMODIFICADOR) VALUES (1, 2, 1, 1, 1, 1, 1, 2)");
+            Assert.Equal(1, new PedidoPrService(bd.Nueva()).ObtenerPorId(1).Id);
+        }
+
+        [Fact]
         public void ObtenerPendientesDaLosPedidosConAlgoPorRecibir()
         {
             var servicio = new PedidoPrService(_bd.Nueva());

@@ -70,9 +70,9 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal(2, Entero(bd, "SELECT COUNT(*) FROM COBRODOCUMENTOS D JOIN COBRO C ON C.COB_ID = D.CDO_IDCOBRO AND C.COB_IDLOCAL = D.CDO_IDLOCALCOBRO AND C.COB_IMPORTE = D.CDO_IMPORTE WHERE D.CDO_TIPODOCUMENTO = 5 AND D.CDO_IDDOCUMENTO = @p0", idCliente));
 
             // The same order again, through another unit of work: the customer is found by its web
-            // id and the budget by the order's, so nothing of them is stored twice.
+            // id and the budget by the order's, so nothing of them, nor its payments, is stored twice.
             Assert.True(new PresupuestoService(bd.Nueva()).AnadirPresupuesto(Pedido("W1", Direccion("D1", "Calle Mayor 1", 0, "Madrid"), Direccion("D2", "Calle Ancha 2", 28)), true));
-            Assert.Equal("1 2 1 3 2", string.Join(" ", new[] { "CLIENTE", "DIRECCION", "PRESUPUESTO", "LPRESUPUESTO", "LIMPORTES" }.Select(t => Entero(bd, "SELECT COUNT(*) FROM " + t))));
+            Assert.Equal("1 2 1 3 2 2 2", string.Join(" ", new[] { "CLIENTE", "DIRECCION", "PRESUPUESTO", "LPRESUPUESTO", "LIMPORTES", "COBRO", "COBRODOCUMENTOS" }.Select(t => Entero(bd, "SELECT COUNT(*) FROM " + t))));
         }
 
         [Fact]
