@@ -29,7 +29,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             Specification<Actividad> especificacion = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // Taken before the switch, so a one-character filter such as "." leaves this empty

@@ -28,7 +28,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<AlbaranClBusquedaRapidaDTO> albaranesEncontrados = null;
             Specification<AlbaranCl> especificacion = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string s = filtro.Substring(1);

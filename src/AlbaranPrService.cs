@@ -33,7 +33,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<AlbaranPrBusquedaRapidaDTO> albaranesEncontrados = null;
             Specification<AlbaranPr> especificacion = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string s = filtro.Substring(1);
@@ -75,12 +75,13 @@ namespace VeltaVik.GarlaTo.Servicios
 
         /// <summary>
         /// The delivery note with its lines, or null when the id matches none or its receiving
-        /// local or company is missing.
+        /// local or company is missing. Notes are keyed by Id and IdLocal: when several locals
+        /// hold a note with this id, the first one found is returned.
         /// </summary>
         public AlbaranPrBusquedaRapidaDTO ObtenerPorId(int id)
         {
             var albaranes = _context.AlbaranPrRepositorio.Get(a => a.Id == id, null, "Proveedor, Obra, Creador, Modificador, Local, LineasAlbaranPr");
-            return Proyectar(albaranes, true).SingleOrDefault();
+            return Proyectar(albaranes, true).FirstOrDefault();
         }
 
         /// <summary>

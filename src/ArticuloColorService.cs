@@ -29,7 +29,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             Specification<ArticuloColor> especificacion = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // Everything after the prefix character is used only for the code match.

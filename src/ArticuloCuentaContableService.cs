@@ -28,7 +28,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             Specification<ArticuloCuentaContable> especificacion = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 // Upper-casing happens before both the code and the name match, so both see the
                 // upper-cased text.

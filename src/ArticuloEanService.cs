@@ -28,7 +28,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             Specification<ArticuloEan> especificacion = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // Text after the prefix, used only for the exact code match. For ".123" this is

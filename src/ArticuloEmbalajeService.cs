@@ -28,7 +28,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             Specification<ArticuloEmbalaje> especificacion = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // For ".CAJA" this yields "CAJA"; for "." it is empty and no search runs.

@@ -28,7 +28,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             Specification<ArticuloMarca> especificacion = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // The code part after the prefix. It is empty for a one-character filter, which

@@ -25,9 +25,8 @@ namespace VeltaVik.GarlaTo.Servicios
         #region Métodos Públicos
 
         /// <summary>
-        /// Returns null, not an empty list, for an empty filter, for a '.' with nothing after it
-        /// and for a filter starting with '*', '?' or ';'. A null filter throws on the comparison
-        /// with ToUpper. The filter is upper-cased before matching, so ".abc" searches code "ABC".
+        /// Returns null, not an empty list, for an empty or null filter, for a '.' with nothing
+        /// after it and for a filter starting with '*', '?' or ';'. The filter is upper-cased before matching, so ".abc" searches code "ABC".
         /// </summary>
         public List<ArticuloMontaje> BusquedaRapida(string filtro)
         {
@@ -39,7 +38,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
 
             // Si no estamos buscando datos de forma extraña
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 // Se pasa todo a mayúsculas
                 filtro = filtro.ToUpper();

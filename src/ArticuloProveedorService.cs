@@ -39,7 +39,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
 
             // Si no estamos buscando datos de forma extraña
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 // Se pasa todo a mayúsculas
                 filtro = filtro.ToUpper();

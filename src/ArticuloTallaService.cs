@@ -27,7 +27,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <summary>
         /// Returns null, not an empty list, when the filter is empty, is a bare ".", or starts with
         /// '*', '?' or ';'. Upper-casing happens before matching, so ".t1" searches code "T1"; a
-        /// null filter throws.
+        /// null filter returns null too.
         /// </summary>
         public List<ArticuloTalla> BusquedaRapida(string filtro)
         {
@@ -39,7 +39,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
 
             // Si no estamos buscando datos de forma extraña
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 // Se pasa todo a mayúsculas
                 filtro = filtro.ToUpper();

@@ -38,7 +38,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<ArticuloUbicacion> articulosUbicacion = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 Specification<ArticuloUbicacion> fetcherCriteria = null;
                 // The text is upper-cased before matching, so "abc" and "ABC" search alike.

@@ -37,7 +37,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<ArticuloUnidad> articulosUnidad = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 Specification<ArticuloUnidad> fetcherCriteria = null;
                 filtro = filtro.ToUpper();

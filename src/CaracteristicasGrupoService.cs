@@ -35,7 +35,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             // Returns null, not an empty list, for an empty filter or a mode that builds no
             // condition.
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 // The filter is upper-cased before matching, so the search ignores the case of the
                 // input.

@@ -34,7 +34,7 @@ namespace VeltaVik.GarlaTo.Servicios
             IQueryable<Cliente> select = null;
             Specification<Cliente> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string cods = filtro.Substring(1);
@@ -68,7 +68,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public ClienteConsultaDTO ObtenerPorId(int id)
         {
-            return _context.ClienteRepositorio.Get(c => c.Id == id).Select(Consulta).SingleOrDefault();
+            return _context.ClienteRepositorio.Get(c => c.Id == id).Select(Consulta).FirstOrDefault();
         }
 
         private static ClienteConsultaDTO Consulta(Cliente cli)

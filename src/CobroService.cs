@@ -31,7 +31,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<CobroBusquedaRapidaDTO> cobrosEncontrados = null;
             Specification<Cobro> especificacion = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string s = filtro.Substring(1);

@@ -24,7 +24,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<ComentariosGrupo> lista = null;
             Specification<ComentariosGrupo> specification = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 String filtroBusqueda = filtro.Substring(1);

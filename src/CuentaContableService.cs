@@ -24,7 +24,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<CuentaContable> lista = null;
             Specification<CuentaContable> specification = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 // Upper-casing happens before the split, so ".abc" searches for code "ABC".
                 filtro = filtro.ToUpper();

@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
             IQueryable<Divisa> select = null;
             Specification<Divisa> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string cods = filtro.Substring(1);

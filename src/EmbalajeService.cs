@@ -34,8 +34,8 @@ namespace VeltaVik.GarlaTo.Servicios
             List<Embalaje> retorno = null;
             Specification<Embalaje> repositorySpecification = null;
 
-            // Empty text returns null, not an empty list; a null filtro throws here on ToUpper.
-            if (filtro != "")
+            // Empty or null text returns null, not an empty list.
+            if (!string.IsNullOrEmpty(filtro))
             {
                 // Uppercasing before the switch means the code and name specifications receive
                 // uppercase text.

@@ -65,7 +65,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<FacturaClBusquedaRapidaDTO> facturasEncontradas = null;
             Specification<FacturaCl> facturaSpecification = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string s = filtro.Substring(1);

@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
             IQueryable<FacturaPr> select = null;
             Specification<FacturaPr> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string cods = filtro.Substring(1);

@@ -40,7 +40,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<Familia> ret = null;
             IQueryable<Familia> familias = null;
             Specification<Familia> spec = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string fil = filtro.Substring(1);
@@ -91,7 +91,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             Conexion(conexionBd);
             DateTime fecha;
-            DateTime.TryParse(fechaModificacion.Replace("-", "/"), out fecha);
+            DateTime.TryParse(fechaModificacion?.Replace("-", "/"), out fecha);
             return _context.FamiliaRepositorio.Get(f => f.FechaModificacion >= fecha).ToList();
         }
     }

@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
             IQueryable<Gasto> select = null;
             Specification<Gasto> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string cods = filtro.Substring(1);

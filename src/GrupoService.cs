@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
             IQueryable<Grupo> select = null;
             Specification<Grupo> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string cods = filtro.Substring(1);

@@ -31,7 +31,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<LAlbaranCl> _catalogos = null;
             Specification<LAlbaranCl> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // Holds the text after the prefix; for a one-character filter it is empty, and

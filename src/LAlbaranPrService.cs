@@ -35,7 +35,7 @@ namespace VeltaVik.GarlaTo.Servicios
         public List<LAlbaranPrBusquedaRapidaDTO> BusquedaLista(string filtro)
         {
             List<LAlbaranPrBusquedaRapidaDTO> resultList = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string filtroBusqueda = filtro.Substring(1);

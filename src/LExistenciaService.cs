@@ -25,14 +25,14 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <summary>
         /// The first character picks the mode: '%' lists all, '.' matches the code that follows,
         /// '*', '?' and ';' return null, and any other start searches names with the whole
-        /// upper-cased text. Empty input returns null; null input throws.
+        /// upper-cased text. Empty or null input returns null.
         /// </summary>
         public List<LExistencia> BusquedaRapida(string filtro)
         {
             List<LExistencia> _catalogos = null;
             Specification<LExistencia> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string valor = filtro.Substring(1);

@@ -35,7 +35,7 @@ namespace VeltaVik.GarlaTo.Servicios
         public List<LPedidoPrBusquedaRapidaDTO> BusquedaLista(string filtro)
         {
             List<LPedidoPrBusquedaRapidaDTO> resultList = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string filtroBusqueda = filtro.Substring(1);

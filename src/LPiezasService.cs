@@ -27,7 +27,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<LPiezasBusquedaRapidaDTO> _catalogos = null;
             Specification<LPiezas> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string valor = filtro.Substring(1);

@@ -29,7 +29,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<LPresupuesto> resultList = null;  //Resultado de la busqueda
 
             // An empty filter returns null, not an empty list, so callers must handle null.
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();            //Convertimos la cadena a mayusculas para que realice la busqueda
                 // Text after the prefix character, for example ".A12" gives "A12".

@@ -30,7 +30,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             // An empty filter returns null, so the caller must check for null as well as for an
             // empty list.
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();            //Convertimos la cadena a mayusculas para que realice la busqueda
                 // The search text without its prefix character, for example ".B7" gives "B7".

@@ -30,7 +30,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<LReparacionBusquedaRapidaDTO> _catalogos = null;
             Specification<LReparacion> spec = null;
 
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string valor = filtro.Substring(1);

@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<LReservaBusquedaRapidaDTO> lineasEncontradas = null;
             Specification<LReserva> spec = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string valor = filtro.Substring(1);

@@ -27,7 +27,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<LTallaje> resultList = null;  //Resultado de la busqueda
 
             // An empty filter returns null, not an empty list.
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();            //Convertimos la cadena a mayusculas para que realice la busqueda
                 // The text after the prefix character, for example ".M" gives "M".
@@ -99,7 +99,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             DateTime fecha;
             // Dashes become slashes before parsing, for example "2020-01-31" becomes "2020/01/31".
-            fechaModificacion = fechaModificacion.Replace("-", "/");
+            fechaModificacion = fechaModificacion?.Replace("-", "/");
             // If parsing fails, fecha stays at DateTime.MinValue, so the filter below matches
             // every row.
             DateTime.TryParse(fechaModificacion, out fecha);

@@ -29,7 +29,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<LTraspaso> resultList = null;  //Resultado de la busqueda
 
             // An empty filter returns null, so the caller must handle null.
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();            //Convertimos la cadena a mayusculas para que realice la busqueda
                 // The search text after the prefix character, for example ".T5" gives "T5".

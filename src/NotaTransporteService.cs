@@ -28,7 +28,7 @@ namespace VeltaVik.GarlaTo.Servicios
             List<NotaTransporte> resultList = null;  //Resultado de la busqueda
 
             // An empty filter returns null, so callers must check for null.
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();            //Convertimos la cadena a mayusculas para que realice la busqueda
                 // The search text after the prefix character, for example ".N3" gives "N3".

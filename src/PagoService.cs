@@ -32,7 +32,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<PagoBusquedaRapidaDTO> pagosEncontrados = null;
             Specification<Dominio.Entidades.Pago> especificacion = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string s = filtro.Substring(1);

@@ -23,10 +23,9 @@ namespace VeltaVik.GarlaTo.Servicios
             // pasamos a mayusculas la cadena de busqueda
             List<PedidoPrBusquedaRapidaDTO> pedidosEncontrados = null;
             Specification<PedidoPr> pedPrSpecification = null;
-            // An empty filter skips the search entirely and the method returns null, not an empty
-            // list. A null filtro throws on the comparison's following calls, since only "" is
-            // tested here.
-            if (filtro != "")
+            // An empty or null filter skips the search entirely and the method returns null, not an
+            // empty list.
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // filtro[0] is the command character and s is the rest of the text; for ".123" s

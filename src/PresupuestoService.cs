@@ -34,7 +34,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<PresupuestoBusquedaRapidaDTO> presupuestosEncontrados = null;
             Specification<Presupuesto> especificacion = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string s = filtro.Substring(1);

@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<Proveedor> lista = null;
             Specification<Proveedor> especificacion = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 // Upper-cased once here, so both the prefix test and the searched value see the
                 // same case.

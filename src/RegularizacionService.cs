@@ -29,7 +29,7 @@ namespace VeltaVik.GarlaTo.Servicios
             Specification<Regularizacion> especificacion = null;
             // Returns null, not an empty list, for an empty filter, for '*', '?' or ';', or for
             // '.' with nothing after it.
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string valor = filtro.Substring(1);

@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<ReservaBusquedaRapidaDTO> reservasEncontradas = null;
             Specification<VeltaVik.GarlaTo.Dominio.Entidades.Reserva> especificacion = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string s = filtro.Substring(1);

@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<Tallaje> ret = null;
             Specification<Tallaje> spec = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string fil = filtro.Substring(1);
@@ -90,7 +90,7 @@ namespace VeltaVik.GarlaTo.Servicios
             }
             var fecha = new DateTime();
             IQueryable<Tallaje> ilist = null;
-            fechaModificacion = fechaModificacion.Replace("-", "/");
+            fechaModificacion = fechaModificacion?.Replace("-", "/");
             DateTime.TryParse(fechaModificacion, out fecha);
 
             ilist = _context.TallajeRepositorio.Get(f => f.FechaModificacion >= fecha, null, "ListaTallas");

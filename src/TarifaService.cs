@@ -25,7 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<Tarifa> ret = null;
             Specification<Tarifa> spec = null;
-            if (filtro != "")
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // For example, ".3" looks up code "3".

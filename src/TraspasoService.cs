@@ -29,8 +29,8 @@ namespace VeltaVik.GarlaTo.Servicios
             IQueryable<Traspaso> select = null;
             Specification<Traspaso> spec = null;
 
-            // A null filter passes this test and then throws on ToUpper.
-            if (filtro != "")
+            // An empty or null filter returns null.
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 // Safe for a one-character filter: Substring(1) then gives "", so "." alone builds

@@ -29,9 +29,9 @@ namespace VeltaVik.GarlaTo.Servicios
             IQueryable<Zona> select = null;
             Specification<Zona> spec = null;
 
-            // Returns null, not an empty list, for an empty filter, for '*', '?' or ';', and for
-            // "." with no code after it; a null filter throws on ToUpper.
-            if (filtro != "")
+            // Returns null, not an empty list, for an empty or null filter, for '*', '?' or ';',
+            // and for "." with no code after it.
+            if (!string.IsNullOrEmpty(filtro))
             {
                 filtro = filtro.ToUpper();
                 string cods = filtro.Substring(1);

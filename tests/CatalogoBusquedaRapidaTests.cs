@@ -99,12 +99,11 @@ namespace VeltaVik.GarlaTo.Tests
         }
 
         /// <summary>A null filter, as an empty search box binds, returns null like an empty one.</summary>
-        [Theory]
-        [InlineData("Empresa"), InlineData("Marcas"), InlineData("Seccion"), InlineData("Subfamilia")]
-        public void FiltroNuloDevuelveNull(string servicio)
+        [Fact]
+        public void FiltroNuloDevuelveNull()
         {
             using var uow = _bd.Nueva();
-            Assert.Null(Casos[servicio].Buscar(uow)(null));
+            Assert.All(Casos.Values, caso => Assert.Null(caso.Buscar(uow)(null)));
         }
     }
 }

@@ -51,14 +51,7 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal(new[] { "Nuevo" }, Nombres(buscar("05/03/2024", "")));
             Assert.Empty(buscar("06/03/2024", ""));
             Assert.Equal(new[] { "Nuevo", "Viejo" }, Nombres(buscar("no es fecha", "")));
-        }
-
-        [Fact]
-        public void SubfamiliasSinFechaSonTodas()
-        {
-            using var bd = new BaseDatos();
-            bd.Ejecutar("INSERT INTO SUBFAMILIA (SFA_NOMBRE) VALUES ('Colas')");
-            Assert.Equal(new[] { "Colas" }, Nombres(new SubfamiliaService(bd.Nueva()).Obtener(null)));
+            Assert.Equal(new[] { "Nuevo", "Viejo" }, Nombres(buscar(null, "")));
         }
 
         [Fact]

@@ -25,6 +25,9 @@ namespace VeltaVik.GarlaTo.Tests
             Assert.Equal(new[] { "B1", "B3" }, servicio.ObtenerClientesWeb("").Select(c => c.Nif).OrderBy(n => n));
             Assert.Equal("Pepa Ruiz", servicio.ObtenerPorId(3).Nombre);
             Assert.Null(servicio.ObtenerPorId(9));
+            // Keys are id plus local: local 2 holds a customer with the same id.
+            bd.Ejecutar("INSERT INTO CLIENTE (CLI_ID, CLI_IDLOCAL, CLI_NOMBRE) VALUES (3, 2, @p0)", "Pepa Ruiz");
+            Assert.Equal("Pepa Ruiz", servicio.ObtenerPorId(3).Nombre);
         }
     }
 }

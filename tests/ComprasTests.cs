@@ -86,13 +86,15 @@ namespace VeltaVik.GarlaTo.Tests
         }
 
         [Fact]
-        public void ObtenerPorIdConElMismoIdEnOtroLocalDaUnPedido()
+        public void ObtenerPorIdConElMismoIdEnOtroLocalDaUnDocumento()
         {
             using var bd = new BaseDatos();
             new ComprasTests(bd);
             // Keys are id plus local: local 2 holds an order with the id of PP-0001.
             bd.Ejecutar("INSERT INTO PEDIDOPR (PPR_ID, PPR_IDLOCAL, PPR_IDPROVEEDOR, PPR_IDLOCALRECEPCION, PPR_IDOBRA, PPR_IDLOCALOBRA, PPR_IDCREADOR, PPR_IDMODIFICADOR) VALUES (1, 2, 1, 1, 1, 1, 1, 2)");
             Assert.Equal(1, new PedidoPrService(bd.Nueva()).ObtenerPorId(1).Id);
+            bd.Ejecutar("INSERT INTO ALBARANPR (ALP_ID, ALP_IDLOCAL, ALP_IDPROVEEDOR, ALP_IDLOCALRECEPCION, ALP_IDOBRA, ALP_IDLOCALOBRA, ALP_IDCREADOR, ALP_IDMODIFICADOR) VALUES (1, 2, 1, 1, 1, 1, 1, 2)");
+            Assert.Equal(1, new AlbaranPrService(bd.Nueva()).ObtenerPorId(1).Id);
         }
 
         [Fact]

@@ -28,6 +28,7 @@ namespace VeltaVik.GarlaTo.Tests
                 activas.OrderBy(f => f.Id).Select(f => $"{f.Id} {f.Nombre} {f.Imagen} {f.ActivaWeb}"));
             Assert.Equal(new[] { "Postres", "Tapas" }, servicio.Obtener("2026-05-31").Select(f => f.Nombre).OrderBy(n => n));
             Assert.Equal(3, servicio.Obtener("no es fecha").Count);
+            Assert.Equal(3, servicio.Obtener(null).Count);
         }
     }
 }
