@@ -19,7 +19,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
 
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT EMP.EMP_ID AS ID, EMP.EMP_SH AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
@@ -33,12 +33,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -88,7 +88,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
 
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT EMP.EMP_ID AS ID, EMP.EMP_SH AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
@@ -103,12 +103,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -160,7 +160,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
 
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT PRV.PRV_ID AS ID, PRV.PRV_NOMBRE AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
@@ -177,12 +177,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -233,7 +233,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                 (SELECT CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END AS ID,CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
                                             CAST((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100))) - ((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100)))) * (FCL.FCL_TASADTO/100) AS DOUBLE PRECISION) AS IMPORTE,
@@ -248,12 +248,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -302,7 +302,7 @@ namespace VeltaVik.GarlaTo.Servicios
         public List<VentasAnoBI> VentasComparativaActividades(int desde)
         {
             List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END AS ID,CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
                                             CAST((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100))) - ((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100)))) * (FCL.FCL_TASADTO/100) AS DOUBLE PRECISION) AS IMPORTE,
@@ -316,12 +316,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -371,7 +371,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END AS ID, CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
                                             CAST((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100))) - ((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100)))) * (FCL.FCL_TASADTO/100) AS DOUBLE PRECISION) AS IMPORTE,
@@ -385,12 +385,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }

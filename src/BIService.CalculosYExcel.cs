@@ -28,11 +28,11 @@ namespace VeltaVik.GarlaTo.Servicios
                 // Margin is profit over cost, not over sales. For example, sales 150 and cost 100
                 // give profit 50 and margin 50.00. It stays 0 when cost is zero or negative, so
                 // nothing is divided by zero.
-                var porcentajeCoste = 0m;
+                var porcentajeMargen = 0m;
                 if (coste > 0)
                 {
-                    porcentajeCoste = (importeBeneficio / coste) * 100;
-                    porcentajeCoste = decimal.Round(porcentajeCoste, 2);
+                    porcentajeMargen = (importeBeneficio / coste) * 100;
+                    porcentajeMargen = decimal.Round(porcentajeMargen, 2);
                 }
                 VentasAnoBI ventasAnoBi = null;
                 // The list is only searched once it has entries. The first row always creates a
@@ -74,14 +74,14 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     ventasAnoBi.VentasAno[posicion] = importe;
                     ventasAnoBi.BeneficiosAno[posicion] = importeBeneficio;
-                    ventasAnoBi.MargenAno[posicion] = porcentajeCoste;
+                    ventasAnoBi.MargenAno[posicion] = porcentajeMargen;
                     ventasAnoBis.Add(ventasAnoBi);
                 }
                 else
                 {
                     ventasAnoBi.VentasAno[posicion] = importe;
                     ventasAnoBi.BeneficiosAno[posicion] = importeBeneficio;
-                    ventasAnoBi.MargenAno[posicion] = porcentajeCoste;
+                    ventasAnoBi.MargenAno[posicion] = porcentajeMargen;
                 }
             }
             return ventasAnoBis;            
@@ -285,8 +285,8 @@ namespace VeltaVik.GarlaTo.Servicios
                 }
                 if (intervalo == 3)
                 {
-                    var cuatrimestre = ((fFin2.Month - 1) / 3) * 3 + 1;
-                    fInicio = DateTime.Parse("01/" + cuatrimestre + "/" + fFin2.Year + " 00:00:00");
+                    var mesInicioTrimestre = ((fFin2.Month - 1) / 3) * 3 + 1;
+                    fInicio = DateTime.Parse("01/" + mesInicioTrimestre + "/" + fFin2.Year + " 00:00:00");
                 }
                 if (intervalo == 6)
                 {
@@ -325,8 +325,8 @@ namespace VeltaVik.GarlaTo.Servicios
                 }
                 if (intervalo == 3)
                 {
-                    var cuatrimestre = ((fFin2.Month - 1) / 3) * 3 + 1;
-                    fInicio = DateTime.Parse("01/" + cuatrimestre + "/" + fFin2.Year + " 00:00:00");
+                    var mesInicioTrimestre = ((fFin2.Month - 1) / 3) * 3 + 1;
+                    fInicio = DateTime.Parse("01/" + mesInicioTrimestre + "/" + fFin2.Year + " 00:00:00");
                 }
                 if (intervalo == 6)
                 {
@@ -405,10 +405,10 @@ namespace VeltaVik.GarlaTo.Servicios
                         JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA
                         WHERE EXTRACT (YEAR FROM FCL.FCL_FECHA) = {0}", ano);
             var datos = FirebirdService.ConsultaSql(sql, _context.Contexto.Database.Connection.ConnectionString);
-            var ventasAnoBiDtos = new List<LineaBI>();
+            var lineasBi = new List<LineaBI>();
             foreach (DataRow row in datos.Rows)
             {
-                var ventasAnoBiDto = new LineaBI
+                var lineaBi = new LineaBI
                 {
                     Empresa = row["EMPRESA"].ToString(),
                     LocalOrigen = row["LOCALORIGEN"].ToString(),
@@ -438,9 +438,9 @@ namespace VeltaVik.GarlaTo.Servicios
                     FechaAcl = DateTime.Parse(row["FECHAACL"].ToString()),
                     FechaFcl = DateTime.Parse(row["FECHAFCL"].ToString())
                 };
-                ventasAnoBiDtos.Add(ventasAnoBiDto);
+                lineasBi.Add(lineaBi);
             }            
-            return ventasAnoBiDtos;
+            return lineasBi;
         }
     }
 }

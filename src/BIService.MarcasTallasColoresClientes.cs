@@ -73,9 +73,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlDatos = string.Format(sql, desde, ano - 1);
             DataSet datos = FirebirdService.ObtenerDataset(sqlDatos, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
-            resultados = ObtenerComparativa(ds, ano - desde);
+            resultados = ObtenerComparativa(dt, ano - desde);
 
 
             return resultados;
@@ -143,9 +143,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlDatos = string.Format(sql, desde, ano - 1);
             DataSet datos = FirebirdService.ObtenerDataset(sqlDatos, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
-            resultados = ObtenerComparativa(ds, ano - desde);
+            resultados = ObtenerComparativa(dt, ano - desde);
 
 
             return resultados;
@@ -215,9 +215,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlDatos = string.Format(sql, desde, ano - 1);
             DataSet datos = FirebirdService.ObtenerDataset(sqlDatos, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
-            resultados = ObtenerComparativa(ds, ano - desde);
+            resultados = ObtenerComparativa(dt, ano - desde);
 
 
             return resultados;
@@ -286,9 +286,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlDatos = string.Format(sql, desde, ano - 1);
             DataSet datos = FirebirdService.ObtenerDataset(sqlDatos, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
-            resultados = ObtenerComparativa(ds, ano - desde);
+            resultados = ObtenerComparativa(dt, ano - desde);
 
 
             return resultados;
@@ -326,12 +326,12 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlActual = string.Format(sql, fechas[1], fechas[0]);
             DataSet datos = FirebirdService.ObtenerDataset(sqlActual, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
             DataSet secciones = FirebirdService.ObtenerDataset("SELECT SEC_ID AS ID, SEC_NOMBRE AS NOMBRE FROM SECCION", _context.Contexto.Database.Connection.ConnectionString);
             var dtsecciones = secciones.Tables[0];
 
-            foreach (DataRow dr in ds.Rows)
+            foreach (DataRow dr in dt.Rows)
             {
                 int idCli = int.Parse(dr["CLI_ID"].ToString());
                 VentasClientePorSeccion vcs = ventas.FirstOrDefault(x => x.Id == idCli);

@@ -16,7 +16,7 @@ namespace VeltaVik.GarlaTo.Servicios
         {
             List<DesgloseBI> desgloseVentas = new List<DesgloseBI>();
 
-            string stringFecha = "";
+            string idSelecciones = "";
             string SQLParcialFecha = "WHERE FCL.FCL_FECHA BETWEEN CAST('{0}' AS timestamp) AND CAST('{1}' AS timestamp) ";
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -29,16 +29,16 @@ namespace VeltaVik.GarlaTo.Servicios
             foreach (var valor in seleccion.Filas)
             {
                 s = valor.Id == 0 ? (valor.Titulo ?? "").Replace("'", "''") : valor.Id.ToString();
-                stringFecha = String.Concat(stringFecha, "'", s, "',");
+                idSelecciones = String.Concat(idSelecciones, "'", s, "',");
             }
-            stringFecha = stringFecha.Substring(0, stringFecha.Length - 1);
+            idSelecciones = idSelecciones.Substring(0, idSelecciones.Length - 1);
 
             //En función de lo seleccionado determina la cláusula from
             switch (desglose.ToUpper())
             {
                 case "SECCION":
-                    sFrom = String.Format("JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION AND SEC.SEC_ID IN ({0}) ",stringFecha);
-                    sFrom2 = String.Format("JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION AND SEC.SEC_ID IN ({0}) ", stringFecha);
+                    sFrom = String.Format("JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION AND SEC.SEC_ID IN ({0}) ",idSelecciones);
+                    sFrom2 = String.Format("JOIN SECCION SEC ON SEC.SEC_ID = ART.ART_IDSECCION AND SEC.SEC_ID IN ({0}) ", idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -101,7 +101,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "EMPRESA":
-                    sFrom = String.Format("JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA AND EMS.EMS_ID IN ({0}) ",stringFecha);
+                    sFrom = String.Format("JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC_IDEMPRESA AND EMS.EMS_ID IN ({0}) ",idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -160,7 +160,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "SERIE":
-                    sFrom = String.Format("AND FCL.FCL_SERIE IN ({0}) ",stringFecha);
+                    sFrom = String.Format("AND FCL.FCL_SERIE IN ({0}) ",idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -219,7 +219,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "LOCAL":
-                    sFrom = String.Format("JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN AND LOC.LOC_ID IN ({0}) ",stringFecha);
+                    sFrom = String.Format("JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN AND LOC.LOC_ID IN ({0}) ",idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -229,7 +229,7 @@ namespace VeltaVik.GarlaTo.Servicios
                             break;
                         case "EMPRESA":
                             SQLConSeleccion = ",EMS.EMS_ID AS ID, EMS.EMS_NOMBRECOMERCIAL AS NOMBRE FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL JOIN LOCAL LOC ON LOC_ID = LAC.LAC_IDLOCALORIGEN JOIN EMPRESA EMS ON EMS_ID = LOC.LOC_IDEMPRESA ";
-                            SQLParcialFecha += "AND LOC.LOC_ID IN (" + stringFecha + ") GROUP BY EMS.EMS_ID,EMS.EMS_NOMBRECOMERCIAL ";
+                            SQLParcialFecha += "AND LOC.LOC_ID IN (" + idSelecciones + ") GROUP BY EMS.EMS_ID,EMS.EMS_NOMBRECOMERCIAL ";
                             break;
                         case "SERIE":
                             SQLConSeleccion = ",0 AS ID, FCL.FCL_SERIE AS NOMBRE FROM FACTURACL FCL JOIN ALBARANCL ACL ON FCL.FCL_ID = ACL.ACL_IDFACTURACL AND FCL.FCL_IDLOCAL = ACL.ACL_IDLOCALFACTURACL JOIN LALBARANCL LAC ON ACL.ACL_ID = LAC.LAC_IDALBARANCL  AND ACL.ACL_IDLOCAL = LAC.LAC_IDLOCAL " + sFrom;
@@ -278,7 +278,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "EMPLEADO":
-                    sFrom = String.Format("JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR AND EMP.EMP_ID IN ({0}) ",stringFecha);
+                    sFrom = String.Format("JOIN EMPLEADO EMP ON EMP.EMP_ID = LAC.LAC_IDVENDEDOR AND EMP.EMP_ID IN ({0}) ",idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -337,8 +337,8 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "AGENTE":
-                    sFrom = String.Format("JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE AND AGE.EMP_ID IN ({0}) ",stringFecha);
-                    sFrom2 = String.Format("JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE AND AGE.EMP_ID IN ({0}) ", stringFecha);
+                    sFrom = String.Format("JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE AND AGE.EMP_ID IN ({0}) ",idSelecciones);
+                    sFrom2 = String.Format("JOIN EMPLEADO AGE ON AGE.EMP_ID = CLI.CLI_IDAGENTE AND AGE.EMP_ID IN ({0}) ", idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -397,8 +397,8 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "PROVINCIA":
-                    sFrom = String.Format("JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA AND PRV.PRV_ID IN ({0}) ",stringFecha);
-                    sFrom2 = String.Format("JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA AND PRV.PRV_ID IN ({0}) ", stringFecha);
+                    sFrom = String.Format("JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA AND PRV.PRV_ID IN ({0}) ",idSelecciones);
+                    sFrom2 = String.Format("JOIN PROVINCIA PRV ON PRV_ID = DIR_IDPROVINCIA AND PRV.PRV_ID IN ({0}) ", idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -458,7 +458,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     break;
                 case "ZONA":
                     sFrom = "JOIN DIRECCION DIR ON DIR_TIPOPROPIETARIO = 0 AND DIR_ID = FCL_IDDIRECCIONENVIO LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ";
-                    sFrom2 = String.Format("LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ", stringFecha);
+                    sFrom2 = String.Format("LEFT JOIN ZONA ZON ON (ZON.ZON_ID = DIR_IDZONA) ", idSelecciones);
                     SQLInterval = String.Format("AND COALESCE(ZON.ZON_ID, 0) IN ({0}) ", String.Join(",", seleccion.Filas.Select(f => f.Id)));
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
@@ -519,7 +519,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     break;
                 case "ACTIVIDAD":
                     sFrom = String.Format("JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN ACTIVIDAD ACT ON ACT.ACT_ID = CLI.CLI_IDACTIVIDAD ");
-                    sFrom2 = String.Format("LEFT JOIN ACTIVIDAD ACT ON ACT.ACT_ID = CLI.CLI_IDACTIVIDAD ",stringFecha);
+                    sFrom2 = String.Format("LEFT JOIN ACTIVIDAD ACT ON ACT.ACT_ID = CLI.CLI_IDACTIVIDAD ",idSelecciones);
                     SQLInterval = String.Format("AND COALESCE(ACT.ACT_ID, 0) IN ({0}) ", String.Join(",", seleccion.Filas.Select(f => f.Id)));
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
@@ -580,7 +580,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     break;
                 case "GRUPO":
                     sFrom = String.Format("JOIN CLIENTE CLI ON CLI_ID = FCL_IDCLIENTE AND CLI_IDLOCAL = FCL_IDLOCALCLIENTE LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ");
-                    sFrom2 = String.Format("LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ", stringFecha);
+                    sFrom2 = String.Format("LEFT JOIN GRUPO GRP ON GRP.GRP_ID = CLI.CLI_IDGRUPO ", idSelecciones);
                     SQLInterval = String.Format("AND COALESCE(GRP.GRP_ID, 0) IN ({0}) ", String.Join(",", seleccion.Filas.Select(f => f.Id)));
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
@@ -641,7 +641,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     break;
                 case "MARCA":
                     sFrom = String.Format("JOIN ARTICULO ART ON ART.ART_ID = LAC.LAC_IDARTICULO LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ");
-                    sFrom2 = String.Format("LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ", stringFecha);
+                    sFrom2 = String.Format("LEFT JOIN MARCAS MAR ON MAR.MAR_ID = ART.ART_IDMARCA ", idSelecciones);
                     SQLInterval = String.Format("AND COALESCE(MAR.MAR_ID, 0) IN ({0}) ", String.Join(",", seleccion.Filas.Select(f => f.Id)));
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
@@ -701,7 +701,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "TALLA":
-                    sFrom = String.Format("JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE AND LTA.LTA_ID IN ({0}) ", stringFecha);
+                    sFrom = String.Format("JOIN LTALLAJE LTA ON LTA.LTA_ID = LAC.LAC_IDLTALLAJE AND LTA.LTA_ID IN ({0}) ", idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -760,7 +760,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "COLOR":
-                    sFrom = String.Format("JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR AND COL.COL_ID IN ({0}) ",stringFecha);
+                    sFrom = String.Format("JOIN COLORES COL ON COL.COL_ID = LAC.LAC_IDCOLOR AND COL.COL_ID IN ({0}) ",idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {
@@ -819,8 +819,8 @@ namespace VeltaVik.GarlaTo.Servicios
                     }
                     break;
                 case "CLIENTE":
-                    sFrom = String.Format("JOIN CLIENTE CLI ON CLI.CLI_ID = FCL.FCL_IDCLIENTE AND CLI.CLI_IDLOCAL = FCL.FCL_IDLOCALCLIENTE AND CLI.CLI_ID IN ({0}) ",stringFecha);
-                    sFrom2 = String.Format("AND CLI.CLI_ID IN ({0}) ",stringFecha);
+                    sFrom = String.Format("JOIN CLIENTE CLI ON CLI.CLI_ID = FCL.FCL_IDCLIENTE AND CLI.CLI_IDLOCAL = FCL.FCL_IDLOCALCLIENTE AND CLI.CLI_ID IN ({0}) ",idSelecciones);
+                    sFrom2 = String.Format("AND CLI.CLI_ID IN ({0}) ",idSelecciones);
                     //Incrustar consulta antes de GROUP BY, y by having
                     switch (subdesglose.ToUpper())
                     {

@@ -31,7 +31,7 @@ namespace VeltaVik.GarlaTo.Servicios
             string clausulaCondicion;
 
             string idSelecciones = "";
-            string temporada = "";
+            string sqlTemporada = "";
             int anoActual;
 
             // A row with Id 0 contributes its Titulo instead of its number. This is how series are
@@ -1515,10 +1515,10 @@ namespace VeltaVik.GarlaTo.Servicios
             // desde 2019 run in 2024 gives the range '01/01/2019' to '12/31/2023 23:59:59'. If
             // desde equals the current year, the lower bound is later than the upper one and
             // BETWEEN matches no line, so the table comes back empty.
-            temporada = string.Format(sql, 0, 0, desde, anoActual - 1);
+            sqlTemporada = string.Format(sql, 0, 0, desde, anoActual - 1);
 
             // Ejecutar SQL
-            DataSet ds = FirebirdService.ObtenerDataset(temporada, _context.Contexto.Database.Connection.ConnectionString);
+            DataSet ds = FirebirdService.ObtenerDataset(sqlTemporada, _context.Contexto.Database.Connection.ConnectionString);
             // The query above runs on the connection string of the Entity Framework context, so it
             // reads the same database. Its rows are in the first table of the returned set.
             DataTable data = ds.Tables[0];
