@@ -17,7 +17,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaEmpleados(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
             int anoActual = DateTime.Now.Year;
 
@@ -53,7 +53,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseAgentes(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Agentes------------                
@@ -86,7 +86,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaAgentes(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
             int anoActual = DateTime.Now.Year;
 
@@ -123,7 +123,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseProvincias(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Provincias------------                
@@ -158,7 +158,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaProvincias(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
             int anoActual = DateTime.Now.Year;
 
@@ -197,7 +197,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseZonas(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Zonas------------                
@@ -231,7 +231,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaZonas(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
             int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
@@ -268,7 +268,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseActividades(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Actividades------------                
@@ -301,7 +301,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaActividades(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
             int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END AS ID,CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
@@ -336,7 +336,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseGrupos(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Grupos------------                
@@ -369,7 +369,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaGrupos(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
             int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 

@@ -11,7 +11,7 @@ namespace VeltaVik.GarlaTo.Servicios
     {
         public List<DesgloseBI> VentasDesgloseMarcas(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> resultados = new List<DesgloseBI>();
+            List<DesgloseBI> resultados;
 
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -50,7 +50,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<VentasAnoBI> VentasComparativaMarcas(int desde)
         {
-            List<VentasAnoBI> resultados = new List<VentasAnoBI>();
+            List<VentasAnoBI> resultados;
 
             int ano = DateTime.Now.Year;
 
@@ -83,7 +83,7 @@ namespace VeltaVik.GarlaTo.Servicios
 /************************************** TALLAS ************************************/
         public List<DesgloseBI> VentasDesgloseTallas(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> resultados = new List<DesgloseBI>();
+            List<DesgloseBI> resultados;
 
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -121,7 +121,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<VentasAnoBI> VentasComparativaTallas(int desde)
         {
-            List<VentasAnoBI> resultados = new List<VentasAnoBI>();
+            List<VentasAnoBI> resultados;
 
             int ano = DateTime.Now.Year;
 
@@ -155,7 +155,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<DesgloseBI> VentasDesgloseColores(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> resultados = new List<DesgloseBI>();
+            List<DesgloseBI> resultados;
 
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -193,7 +193,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<VentasAnoBI> VentasComparativaColores(int desde)
         {
-            List<VentasAnoBI> resultados = new List<VentasAnoBI>();
+            List<VentasAnoBI> resultados;
 
             int ano = DateTime.Now.Year;
 
@@ -226,7 +226,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /************************************** CLIENTES ************************************/
         public List<DesgloseBI> VentasDesgloseClientes(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> resultados = new List<DesgloseBI>();
+            List<DesgloseBI> resultados;
 
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -264,7 +264,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<VentasAnoBI> VentasComparativaClientes(int desde)
         {
-            List<VentasAnoBI> resultados = new List<VentasAnoBI>();
+            List<VentasAnoBI> resultados;
 
             int ano = DateTime.Now.Year;
 

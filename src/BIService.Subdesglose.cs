@@ -14,7 +14,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// </summary>
         public List<DesgloseBI> SubdesgloseVentas(ListaSeleccion seleccion, int periodo, int intervalo, string desde, string fechaFin, string desglose, string subdesglose)
         {
-            List<DesgloseBI> desgloseVentas = new List<DesgloseBI>();
+            List<DesgloseBI> desgloseVentas;
 
             string idSelecciones = "";
             string SQLParcialFecha = "WHERE FCL.FCL_FECHA BETWEEN CAST('{0}' AS timestamp) AND CAST('{1}' AS timestamp) ";

@@ -19,7 +19,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// </summary>
         public List<VentasAnoBI> SubdesgloseComparativaVentas(ListaSeleccion seleccion, int periodo, int intervalo, int desde, string desglose, string subdesglose)
         {
-            List<VentasAnoBI> ventasTemporada = new List<VentasAnoBI>();
+            List<VentasAnoBI> ventasTemporada;
 
             // SqlSelectCmp must hold {0} and {1} for the ID and NOMBRE expressions and no
             // unescaped {2} or {3}. Every case formats it with just two arguments before anything
@@ -31,7 +31,7 @@ namespace VeltaVik.GarlaTo.Servicios
             string clausulaCondicion;
 
             string idSelecciones = "";
-            string sqlTemporada = "";
+            string sqlTemporada;
             int anoActual;
 
             // A row with Id 0 contributes its Titulo instead of its number. This is how series are

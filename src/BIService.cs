@@ -89,7 +89,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<DesgloseBI> VentasDesgloseSecciones(int periodo, int intervalo, string desde, string fechaFin)
             {
-                List<DesgloseBI> desgloceVentas = new List<DesgloseBI>();
+                List<DesgloseBI> desgloceVentas;
 
                 //calculamos fechas periodo 
                 List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
@@ -111,7 +111,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<VentasAnoBI> VentasComparativaSecciones(int desde)
             {
-                List<VentasAnoBI> comparativaVentas = new List<VentasAnoBI>();
+                List<VentasAnoBI> comparativaVentas;
 
                 //obtenemos el año actual
                 int anoH = DateTime.Now.Year;
@@ -131,7 +131,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<DesgloseBI> VentasDesgloseEmpresas(int periodo, int intervalo, string desde, string fechaFin)
             {
-                List<DesgloseBI> desgloceVentas = new List<DesgloseBI>();
+                List<DesgloseBI> desgloceVentas;
 
                 //calculamos fechas periodo 
                 List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
@@ -152,7 +152,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<VentasAnoBI> VentasComparativaEmpresas(int desde)
             {
-                List<VentasAnoBI> comparativaVentas = new List<VentasAnoBI>();
+                List<VentasAnoBI> comparativaVentas;
 
                 //obtenemos el año actual
                 int anoH = DateTime.Now.Year;
@@ -171,7 +171,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<DesgloseBI> VentasDesgloseSeries(int periodo, int intervalo, string desde, string fechaFin)
             {
-                List<DesgloseBI> desgloceVentas = new List<DesgloseBI>();
+                List<DesgloseBI> desgloceVentas;
 
                 //calculamos fechas periodo 
                 List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
@@ -193,7 +193,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<VentasAnoBI> VentasComparativaSeries(int desde)
             {
-                List<VentasAnoBI> comparativaVentas = new List<VentasAnoBI>();
+                List<VentasAnoBI> comparativaVentas;
 
                 //obtenemos el año actual
                 int anoH = DateTime.Now.Year;
@@ -215,7 +215,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<DesgloseBI> VentasDesgloseLocales(int periodo, int intervalo, string desde, string fechaFin)
             {
-                List<DesgloseBI> desgloceVentas = new List<DesgloseBI>();
+                List<DesgloseBI> desgloceVentas;
 
                 //calculamos fechas periodo 
                 List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
@@ -237,7 +237,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<VentasAnoBI> VentasComparativaLocales(int desde)
             {
-                List<VentasAnoBI> comparativaVentas = new List<VentasAnoBI>();
+                List<VentasAnoBI> comparativaVentas;
 
                 //obtenemos el año actual
                 int anoH = DateTime.Now.Year;
@@ -258,7 +258,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             public List<DesgloseBI> VentasDesgloseEmpleados(int periodo, int intervalo, string desde, string fechaFin)
             {
-                List<DesgloseBI> desgloceVentas = new List<DesgloseBI>();
+                List<DesgloseBI> desgloceVentas;
 
                 //calculamos fechas periodo 
                 List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
