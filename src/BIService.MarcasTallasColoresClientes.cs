@@ -11,7 +11,7 @@ namespace VeltaVik.GarlaTo.Servicios
     {
         public List<DesgloseBI> VentasDesgloseMarcas(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> resultados = new List<DesgloseBI>();
+            List<DesgloseBI> resultados;
 
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -50,7 +50,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<VentasAnoBI> VentasComparativaMarcas(int desde)
         {
-            List<VentasAnoBI> resultados = new List<VentasAnoBI>();
+            List<VentasAnoBI> resultados;
 
             int ano = DateTime.Now.Year;
 
@@ -73,9 +73,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlDatos = string.Format(sql, desde, ano - 1);
             DataSet datos = FirebirdService.ObtenerDataset(sqlDatos, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
-            resultados = ObtenerComparativa(ds, ano - desde);
+            resultados = ObtenerComparativa(dt, ano - desde);
 
 
             return resultados;
@@ -83,7 +83,7 @@ namespace VeltaVik.GarlaTo.Servicios
 /************************************** TALLAS ************************************/
         public List<DesgloseBI> VentasDesgloseTallas(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> resultados = new List<DesgloseBI>();
+            List<DesgloseBI> resultados;
 
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -121,7 +121,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<VentasAnoBI> VentasComparativaTallas(int desde)
         {
-            List<VentasAnoBI> resultados = new List<VentasAnoBI>();
+            List<VentasAnoBI> resultados;
 
             int ano = DateTime.Now.Year;
 
@@ -143,9 +143,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlDatos = string.Format(sql, desde, ano - 1);
             DataSet datos = FirebirdService.ObtenerDataset(sqlDatos, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
-            resultados = ObtenerComparativa(ds, ano - desde);
+            resultados = ObtenerComparativa(dt, ano - desde);
 
 
             return resultados;
@@ -155,7 +155,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<DesgloseBI> VentasDesgloseColores(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> resultados = new List<DesgloseBI>();
+            List<DesgloseBI> resultados;
 
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -193,7 +193,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<VentasAnoBI> VentasComparativaColores(int desde)
         {
-            List<VentasAnoBI> resultados = new List<VentasAnoBI>();
+            List<VentasAnoBI> resultados;
 
             int ano = DateTime.Now.Year;
 
@@ -215,9 +215,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlDatos = string.Format(sql, desde, ano - 1);
             DataSet datos = FirebirdService.ObtenerDataset(sqlDatos, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
-            resultados = ObtenerComparativa(ds, ano - desde);
+            resultados = ObtenerComparativa(dt, ano - desde);
 
 
             return resultados;
@@ -226,7 +226,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /************************************** CLIENTES ************************************/
         public List<DesgloseBI> VentasDesgloseClientes(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> resultados = new List<DesgloseBI>();
+            List<DesgloseBI> resultados;
 
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
@@ -264,7 +264,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<VentasAnoBI> VentasComparativaClientes(int desde)
         {
-            List<VentasAnoBI> resultados = new List<VentasAnoBI>();
+            List<VentasAnoBI> resultados;
 
             int ano = DateTime.Now.Year;
 
@@ -286,9 +286,9 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlDatos = string.Format(sql, desde, ano - 1);
             DataSet datos = FirebirdService.ObtenerDataset(sqlDatos, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
-            resultados = ObtenerComparativa(ds, ano - desde);
+            resultados = ObtenerComparativa(dt, ano - desde);
 
 
             return resultados;
@@ -326,12 +326,12 @@ namespace VeltaVik.GarlaTo.Servicios
 
             string sqlActual = string.Format(sql, fechas[1], fechas[0]);
             DataSet datos = FirebirdService.ObtenerDataset(sqlActual, _context.Contexto.Database.Connection.ConnectionString);
-            var ds = datos.Tables[0];
+            var dt = datos.Tables[0];
 
             DataSet secciones = FirebirdService.ObtenerDataset("SELECT SEC_ID AS ID, SEC_NOMBRE AS NOMBRE FROM SECCION", _context.Contexto.Database.Connection.ConnectionString);
             var dtsecciones = secciones.Tables[0];
 
-            foreach (DataRow dr in ds.Rows)
+            foreach (DataRow dr in dt.Rows)
             {
                 int idCli = int.Parse(dr["CLI_ID"].ToString());
                 VentasClientePorSeccion vcs = ventas.FirstOrDefault(x => x.Id == idCli);

@@ -17,9 +17,9 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaEmpleados(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
 
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT EMP.EMP_ID AS ID, EMP.EMP_SH AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
@@ -33,12 +33,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -53,7 +53,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseAgentes(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Agentes------------                
@@ -86,9 +86,9 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaAgentes(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
 
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT EMP.EMP_ID AS ID, EMP.EMP_SH AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
@@ -103,12 +103,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -123,7 +123,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseProvincias(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Provincias------------                
@@ -158,9 +158,9 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaProvincias(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
 
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT PRV.PRV_ID AS ID, PRV.PRV_NOMBRE AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
@@ -177,12 +177,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -197,7 +197,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseZonas(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Zonas------------                
@@ -231,9 +231,9 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaZonas(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                 (SELECT CASE WHEN ZON.ZON_ID IS NULL THEN 0 ELSE ZON.ZON_ID END AS ID,CASE WHEN ZON.ZON_NOMBRE IS NULL THEN 'VACIO' ELSE ZON.ZON_NOMBRE END AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
                                             CAST((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100))) - ((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100)))) * (FCL.FCL_TASADTO/100) AS DOUBLE PRECISION) AS IMPORTE,
@@ -248,12 +248,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -268,7 +268,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseActividades(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Actividades------------                
@@ -301,8 +301,8 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaActividades(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
-            int last = DateTime.Now.Year;
+            List<VentasAnoBI> comparativa;
+            int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT CASE WHEN ACT.ACT_ID IS NULL THEN 0 ELSE ACT.ACT_ID END AS ID,CASE WHEN ACT.ACT_NOMBRE IS NULL THEN 'VACIO' ELSE ACT.ACT_NOMBRE END AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
                                             CAST((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100))) - ((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100)))) * (FCL.FCL_TASADTO/100) AS DOUBLE PRECISION) AS IMPORTE,
@@ -316,12 +316,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
@@ -336,7 +336,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Desglose</returns>
         public List<DesgloseBI> VentasDesgloseGrupos(int periodo, int intervalo, string desde, string fechaFin)
         {
-            List<DesgloseBI> listaDesglose = new List<DesgloseBI>();
+            List<DesgloseBI> listaDesglose;
             List<string> fechas = CalcularFechas(periodo, intervalo, desde, fechaFin);
 
             //Grupos------------                
@@ -369,9 +369,9 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <returns>Lista de comparativa</returns>
         public List<VentasAnoBI> VentasComparativaGrupos(int desde)
         {
-            List<VentasAnoBI> comparativa = new List<VentasAnoBI>();
+            List<VentasAnoBI> comparativa;
 
-            int last = DateTime.Now.Year;
+            int anoActual = DateTime.Now.Year;
             string sqlQuery = @"SELECT ID, ANO, NOMBRE, SUM(IMPORTE) AS IMPORTE, SUM(COSTE) AS COSTE FROM 
                                         (SELECT CASE WHEN GRP.GRP_ID IS NULL THEN 0 ELSE GRP.GRP_ID END AS ID, CASE WHEN GRP.GRP_NOMBRE IS NULL THEN 'VACIO' ELSE GRP.GRP_NOMBRE END AS NOMBRE,EXTRACT(YEAR FROM FCL.FCL_FECHA) AS ANO, 
                                             CAST((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100))) - ((LAC.LAC_IMPORTE - (LAC.LAC_IMPORTE*(ACL.ACL_TASADTO/100)))) * (FCL.FCL_TASADTO/100) AS DOUBLE PRECISION) AS IMPORTE,
@@ -385,12 +385,12 @@ namespace VeltaVik.GarlaTo.Servicios
                                     GROUP BY ID, NOMBRE, ANO 
                                     ORDER BY ANO DESC,IMPORTE DESC";
 
-            sqlQuery = string.Format(sqlQuery, desde, last - 1);
+            sqlQuery = string.Format(sqlQuery, desde, anoActual - 1);
 
             DataSet ds = FirebirdService.ObtenerDataset(sqlQuery, _context.Contexto.Database.Connection.ConnectionString);
             DataTable dt = ds.Tables[0];
 
-            comparativa = ObtenerComparativa(dt, last - desde);
+            comparativa = ObtenerComparativa(dt, anoActual - desde);
 
             return comparativa;
         }
