@@ -23,8 +23,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
             // Both owner and premises must match. No match gives an empty list.
-            var lista = _context.DireccionRepositorio.Get(d => d.IdPropietario == idPropietario && d.IdLocal == idLocal).ToList();
-            return lista;
+            return _context.DireccionRepositorio.Get(d => d.IdPropietario == idPropietario && d.IdLocal == idLocal).ToList();
         }
         public List<Direccion> ObtenerTodos()
         {

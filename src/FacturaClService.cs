@@ -525,8 +525,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                 var lalbaranclimporte in
                                     facturaCl.ListaAlbaranCl[0].ListaLImportes.ToList())
                         {
-                            var lalbaranclimporte1 = lalbaranclimporte;
-                            _context.LImportesRepositorio.Delete(lalbaranclimporte1);
+                            _context.LImportesRepositorio.Delete(lalbaranclimporte);
                         }
                     }
                     _context.AlbaranClRepositorio.Delete(facturaCl.ListaAlbaranCl[0]);
@@ -537,8 +536,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 {
                     foreach (var limporte in facturaCl.ListaLImportes.ToList())
                     {
-                        var limporte1 = limporte;
-                        _context.LImportesRepositorio.Delete(limporte1);
+                        _context.LImportesRepositorio.Delete(limporte);
                     }
                 }
 
@@ -721,7 +719,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                                 int idArticulo, int idVendedor, int idTarifa, int idLocalTarifa, int idEmpresa,
                                                 decimal cantidad, int idLote, int idLocalLote, string conexionBd = "")
         {
-            FacturaCl facturaCl = null;
+            FacturaCl facturaCl;
             // idFactura 0 means a new order: it is created for the table and waiter and gets its
             // first article; any other value adds to the existing order.
             if (idFactura == 0) // es comanda nueva
@@ -841,8 +839,7 @@ namespace VeltaVik.GarlaTo.Servicios
             AddLImportes(facturaCl.ListaAlbaranCl[0].ListaLImportes);
             _context.Save();
 
-            var comanda = ObtenerComanda(idFactura, idLocalFactura, conexionBd);
-            return comanda;
+            return ObtenerComanda(idFactura, idLocalFactura, conexionBd);
         }
     }
 }

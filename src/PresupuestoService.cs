@@ -161,7 +161,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 // List.Find in memory.
                 Cliente clienteBd = this._context.ClienteRepositorio.Get(c => c.IdentificadorWeb == pedido.Cliente.IdClienteWeb, null, "Direcciones").FirstOrDefault();
                 
-                int idDireccionEnvio = 1;
+                int idDireccionEnvio;
                 if (clienteBd == null) //Sino lo encuentra, da de alta en el sistema un cliente nuevo con los datos enviados.
                 {
                     clienteBd = new Cliente
@@ -311,7 +311,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                             Importe = c.Importe
                                           };
                         //Hace falta asociar la forma de pago como llave foránea al cobro
-                        int tipoFormaPago = 0;
+                        int tipoFormaPago;
                         // Convert.ToInt32 throws on text that is not numeric. The whole call then
                         // returns false, and the data saved earlier stays in place.
                         tipoFormaPago = Convert.ToInt32(c.TipoFormaPago);

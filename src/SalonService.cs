@@ -25,8 +25,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
             // Loads all rooms with no related entities included.
-            List<Salon> ret = _context.SalonRepositorio.GetAll("").ToList();
-            return ret;
+            return _context.SalonRepositorio.GetAll("").ToList();
         }
     }
 
