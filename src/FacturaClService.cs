@@ -482,18 +482,18 @@ namespace VeltaVik.GarlaTo.Servicios
                     {
                         //borrar de lote-docs
                         foreach (
-                            var albaranClno in facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.ToList())
+                            var lAlbaranCl in facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.ToList())
                         {        //Localiza Lote
-                            if (albaranClno.Articulo.PuedeControlLotes)
+                            if (lAlbaranCl.Articulo.PuedeControlLotes)
                             {
-                                var lotedocs = _context.LoteDocsRepositorio.ObtenerPorLAlbaranCl(albaranClno.Id, albaranClno.IdLocal);
+                                var lotedocs = _context.LoteDocsRepositorio.ObtenerPorLAlbaranCl(lAlbaranCl.Id, lAlbaranCl.IdLocal);
                                 if (lotedocs != null)
                                 {
                                     _context.LoteDocsRepositorio.Delete(lotedocs);
                                     //Actualiza Disponibles en lotes
-                                    if (albaranClno.Articulo.SiEsDeStock)
-                                        _context.LExistenciaRepositorio.ActualizarDisponible(albaranClno.IdArticulo,
-                                                                                         albaranClno.Cantidad,
+                                    if (lAlbaranCl.Articulo.SiEsDeStock)
+                                        _context.LExistenciaRepositorio.ActualizarDisponible(lAlbaranCl.IdArticulo,
+                                                                                         lAlbaranCl.Cantidad,
                                                                                          lotedocs.IdLote,
                                                                                          lotedocs.IdLocalLote,
                                                                                          facturaCl.IdLocalOrigen);
@@ -501,21 +501,21 @@ namespace VeltaVik.GarlaTo.Servicios
                                 else
                                 {
                                     //Actualiza disponibles de articulo
-                                    if (albaranClno.Articulo.SiEsDeStock)
-                                        _context.LExistenciaRepositorio.ActualizarDisponible(albaranClno.IdArticulo,
-                                                                                         albaranClno.Cantidad, 0, 0,
+                                    if (lAlbaranCl.Articulo.SiEsDeStock)
+                                        _context.LExistenciaRepositorio.ActualizarDisponible(lAlbaranCl.IdArticulo,
+                                                                                         lAlbaranCl.Cantidad, 0, 0,
                                                                                          facturaCl.IdLocalOrigen);
                                 }
                             }
                             else
                             {
                                 //Actualiza disponibles de articulo
-                                if (albaranClno.Articulo.SiEsDeStock)
-                                    _context.LExistenciaRepositorio.ActualizarDisponible(albaranClno.IdArticulo,
-                                                                         albaranClno.Cantidad, 0, 0,
+                                if (lAlbaranCl.Articulo.SiEsDeStock)
+                                    _context.LExistenciaRepositorio.ActualizarDisponible(lAlbaranCl.IdArticulo,
+                                                                         lAlbaranCl.Cantidad, 0, 0,
                                                                          facturaCl.IdLocalOrigen);
                             }
-                            _context.LAlbaranClRepositorio.Delete(albaranClno);
+                            _context.LAlbaranClRepositorio.Delete(lAlbaranCl);
                         }
                     }
                     // db. AlbaranCl ListaLImportes LE
