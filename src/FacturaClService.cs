@@ -482,18 +482,18 @@ namespace VeltaVik.GarlaTo.Servicios
                     {
                         //borrar de lote-docs
                         foreach (
-                            var albaranClno in facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.ToList())
+                            var lAlbaranCl in facturaCl.ListaAlbaranCl[0].ListaLAlbaranCl.ToList())
                         {        //Localiza Lote
-                            if (albaranClno.Articulo.PuedeControlLotes)
+                            if (lAlbaranCl.Articulo.PuedeControlLotes)
                             {
-                                var lotedocs = _context.LoteDocsRepositorio.ObtenerPorLAlbaranCl(albaranClno.Id, albaranClno.IdLocal);
+                                var lotedocs = _context.LoteDocsRepositorio.ObtenerPorLAlbaranCl(lAlbaranCl.Id, lAlbaranCl.IdLocal);
                                 if (lotedocs != null)
                                 {
                                     _context.LoteDocsRepositorio.Delete(lotedocs);
                                     //Actualiza Disponibles en lotes
-                                    if (albaranClno.Articulo.SiEsDeStock)
-                                        _context.LExistenciaRepositorio.ActualizarDisponible(albaranClno.IdArticulo,
-                                                                                         albaranClno.Cantidad,
+                                    if (lAlbaranCl.Articulo.SiEsDeStock)
+                                        _context.LExistenciaRepositorio.ActualizarDisponible(lAlbaranCl.IdArticulo,
+                                                                                         lAlbaranCl.Cantidad,
                                                                                          lotedocs.IdLote,
                                                                                          lotedocs.IdLocalLote,
                                                                                          facturaCl.IdLocalOrigen);
@@ -501,21 +501,21 @@ namespace VeltaVik.GarlaTo.Servicios
                                 else
                                 {
                                     //Actualiza disponibles de articulo
-                                    if (albaranClno.Articulo.SiEsDeStock)
-                                        _context.LExistenciaRepositorio.ActualizarDisponible(albaranClno.IdArticulo,
-                                                                                         albaranClno.Cantidad, 0, 0,
+                                    if (lAlbaranCl.Articulo.SiEsDeStock)
+                                        _context.LExistenciaRepositorio.ActualizarDisponible(lAlbaranCl.IdArticulo,
+                                                                                         lAlbaranCl.Cantidad, 0, 0,
                                                                                          facturaCl.IdLocalOrigen);
                                 }
                             }
                             else
                             {
                                 //Actualiza disponibles de articulo
-                                if (albaranClno.Articulo.SiEsDeStock)
-                                    _context.LExistenciaRepositorio.ActualizarDisponible(albaranClno.IdArticulo,
-                                                                         albaranClno.Cantidad, 0, 0,
+                                if (lAlbaranCl.Articulo.SiEsDeStock)
+                                    _context.LExistenciaRepositorio.ActualizarDisponible(lAlbaranCl.IdArticulo,
+                                                                         lAlbaranCl.Cantidad, 0, 0,
                                                                          facturaCl.IdLocalOrigen);
                             }
-                            _context.LAlbaranClRepositorio.Delete(albaranClno);
+                            _context.LAlbaranClRepositorio.Delete(lAlbaranCl);
                         }
                     }
                     // db. AlbaranCl ListaLImportes LE
@@ -525,8 +525,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                 var lalbaranclimporte in
                                     facturaCl.ListaAlbaranCl[0].ListaLImportes.ToList())
                         {
-                            var lalbaranclimporte1 = lalbaranclimporte;
-                            _context.LImportesRepositorio.Delete(lalbaranclimporte1);
+                            _context.LImportesRepositorio.Delete(lalbaranclimporte);
                         }
                     }
                     _context.AlbaranClRepositorio.Delete(facturaCl.ListaAlbaranCl[0]);
@@ -537,8 +536,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 {
                     foreach (var limporte in facturaCl.ListaLImportes.ToList())
                     {
-                        var limporte1 = limporte;
-                        _context.LImportesRepositorio.Delete(limporte1);
+                        _context.LImportesRepositorio.Delete(limporte);
                     }
                 }
 
@@ -721,7 +719,7 @@ namespace VeltaVik.GarlaTo.Servicios
                                                 int idArticulo, int idVendedor, int idTarifa, int idLocalTarifa, int idEmpresa,
                                                 decimal cantidad, int idLote, int idLocalLote, string conexionBd = "")
         {
-            FacturaCl facturaCl = null;
+            FacturaCl facturaCl;
             // idFactura 0 means a new order: it is created for the table and waiter and gets its
             // first article; any other value adds to the existing order.
             if (idFactura == 0) // es comanda nueva
@@ -841,8 +839,7 @@ namespace VeltaVik.GarlaTo.Servicios
             AddLImportes(facturaCl.ListaAlbaranCl[0].ListaLImportes);
             _context.Save();
 
-            var comanda = ObtenerComanda(idFactura, idLocalFactura, conexionBd);
-            return comanda;
+            return ObtenerComanda(idFactura, idLocalFactura, conexionBd);
         }
     }
 }
