@@ -27,11 +27,7 @@ namespace VeltaVik.GarlaTo.Servicios
         #region CRUD
         public List<Intervencion> ObtenerIntervenciones(int idTecnico, DateTime fecha)
         {
-            List<Intervencion> llista = null;
-
-            llista = _context.IntervencionRepositorio.Get(r => r.IdTecnico == idTecnico && r.Fecha == fecha, q => q.OrderBy(r => r.HoraSalida)).ToList();
-            
-            return llista;
+            return _context.IntervencionRepositorio.Get(r => r.IdTecnico == idTecnico && r.Fecha == fecha, q => q.OrderBy(r => r.HoraSalida)).ToList();
         }
 
         public Intervencion NuevaIntervencion(int idTecnico, int idCliente, int idLocalCliente, int idDireccion, int idLocalDireccion, string horaInicio, int idTipo, string conexionBd = "")
@@ -46,10 +42,8 @@ namespace VeltaVik.GarlaTo.Servicios
             // Throws FormatException when the start time text cannot be parsed as a date/time.
             DateTime hora = DateTime.Parse(horaInicio);
 
-            Intervencion llista = _context.IntervencionRepositorio.NuevaIntervencion(idTecnico, idCliente, idLocalCliente, idDireccion,
+            return _context.IntervencionRepositorio.NuevaIntervencion(idTecnico, idCliente, idLocalCliente, idDireccion,
                 idLocalDireccion, hora, idTipo);
-
-            return llista;
         }
 
         public int GrabarIntervencion(Intervencion inter, int idEmpresa, string conexionBd = "")
@@ -125,30 +119,22 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            Intervencion llista = _context.IntervencionRepositorio.GetByDocumento(idDoc, idLocalDoc, TipoDocumentoInt.Intervenciones);
-
-            return llista;
+            return _context.IntervencionRepositorio.GetByDocumento(idDoc, idLocalDoc, TipoDocumentoInt.Intervenciones);
         }
 
 
         public Intervencion ObtenerByIdyIdLocal(int id, int idLocal, string conexionBd = "")
         {
-            Intervencion llista = null;
-
             if (conexionBd != String.Empty)
             {
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            IIntervencionRepositorio lRepositorio = _context.IntervencionRepositorio;
-
             // Id and IdLocal together identify one visit; the ordering only matters if the pair is
             // not unique. The listed navigation properties are loaded in the same query. Returns
             // null when nothing matches.
-            llista = lRepositorio.Get(i => i.Id == id && i.IdLocal == idLocal, i => i.OrderByDescending(x => x.Fecha),
+            return _context.IntervencionRepositorio.Get(i => i.Id == id && i.IdLocal == idLocal, i => i.OrderByDescending(x => x.Fecha),
                 "Cliente,Direccion,IntTipo,IntModo,IntProgramacion,IntTiempoA,Tecnico").FirstOrDefault();
-
-            return llista;
         }
 
         public Intervencion ObtenerByIdLocal(int idInter, int idLocalInter, string conexionBd = "")
@@ -158,9 +144,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            Intervencion llista = _context.IntervencionRepositorio.GetByIdLocal(idInter, idLocalInter);
-
-            return llista;
+            return _context.IntervencionRepositorio.GetByIdLocal(idInter, idLocalInter);
         }
 
 
