@@ -277,11 +277,11 @@ namespace VeltaVik.GarlaTo.Servicios
                     {
                         // The stored copy must be read before Update, or the old applied time
                         // would be lost.
-                        Intervencion inter2 = _context.IntervencionRepositorio.GetByIdLocal(inter.Id, inter.IdLocal);
+                        Intervencion interGuardada = _context.IntervencionRepositorio.GetByIdLocal(inter.Id, inter.IdLocal);
 
-                        if (inter.TiempoAplicado != inter2.TiempoAplicado)
+                        if (inter.TiempoAplicado != interGuardada.TiempoAplicado)
                         {
-                            lBonoCliente.Cantidad = lBonoCliente.Cantidad - inter.TiempoAplicado + inter2.TiempoAplicado;
+                            lBonoCliente.Cantidad = lBonoCliente.Cantidad - inter.TiempoAplicado + interGuardada.TiempoAplicado;
 
                             _context.BonoClienteRepositorio.Update(lBonoCliente);
                         }
