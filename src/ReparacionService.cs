@@ -36,7 +36,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 this._context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            List<ReparacionDTO> res = null;
+            List<ReparacionDTO> res;
             // This is the exclusive upper bound of the day window. Its .Date is used because fecha
             // may carry a time. Example: fecha 10 Mar 15:30 gives a window of 10 Mar 00:00 to 11
             // Mar 00:00.
@@ -75,7 +75,7 @@ namespace VeltaVik.GarlaTo.Servicios
             }
 
             // The inner join drops any repair whose IdLocalOrigen matches no Local row.
-            var res1 = from rep in r
+            var reparacionesDto = from rep in r
                        join l in _context.LocalRepositorio.GetAll() on rep.IdLocalOrigen equals l.Id
                        select new ReparacionDTO
                        {
@@ -99,7 +99,7 @@ namespace VeltaVik.GarlaTo.Servicios
                            IdTecnico = rep.IdTecnico,
                            IdLocal = rep.IdLocal, IdModo = rep.IdModo, IdTipo = rep.IdTipo, FechaAlta = (DateTime?)rep.FechaAlta
                        };
-            res = res1.ToList();
+            res = reparacionesDto.ToList();
 
             // Visits and agenda notes always use the one-day window from fecha to fechaFin,
             // whatever the filter. Under filter 3, fecha has already moved one day ahead at this
@@ -109,7 +109,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 && c.HoraSalida == c.HoraLlegada && c.HoraSalida == c.HoraSalidaCliente
                 && c.HoraSalida == c.HoraLlegada && c.HoraSalida == c.HoraRegreso, includeProperties: "Cliente, Direccion");
 
-            var res2 = from cita in cit
+            var citasDto = from cita in cit
                        select new ReparacionDTO
                        {
                            Id = cita.Id,
@@ -131,12 +131,11 @@ namespace VeltaVik.GarlaTo.Servicios
                            IdEmpresa = 1,
                            IdLocal = cita.IdLocal, IdModo = cita.IdModo, IdTipo = cita.IdTipo, FechaAlta = (DateTime?)cita.FechaAlta
                        };
-            var res3 = res2.ToList();
-            res.AddRange(res3);
+            res.AddRange(citasDto.ToList());
 
             var not = _context.AgendaEmpleadoRepositorio.Get(n => n.IdEmpleado == idTecnico && n.Agenda.TipoDocumento == 0 && n.Agenda.FechaInicio >= fecha.Date && n.Agenda.FechaInicio < fechaFin.Date, includeProperties: "Agenda");
 
-            var res4 = from c in not
+            var notasDto = from c in not
                        select new ReparacionDTO
                        {
                            Id = c.Id,
@@ -158,8 +157,7 @@ namespace VeltaVik.GarlaTo.Servicios
                            IdEmpresa = 1,
                            IdLocal = c.Agenda.IdLocal, IdModo = 0, IdTipo = 0, FechaAlta = (DateTime?)c.FechaAlta
                        };
-            var res5 = res4.ToList();
-            res.AddRange(res5);
+            res.AddRange(notasDto.ToList());
 
             // Unassigned repairs are ordered newest first by Fecha and overdue ones newest first
             // by due date. Every other filter is ordered by ascending due date.
