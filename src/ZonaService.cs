@@ -26,7 +26,7 @@ namespace VeltaVik.GarlaTo.Servicios
         public List<ZonaBusquedaRapidaDTO> BusquedaRapida(string filtro)
         {
             List<ZonaBusquedaRapidaDTO> lista = null;
-            IQueryable<Zona> select = null;
+            IQueryable<Zona> consulta = null;
             Specification<Zona> spec = null;
 
             // Returns null, not an empty list, for an empty or null filter, for '*', '?' or ';',
@@ -37,30 +37,30 @@ namespace VeltaVik.GarlaTo.Servicios
                 string cods = filtro.Substring(1);
                 switch (filtro[0])
                 {
-                    case '%': select = _context.ZonaRepositorio.GetAll(); break; //Todos los registros
+                    case '%': consulta = _context.ZonaRepositorio.GetAll(); break; //Todos los registros
                     case '.': if (cods != "") spec = new CodigoIgualSpecification(cods); break;
                     case '*': break;
                     case '?': break;
                     case ';': break;
                     default: spec = new NombreZonaContieneSpecification(filtro); break;
                 }
-                if (spec != null) select = _context.ZonaRepositorio.Get(spec.SatisfiedBy());
+                if (spec != null) consulta = _context.ZonaRepositorio.Get(spec.SatisfiedBy());
 
-                if (select != null)
+                if (consulta != null)
                 {
                     // This is a left outer join through DefaultIfEmpty, so a zone with no matching
                     // employee is still listed, with Agente set to string.Empty.
-                    lista = (from emp in @select
-                             join agn in _context.EmpleadoRepositorio.GetAll() on emp.IdAgente equals agn.Id into za
-                             from registros in za.DefaultIfEmpty()
+                    lista = (from zona in consulta
+                             join agn in _context.EmpleadoRepositorio.GetAll() on zona.IdAgente equals agn.Id into za
+                             from agente in za.DefaultIfEmpty()
                              select new ZonaBusquedaRapidaDTO
                              {
                                  // The zone's Id is exposed as Codigo, and that is the value the
                                  // '.' search compares against.
-                                 Codigo = emp.Id,
-                                 Nombre = emp.Nombre,
-                                 Km = emp.Km,
-                                 Agente = registros == null ? string.Empty : registros.Sh
+                                 Codigo = zona.Id,
+                                 Nombre = zona.Nombre,
+                                 Km = zona.Km,
+                                 Agente = agente == null ? string.Empty : agente.Sh
                              }).ToList();
                 }
             }
