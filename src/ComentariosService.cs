@@ -20,7 +20,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// </summary>
         public List<Comentarios> ObtenerComentarios(int idGrupo, String conexionBd = "")
         {
-            List<Comentarios> lista = new List<Comentarios>();
+            List<Comentarios> lista;
             Comentarios comentario = new Comentarios { Nombre = "TECLADO" };
             if (!String.IsNullOrEmpty(conexionBd))
             {
