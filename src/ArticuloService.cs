@@ -273,14 +273,10 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            string strSql = SqlArticulosCombinaciones;
-
             //ejecutamos la consulta
-            DataTable datos = Servicios.FirebirdService.ConsultaSql(strSql, _context.Contexto.Database.Connection.ConnectionString);
+            DataTable datos = Servicios.FirebirdService.ConsultaSql(SqlArticulosCombinaciones, _context.Contexto.Database.Connection.ConnectionString);
 
-            List<ArticuloPrestaDTO> listaArticulos = ObtenerListaArticulosPresta(datos);
-            
-            return listaArticulos;
+            return ObtenerListaArticulosPresta(datos);
         }
 
 
@@ -300,8 +296,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             //ejecutamos la consulta
             DataTable datos = Servicios.FirebirdService.ConsultaSql(strSql, _context.Contexto.Database.Connection.ConnectionString);
-            List<LotesDto> listaLotes = ObtenerListaLotes(datos);
-            return listaLotes;
+            return ObtenerListaLotes(datos);
         }
 
         /// <summary>
@@ -340,7 +335,7 @@ namespace VeltaVik.GarlaTo.Servicios
             }
 
             //cambiamos el formato de la fecha
-            DateTime fecha = new DateTime();
+            DateTime fecha;
             fechaModificacion = fechaModificacion?.Replace("-", "/");
             // The TryParse result is not checked; a failed parse is caught by the MinValue test
             // below.

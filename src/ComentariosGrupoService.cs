@@ -67,7 +67,7 @@ namespace VeltaVik.GarlaTo.Servicios
         }
         public List<ComentariosGrupo> ObtenerGruposArticulos(int idGrupo, String conexionBd = "")
         {
-            List<ComentariosGrupo> lista = new List<ComentariosGrupo>();
+            List<ComentariosGrupo> lista;
             if (!String.IsNullOrEmpty(conexionBd))
             {
                 // Changes the connection of the shared context for this call and every later one.
