@@ -245,17 +245,17 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            Articulo nuevo = _context.ArticuloRepositorio.GetById(idArticulo);
+            Articulo articuloBd = _context.ArticuloRepositorio.GetById(idArticulo);
 
-            articulo.Id = nuevo.Id;
-            articulo.Nombre = nuevo.Modelo;
-            articulo.Color = nuevo.Color;
-            articulo.Imagen = nuevo.NombreFoto;
-            articulo.Importe = nuevo.Pvp;
-            articulo.EsCocina = nuevo.EsCocina;
+            articulo.Id = articuloBd.Id;
+            articulo.Nombre = articuloBd.Modelo;
+            articulo.Color = articuloBd.Color;
+            articulo.Imagen = articuloBd.NombreFoto;
+            articulo.Importe = articuloBd.Pvp;
+            articulo.EsCocina = articuloBd.EsCocina;
             // The lot-control flag is stored as "S" for yes; any other value counts as no.
-            articulo.EsLotes = nuevo.ControlLotes == "S";
-            articulo.IdComentarios_Grupo = nuevo.IdComentarios_Grupo;
+            articulo.EsLotes = articuloBd.ControlLotes == "S";
+            articulo.IdComentarios_Grupo = articuloBd.IdComentarios_Grupo;
             articulo.Stock = _context.LExistenciaRepositorio.ObtenerDisponible(articulo.Id);
 
             return articulo;
