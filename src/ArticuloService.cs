@@ -245,17 +245,17 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            Articulo nuevo = _context.ArticuloRepositorio.GetById(idArticulo);
+            Articulo articuloBd = _context.ArticuloRepositorio.GetById(idArticulo);
 
-            articulo.Id = nuevo.Id;
-            articulo.Nombre = nuevo.Modelo;
-            articulo.Color = nuevo.Color;
-            articulo.Imagen = nuevo.NombreFoto;
-            articulo.Importe = nuevo.Pvp;
-            articulo.EsCocina = nuevo.EsCocina;
+            articulo.Id = articuloBd.Id;
+            articulo.Nombre = articuloBd.Modelo;
+            articulo.Color = articuloBd.Color;
+            articulo.Imagen = articuloBd.NombreFoto;
+            articulo.Importe = articuloBd.Pvp;
+            articulo.EsCocina = articuloBd.EsCocina;
             // The lot-control flag is stored as "S" for yes; any other value counts as no.
-            articulo.EsLotes = nuevo.ControlLotes == "S";
-            articulo.IdComentarios_Grupo = nuevo.IdComentarios_Grupo;
+            articulo.EsLotes = articuloBd.ControlLotes == "S";
+            articulo.IdComentarios_Grupo = articuloBd.IdComentarios_Grupo;
             articulo.Stock = _context.LExistenciaRepositorio.ObtenerDisponible(articulo.Id);
 
             return articulo;
@@ -273,14 +273,10 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            string strSql = SqlArticulosCombinaciones;
-
             //ejecutamos la consulta
-            DataTable datos = Servicios.FirebirdService.ConsultaSql(strSql, _context.Contexto.Database.Connection.ConnectionString);
+            DataTable datos = Servicios.FirebirdService.ConsultaSql(SqlArticulosCombinaciones, _context.Contexto.Database.Connection.ConnectionString);
 
-            List<ArticuloPrestaDTO> listaArticulos = ObtenerListaArticulosPresta(datos);
-            
-            return listaArticulos;
+            return ObtenerListaArticulosPresta(datos);
         }
 
 
@@ -300,8 +296,7 @@ namespace VeltaVik.GarlaTo.Servicios
 
             //ejecutamos la consulta
             DataTable datos = Servicios.FirebirdService.ConsultaSql(strSql, _context.Contexto.Database.Connection.ConnectionString);
-            List<LotesDto> listaLotes = ObtenerListaLotes(datos);
-            return listaLotes;
+            return ObtenerListaLotes(datos);
         }
 
         /// <summary>
@@ -340,7 +335,7 @@ namespace VeltaVik.GarlaTo.Servicios
             }
 
             //cambiamos el formato de la fecha
-            DateTime fecha = new DateTime();
+            DateTime fecha;
             fechaModificacion = fechaModificacion?.Replace("-", "/");
             // The TryParse result is not checked; a failed parse is caught by the MinValue test
             // below.
