@@ -161,21 +161,21 @@ namespace VeltaVik.GarlaTo.Servicios
         /// </summary>
         private List<MarcaDTO> ObtenerListaMarcasPresta(DataTable datos)
         {
-            System.Collections.Generic.List<VeltaVik.GarlaTo.Servicios.DTOs.Marcas.MarcaDTO> listaTabulaciones = new System.Collections.Generic.List<VeltaVik.GarlaTo.Servicios.DTOs.Marcas.MarcaDTO>();
+            System.Collections.Generic.List<VeltaVik.GarlaTo.Servicios.DTOs.Marcas.MarcaDTO> marcas = new System.Collections.Generic.List<VeltaVik.GarlaTo.Servicios.DTOs.Marcas.MarcaDTO>();
             foreach (System.Data.DataRow fila in datos.Rows)
             {
-                var tab = new DTOs.Marcas.MarcaDTO();
+                var marca = new DTOs.Marcas.MarcaDTO();
                 // int.Parse throws if an ID value is not numeric.
-                tab.Id = datos.Columns.Contains("ID") ? int.Parse(fila["ID"].ToString()) : 0;
-                tab.Nombre = datos.Columns.Contains("NOMBRE") ? fila["NOMBRE"].ToString() : "";
+                marca.Id = datos.Columns.Contains("ID") ? int.Parse(fila["ID"].ToString()) : 0;
+                marca.Nombre = datos.Columns.Contains("NOMBRE") ? fila["NOMBRE"].ToString() : "";
                 // Only the text "1" counts as active; any other value gives false.
-                tab.ActivaWeb = datos.Columns.Contains("ACTIVAWEB") ? fila["ACTIVAWEB"].ToString() == "1" ? true : false : false;
-                tab.Imagen = datos.Columns.Contains("NOMBREFOTO") ? fila["NOMBREFOTO"].ToString() : "";
+                marca.ActivaWeb = datos.Columns.Contains("ACTIVAWEB") ? fila["ACTIVAWEB"].ToString() == "1" ? true : false : false;
+                marca.Imagen = datos.Columns.Contains("NOMBREFOTO") ? fila["NOMBREFOTO"].ToString() : "";
 
-                listaTabulaciones.Add(tab);
+                marcas.Add(marca);
             }
 
-            return listaTabulaciones;
+            return marcas;
         }
 
     }
