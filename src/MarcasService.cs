@@ -111,13 +111,11 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            string sql = SqlMarcasWeb;
             // The query runs on the context's current connection string, so the switch above
             // decides which database is read.
-            DataTable result = FirebirdService.ConsultaSql(sql, _context.Contexto.Database.Connection.ConnectionString);
+            DataTable result = FirebirdService.ConsultaSql(SqlMarcasWeb, _context.Contexto.Database.Connection.ConnectionString);
 
-            List<MarcaDTO> resultDTO = ObtenerListaMarcasPresta(result);
-            return resultDTO;
+            return ObtenerListaMarcasPresta(result);
         }
 
 

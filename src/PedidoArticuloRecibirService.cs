@@ -31,8 +31,7 @@ namespace VeltaVik.GarlaTo.Servicios
         public List<PedidoArticuloRecibir> ObtenerPorPedido(int idPedidoPr, int idLocalPedidoPr, string conexionBd = "")
         {
             Conexion(conexionBd);
-            var trabajoBDconsumo = _context.PedidoArticuloRecibirRepositorio.Get(p => p.IdPedidoPr == idPedidoPr && p.IdLocalPedidoPr == idLocalPedidoPr, null, "Articulo");
-            return trabajoBDconsumo.ToList();
+            return _context.PedidoArticuloRecibirRepositorio.Get(p => p.IdPedidoPr == idPedidoPr && p.IdLocalPedidoPr == idLocalPedidoPr, null, "Articulo").ToList();
         }
 
 

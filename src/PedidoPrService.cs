@@ -83,7 +83,7 @@ namespace VeltaVik.GarlaTo.Servicios
                     IQueryable<Empresa> empresas = _context.EmpresaRepositorio.GetAll("");
                     IQueryable<Obra> obras = _context.ObraRepositorio.GetAll("");
                     // Vamos a utilizar la sintaxis lambda
-                    var pedidosCompletosDTO = pedidos.Join(locales, ped => ped.IdLocalRecepcion, loc => loc.Id, (ped,loc) => new { ped, loc }).
+                    pedidosEncontrados = pedidos.Join(locales, ped => ped.IdLocalRecepcion, loc => loc.Id, (ped,loc) => new { ped, loc }).
                         Join(empresas, h => h.loc.IdEmpresa, emp => emp.Id, (h, emp) => new
                         {
                             TipoDoc = h.ped.TipoDoc.ToString(),
@@ -134,7 +134,6 @@ namespace VeltaVik.GarlaTo.Servicios
                         }).ToList();
                     // Reached only when some branch produced a query, so an empty match gives an
                     // empty list, while an unhandled prefix gives null.
-                    pedidosEncontrados = pedidosCompletosDTO;
                 }
             }
             return pedidosEncontrados;
@@ -165,7 +164,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 IQueryable<Obra> obras = _context.ObraRepositorio.GetAll("");
 
                 // Vamos a utilizar la sintaxis lambda
-                var pedidosCompletosDTO = ped.Join(locales, pe => pe.IdLocalRecepcion, loc => loc.Id, (pe, loc) => new { pe, loc }).
+                pedidosEncontrados = ped.Join(locales, pe => pe.IdLocalRecepcion, loc => loc.Id, (pe, loc) => new { pe, loc }).
                     Join(empresas, h => h.loc.IdEmpresa, emp => emp.Id, (h, emp) => new
                     {
                         TipoDoc = h.pe.TipoDoc.ToString(),
@@ -218,16 +217,12 @@ namespace VeltaVik.GarlaTo.Servicios
                         IdProveedor = x.IdProveedor,
                         Lineas = x.Lineas
                     }).ToList().FirstOrDefault();
-                pedidosEncontrados = pedidosCompletosDTO;
                 if (pedidosEncontrados != null)
                 {
                     // Buscamos los articulos de proveedor de las lineas
                     foreach (var linea in pedidosEncontrados.Lineas)
                     {
-                        // lineaPp is the same object as linea, so the assignment updates the line
-                        // held in the DTO's Lineas.
-                        var lineaPp = linea;
-                        lineaPp.ArticuloProveedor = _context.ArticuloProveedorRepositorio.Get(a => a.IdArticulo == linea.IdArticulo && a.IdProveedor == linea.IdProveedor
+                        linea.ArticuloProveedor = _context.ArticuloProveedorRepositorio.Get(a => a.IdArticulo == linea.IdArticulo && a.IdProveedor == linea.IdProveedor
                         && a.IdLocal == linea.IdLocal, null, "").FirstOrDefault();
                     }
                 }
@@ -247,8 +242,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 // for every later call made through this unit of work, not only this one.
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
-            var pedidos= _context.PedidoPrRepositorio.ObtenerPedidosPendientes();
-            return pedidos;
+            return _context.PedidoPrRepositorio.ObtenerPedidosPendientes();
         }
     }
 }

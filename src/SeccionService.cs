@@ -91,7 +91,6 @@ namespace VeltaVik.GarlaTo.Servicios
 
         public List<SeccionDTO> ObtenerActivasWeb(string conexionBd = "")
         {
-            List<SeccionDTO> ret = new List<SeccionDTO>();
             if (!string.IsNullOrEmpty(conexionBd))
             {
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
@@ -100,14 +99,11 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
-            string sql = SqlSeccionesConProductos;
             // The raw query runs outside Entity Framework on the current connection string. It
             // therefore sees any override made above.
-            DataTable dt = FirebirdService.ConsultaSql(sql, _context.Contexto.Database.Connection.ConnectionString);
+            DataTable dt = FirebirdService.ConsultaSql(SqlSeccionesConProductos, _context.Contexto.Database.Connection.ConnectionString);
 
-            ret = ObtenerListaSeccionesPresta(dt);
-
-            return ret;
+            return ObtenerListaSeccionesPresta(dt);
         }
 
         /// <summary>

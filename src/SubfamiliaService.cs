@@ -124,13 +124,10 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
-            string sql = SqlSubFamiliasWeb;
-            DataTable dt = FirebirdService.ConsultaSql(sql, _context.Contexto.Database.Connection.ConnectionString);
+            DataTable dt = FirebirdService.ConsultaSql(SqlSubFamiliasWeb, _context.Contexto.Database.Connection.ConnectionString);
 
 
-            List<SubfamiliaDTO> dtos = ObtenerListaSubFamiliasPresta(dt);
-
-            return dtos;
+            return ObtenerListaSubFamiliasPresta(dt);
         }
 
         /// <summary>

@@ -73,8 +73,7 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
-            List<Tallaje> ret = _context.TallajeRepositorio.GetAll("ListaTallas").ToList();
-            return ret;
+            return _context.TallajeRepositorio.GetAll("ListaTallas").ToList();
         }
 
         /// <summary>
