@@ -135,8 +135,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            DateTime fecha = new DateTime();
-            marcas = null;
+            DateTime fecha;
             IQueryable<Marcas> resultQuery = null;
 
             // Dashes become slashes before parsing, for example "2021-03-05" becomes "2021/03/05".

@@ -118,7 +118,7 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
-            var fecha = new DateTime();
+            DateTime fecha;
             IQueryable<Seccion> ilist = null;
             fechaModificacion = fechaModificacion?.Replace("-", "/");
             DateTime.TryParse(fechaModificacion, out fecha);

@@ -92,7 +92,7 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
-            var fecha = new DateTime();
+            DateTime fecha;
             fechaModificacion = fechaModificacion?.Replace("-", "/");
             DateTime.TryParse(fechaModificacion, out fecha);
             IQueryable<Subfamilia> ilist = null;

@@ -87,7 +87,7 @@ namespace VeltaVik.GarlaTo.Servicios
             {
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
-            var fecha = new DateTime();
+            DateTime fecha;
             IQueryable<Tallaje> ilist = null;
             fechaModificacion = fechaModificacion?.Replace("-", "/");
             DateTime.TryParse(fechaModificacion, out fecha);
