@@ -151,7 +151,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// </summary>
         public PedidoPrBusquedaRapidaDTO ObtenerPorId(int id)
         {
-            PedidoPrBusquedaRapidaDTO pedidosEncontrados = null;
+            PedidoPrBusquedaRapidaDTO pedidoEncontrado = null;
 
             // The include list adds Local and LineasPedidoPr beyond what the quick search loads,
             // so that the lines travel with the DTO.
@@ -164,7 +164,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 IQueryable<Obra> obras = _context.ObraRepositorio.GetAll("");
 
                 // Vamos a utilizar la sintaxis lambda
-                pedidosEncontrados = ped.Join(locales, pe => pe.IdLocalRecepcion, loc => loc.Id, (pe, loc) => new { pe, loc }).
+                pedidoEncontrado = ped.Join(locales, pe => pe.IdLocalRecepcion, loc => loc.Id, (pe, loc) => new { pe, loc }).
                     Join(empresas, h => h.loc.IdEmpresa, emp => emp.Id, (h, emp) => new
                     {
                         TipoDoc = h.pe.TipoDoc.ToString(),
@@ -217,17 +217,17 @@ namespace VeltaVik.GarlaTo.Servicios
                         IdProveedor = x.IdProveedor,
                         Lineas = x.Lineas
                     }).ToList().FirstOrDefault();
-                if (pedidosEncontrados != null)
+                if (pedidoEncontrado != null)
                 {
                     // Buscamos los articulos de proveedor de las lineas
-                    foreach (var linea in pedidosEncontrados.Lineas)
+                    foreach (var linea in pedidoEncontrado.Lineas)
                     {
                         linea.ArticuloProveedor = _context.ArticuloProveedorRepositorio.Get(a => a.IdArticulo == linea.IdArticulo && a.IdProveedor == linea.IdProveedor
                         && a.IdLocal == linea.IdLocal, null, "").FirstOrDefault();
                     }
                 }
             }
-            return pedidosEncontrados;
+            return pedidoEncontrado;
         }
 
         /// <summary>
