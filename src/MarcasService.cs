@@ -111,13 +111,11 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            string sql = SqlMarcasWeb;
             // The query runs on the context's current connection string, so the switch above
             // decides which database is read.
-            DataTable result = FirebirdService.ConsultaSql(sql, _context.Contexto.Database.Connection.ConnectionString);
+            DataTable result = FirebirdService.ConsultaSql(SqlMarcasWeb, _context.Contexto.Database.Connection.ConnectionString);
 
-            List<MarcaDTO> resultDTO = ObtenerListaMarcasPresta(result);
-            return resultDTO;
+            return ObtenerListaMarcasPresta(result);
         }
 
 
@@ -137,8 +135,7 @@ namespace VeltaVik.GarlaTo.Servicios
                 _context.Contexto.Database.Connection.ConnectionString = conexionBd;
             }
 
-            DateTime fecha = new DateTime();
-            marcas = null;
+            DateTime fecha;
             IQueryable<Marcas> resultQuery = null;
 
             // Dashes become slashes before parsing, for example "2021-03-05" becomes "2021/03/05".
@@ -161,21 +158,21 @@ namespace VeltaVik.GarlaTo.Servicios
         /// </summary>
         private List<MarcaDTO> ObtenerListaMarcasPresta(DataTable datos)
         {
-            System.Collections.Generic.List<VeltaVik.GarlaTo.Servicios.DTOs.Marcas.MarcaDTO> listaTabulaciones = new System.Collections.Generic.List<VeltaVik.GarlaTo.Servicios.DTOs.Marcas.MarcaDTO>();
+            System.Collections.Generic.List<VeltaVik.GarlaTo.Servicios.DTOs.Marcas.MarcaDTO> marcas = new System.Collections.Generic.List<VeltaVik.GarlaTo.Servicios.DTOs.Marcas.MarcaDTO>();
             foreach (System.Data.DataRow fila in datos.Rows)
             {
-                var tab = new DTOs.Marcas.MarcaDTO();
+                var marca = new DTOs.Marcas.MarcaDTO();
                 // int.Parse throws if an ID value is not numeric.
-                tab.Id = datos.Columns.Contains("ID") ? int.Parse(fila["ID"].ToString()) : 0;
-                tab.Nombre = datos.Columns.Contains("NOMBRE") ? fila["NOMBRE"].ToString() : "";
+                marca.Id = datos.Columns.Contains("ID") ? int.Parse(fila["ID"].ToString()) : 0;
+                marca.Nombre = datos.Columns.Contains("NOMBRE") ? fila["NOMBRE"].ToString() : "";
                 // Only the text "1" counts as active; any other value gives false.
-                tab.ActivaWeb = datos.Columns.Contains("ACTIVAWEB") ? fila["ACTIVAWEB"].ToString() == "1" ? true : false : false;
-                tab.Imagen = datos.Columns.Contains("NOMBREFOTO") ? fila["NOMBREFOTO"].ToString() : "";
+                marca.ActivaWeb = datos.Columns.Contains("ACTIVAWEB") ? fila["ACTIVAWEB"].ToString() == "1" ? true : false : false;
+                marca.Imagen = datos.Columns.Contains("NOMBREFOTO") ? fila["NOMBREFOTO"].ToString() : "";
 
-                listaTabulaciones.Add(tab);
+                marcas.Add(marca);
             }
 
-            return listaTabulaciones;
+            return marcas;
         }
 
     }
