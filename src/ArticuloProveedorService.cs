@@ -27,7 +27,7 @@ namespace VeltaVik.GarlaTo.Servicios
         /// <summary>
         /// Returns null, not an empty list, when the filter is empty, is a bare ".", or starts with
         /// '*', '?' or ';'. The filter is upper-cased first, so ".x12" searches code "X12"; a null
-        /// filter throws.
+        /// filter returns null too.
         /// </summary>
         public List<ArticuloProveedor> BusquedaRapida(string filtro)
         {

@@ -82,6 +82,8 @@ namespace VeltaVik.GarlaTo.Servicios
                     IQueryable<Local> locales = _context.LocalRepositorio.GetAll("");
                     IQueryable<Empresa> empresas = _context.EmpresaRepositorio.GetAll("");
                     IQueryable<Obra> obras = _context.ObraRepositorio.GetAll("");
+                    // Reached only when some branch produced a query, so an empty match gives an
+                    // empty list, while an unhandled prefix gives null.
                     // Vamos a utilizar la sintaxis lambda
                     pedidosEncontrados = pedidos.Join(locales, ped => ped.IdLocalRecepcion, loc => loc.Id, (ped,loc) => new { ped, loc }).
                         Join(empresas, h => h.loc.IdEmpresa, emp => emp.Id, (h, emp) => new
@@ -132,8 +134,6 @@ namespace VeltaVik.GarlaTo.Servicios
                             Modificador = x.Modificador,
                             Recepcion = x.Recepcion
                         }).ToList();
-                    // Reached only when some branch produced a query, so an empty match gives an
-                    // empty list, while an unhandled prefix gives null.
                 }
             }
             return pedidosEncontrados;
